@@ -1,0 +1,14 @@
+namespace CommonEventData.EventData
+{
+    /// <summary>
+    /// Byte-backed, so each mode travels as one byte; NOT_SET is 2 and the NUM_MODES count is 3,
+    /// neither a real mode.
+    /// </summary>
+    public enum OperatingMode_t : byte
+    {
+        OPERATING_MODE_SIM = 0,
+        OPERATING_MODE_LIVE_ARC,
+        OPERATING_MODE_NOT_SET,
+        OPERATING_MODE_NUM_MODES
+    }
+}

@@ -1,0 +1,13 @@
+namespace CommonEventData.EventData
+{
+    /// <summary>
+    /// Values run from 0 in declaration order, so inserting an entry shifts every later GPIO ID.
+    /// </summary>
+    public enum PowerBoardGPIOIDs
+    {
+        GPIO_SCREEN_COVER_IS_CLOSED = 0,
+        GPIO_POWER_BUTTON_IS_PRESSED,
+        GPIO_GROUND_WIRE_CURRENT_IS_DETECTED,
+        GPIO_ARM_CURRENT_IS_DETECTED,
+    }
+}

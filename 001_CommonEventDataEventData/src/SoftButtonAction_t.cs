@@ -1,0 +1,14 @@
+namespace CommonEventData.EventData
+{
+    /// <summary>
+    /// A long press gives LONG_PRESS while held and then LONG_RELEASE; a short one ends with
+    /// SHORT_RELEASE.
+    /// </summary>
+    public enum SoftButtonAction_t : byte
+    {
+        SOFT_BUTTON_PRESS        = 0x00,  //  Pressed, unknown duration
+        SOFT_BUTTON_SHORT_RELEASE= 0x01,  //  Released, short press
+        SOFT_BUTTON_LONG_PRESS   = 0x02,  //  Pressed long duration, hasn't been released yet
+        SOFT_BUTTON_LONG_RELEASE = 0x03   //  Released, long press
+    };
+}

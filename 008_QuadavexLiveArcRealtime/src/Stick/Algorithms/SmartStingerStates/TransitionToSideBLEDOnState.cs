@@ -1,0 +1,81 @@
+using log4net;
+using Quadavex.LiveArc.Realtime.Stick.SmartStinger;
+using Quadavex.LiveArc.Realtime.Cameras;
+using Quadavex.LiveArc.Realtime.Utilities;
+using Quadavex.LiveArc.Shared;
+using Quadavex.LiveArc.Shared.Devices;
+using CommonEventData.EventData;
+
+namespace Quadavex.LiveArc.Realtime.Stick.Algorithms.SmartStingerStates
+{
+    /// <summary>
+    /// Waits for side B's rigid body to be acquired after LED set B is switched on. It moves to
+    /// SideBLEDOnState on success, or back to the search once AmountOfTimeAllowedToAcquireTracking
+    /// runs out.
+    /// </summary>
+    public class TransitionToSideBLEDOnState : SmartStingerState<StickAlgorithmCoordinator>
+    {
+        internal static readonly ILog log = LogManager.GetLogger(typeof(TransitionToSideBLEDOnState));
+        private TimeTracker _lossTrackingTimeTracker;
+
+        public override void Enter()
+        {
+            _lossTrackingTimeTracker = new TimeTracker { TriggerTime = _stateManager.AmountOfTimeAllowedToAcquireTracking };
+            // The LEDs are switched to set B, then only side B's rigid body is enabled, so the
+            // camera tracks the lit side only.
+            CommunicationManager.SmartStingerManager.SetIRLEDState(IRLEDState_t.IR_LED_SET_B_ON);
+            Camera.Instance.DisableRigidBodyTracking(_stateManager.GetSideRigidBodyIndex(SmartStingerSide.SideA));
+            Camera.Instance.EnableRigidBodyTracking(_stateManager.GetSideRigidBodyIndex(SmartStingerSide.SideB));
+            Camera.Instance.DisableRigidBodyTracking(_stateManager.GetSideRigidBodyIndex(SmartStingerSide.SideC));
+            Camera.Instance.DisableRigidBodyTracking(_stateManager.GetSideRigidBodyIndex(SmartStingerSide.SideD));
+            _stateManager.SideTransitioningTo = "B";
+        }
+
+        public override void Exit()
+        {
+            _stateManager.SideTransitioningTo = "-";
+        }
+
+        public override void Update(MocapFrame frame)
+        {
+            _stateManager.SmartStingerStateDebug = GetType().Name;
+
+            int smartGunRigidBodyIndex = _stateManager.GetSideRigidBodyIndex(SmartStingerSide.SideB);
+            _stateManager.SmartStingerRigidBody = frame.RigidBodyList.Count > smartGunRigidBodyIndex ? frame.RigidBodyList[smartGunRigidBodyIndex] : null;
+
+            if (_stateManager.SmartStingerRigidBody == null)
+            {
+                log.Debug("Smartgun rigid body not found in frame.RigidBodyList.");
+                return;
+            }
+
+            // A brief loss is expected while set B comes up, so it's reported as non-fatal
+            // (false). Only the timeout sends control back to the search.
+            if (_stateManager.SmartStingerRigidBody.Tracked == false)
+            {
+                _lossTrackingTimeTracker.Update(frame.NormalizedTimeStamp);
+                _stateManager.HandleSmartgunLostTracking(false);
+                _stateManager.PopulateSecondStageAveragers(frame);
+
+                if (_lossTrackingTimeTracker.TimeHasElapsed)
+                {
+                    _stateManager.StateMachine.SetState(new FindNextBestSideState());
+                }
+            }
+            else
+            {
+                if (!_stateManager.IsTrackingClamp)
+                {
+                    _lossTrackingTimeTracker.Reset();
+                    // The first tracked, unclamped frame completes the transition; weld data
+                    // starts on the next frame in SideBLEDOnState.
+                    _stateManager.StateMachine.SetState(new SideBLEDOnState());
+                }
+                else
+                {
+                    _stateManager.HandleSmartgunLostTracking(true);
+                }
+            }
+        }
+    }
+}
