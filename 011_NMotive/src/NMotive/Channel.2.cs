@@ -6,15 +6,6 @@ namespace NMotive
 {
 	public partial class Channel : IComparable<Channel>, IDisposable
 	{
-		public enum ChannelType
-		{
-			SizeChannel			=8,
-			ScaleChannel		=4,
-			RotationChannel		=2,
-			TranslationChannel	=1,
-			Unknown				=0
-		};
-
 		protected unsafe MoCapCore.IChannel* mNativeImpl;
 		protected bool mOwnImpl;
 

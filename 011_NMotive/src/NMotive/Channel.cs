@@ -5,7 +5,7 @@ namespace NMotive
     /// The nonzero values are distinct powers of two, so they could be combined as flags, though
     /// nothing here marks the enum as [Flags].
     /// </summary>
-    public class Channel
+    public partial class Channel
     {
         /// <summary>
         /// An enumeration of all of the known channel types.

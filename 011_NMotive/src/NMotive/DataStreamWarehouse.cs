@@ -3,7 +3,7 @@ namespace NMotive
   /// <summary>
   /// A DataStreamWarehouse manages file IO for taking data out of or into Motive for a single trial.
   /// </summary>
-  public class DataStreamWarehouse
+  public partial class DataStreamWarehouse
   {
     /// <summary>
     /// Raw pointer to the native warehouse, set only by the constructor; this class never frees it

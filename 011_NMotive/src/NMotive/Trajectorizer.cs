@@ -82,7 +82,7 @@ namespace NMotive
 			}
 		}
 
-		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
 			// With false, nothing is freed.
 			if (disposing)
