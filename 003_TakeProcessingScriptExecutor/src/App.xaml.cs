@@ -40,7 +40,7 @@ namespace TakeProcessingScriptExecutor
 			IsolatedStorageFile userStore = IsolatedStorageFile.GetUserStoreForDomain();
 
 			// Only a missing settings file is handled here, which is the expected case on first
-			// launch.
+			// launch; isolated storage reports it wrapped in an IsolatedStorageException.
 			try
 			{
 				// Open the settings file.
@@ -59,7 +59,7 @@ namespace TakeProcessingScriptExecutor
 					}
 				}
 			}
-			catch (FileNotFoundException ex)
+			catch (Exception ex) when (ex is FileNotFoundException || ex.InnerException is FileNotFoundException)
 			{
 				// With no saved file, both directory keys get empty strings so later reads find an
 				// entry.

@@ -306,6 +306,8 @@ namespace TakeProcessingScriptExecutor
                 {
                     processingResult = new Result(false, "Exception executing script: " + except.Message);
                 }
+                // A script that returns no result counts as failed.
+                processingResult = processingResult ?? new Result(false, "The script returned no result.");
 
                 // updating the progress to record the result and any errors
                 if (processingResult.Success)
@@ -346,7 +348,7 @@ namespace TakeProcessingScriptExecutor
             ITakeProcessingScript loadedScript = null;
             try
             {
-                loadedScript = evaluator.LoadCode<ITakeProcessingScript>(GetPlatformCompilerOption() + scriptSourceCode);
+                loadedScript = evaluator.LoadCode<ITakeProcessingScript>(GetPlatformCompilerOption() + Environment.NewLine + scriptSourceCode);
             }
             catch( System.Exception except)
             {
