@@ -7,6 +7,7 @@ namespace CommonEventData.EventData
     {
         STATUS_INDICATOR_FIRST = 0,
         STATUS_INDICATOR_STATE_OFF = 0,
+        STATUS_INDICATOR_OFF = 0,
         STATUS_INDICATOR_STATE_RED = 1,
         STATUS_INDICATOR_STATE_GREEN = 2,
         STATUS_INDICATOR_NUM_STATES = 3

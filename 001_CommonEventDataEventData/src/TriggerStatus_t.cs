@@ -7,6 +7,8 @@ namespace CommonEventData.EventData
     {
         TRIGGER_STATUS_RELEASED   = 0,
         TRIGGER_STATUS_PULLED     = 1,  // Meaning fully pulled, depressed, or in a hard stop position
-        TRIGGER_STATUS_NUM_VALUES = 2
+        TRIGGER_STATUS_NUM_VALUES = 2,
+        NOT_PULLED                = 0,
+        PULLED                    = 1
     };
 }

@@ -1,10 +1,11 @@
 namespace CommonEventData.EventData
 {
     /// <summary>
-    /// Only one workflow exists, with byte code 0.
+    /// LiveARC MIG has byte code 0; OFF_ON_X, code 1, shows the gun's test screens.
     /// </summary>
     public enum WorkflowID_t : byte
     {
-        LIVEARC_MIG = 0         // Active Workflow is LiveARC MIG
+        LIVEARC_MIG = 0,        // Active Workflow is LiveARC MIG
+        OFF_ON_X = 1
     }
 }

@@ -30,7 +30,7 @@ namespace ConnectionStatusManager
         private ConnectionChangedEventHandler _onConnectedDelegate;
         private ConnectionChangedEventHandler _onDisconnectedDelegate;
 
-        private EventData.DEVICE_ID _deviceID;
+        private CommonEventData.EventData.DEVICE_ID _deviceID;
 
         public GCHandle m_ConnectHandle;
         public GCHandle m_DisconnectHandle;
@@ -40,12 +40,12 @@ namespace ConnectionStatusManager
         public DeviceConnectionWrapper DeviceConnectionWrapper { get; private set; }
 
         //! \brief Returns the ID for this device
-        public EventData.DEVICE_ID DeviceID { get { return _deviceID; } }
+        public CommonEventData.EventData.DEVICE_ID DeviceID { get { return _deviceID; } }
 
         //! \brief True if the device is connected
         public bool IsConnected {get; set;}
 
-        public DeviceConnection(EventData.DEVICE_ID deviceID)
+        public DeviceConnection(CommonEventData.EventData.DEVICE_ID deviceID)
         {
             IsConnected = false;
 
@@ -103,7 +103,7 @@ namespace ConnectionStatusManager
 
         //! \brief Returns the ID for this device
         //! \return Device ID for this device
-        public EventData.DEVICE_ID GetConnectionType()
+        public CommonEventData.EventData.DEVICE_ID GetConnectionType()
         {
             return _deviceID;
         }

@@ -14,7 +14,7 @@ namespace ConnectionStatusManager
     public class NetworkCommunications
     {
         //! \brief Delegate for the error event
-        public delegate void OnErrorEventHandler(EventData.ErrorEnum errorReturn);
+        public delegate void OnErrorEventHandler(CommonEventData.EventData.ErrorEnum errorReturn);
 
         //! \brief Delegate for the power board gpio status changed events
         public delegate void NetworkCommunicationsStatusChangedEventHandler(bool status);
@@ -65,11 +65,11 @@ namespace ConnectionStatusManager
         public NetworkCommunications()
         {
 
-            _onErrorDelegate = new OnErrorEventHandler((EventData.ErrorEnum errorReturn) =>
+            _onErrorDelegate = new OnErrorEventHandler((CommonEventData.EventData.ErrorEnum errorReturn) =>
             {
                 // Only ERROR_DISCONNECT_FIRST clears IsConnected. All other errors are forwarded
                 // and leave it unchanged.
-                if (errorReturn == EventData.ErrorEnum.ERROR_DISCONNECT_FIRST)
+                if (errorReturn == CommonEventData.EventData.ErrorEnum.ERROR_DISCONNECT_FIRST)
                 {
                     IsConnected = false;
                 }
@@ -162,10 +162,10 @@ namespace ConnectionStatusManager
             myConnectionWrapper.connect();
             // The GPIO states are read right after connecting so the properties start from the
             // board's current levels instead of waiting for change callbacks.
-            IsScreenCoverClosed = myConnectionWrapper.getPowerBoardGPIOIsActiveState(EventData.PowerBoardGPIOIDs.SCREEN_COVER_CLOSED);
-            IsPowerButtonPressed = myConnectionWrapper.getPowerBoardGPIOIsActiveState(EventData.PowerBoardGPIOIDs.POWER_BUTTON_PRESSED);
-            IsGroundCurrentDetected = myConnectionWrapper.getPowerBoardGPIOIsActiveState(EventData.PowerBoardGPIOIDs.GROUND_CURRENT_DETECTED);
-            IsArmCurrentDetected = myConnectionWrapper.getPowerBoardGPIOIsActiveState(EventData.PowerBoardGPIOIDs.ARM_CURRENT_DETECTED);
+            IsScreenCoverClosed = myConnectionWrapper.getPowerBoardGPIOIsActiveState(CommonEventData.EventData.PowerBoardGPIOIDs.SCREEN_COVER_CLOSED);
+            IsPowerButtonPressed = myConnectionWrapper.getPowerBoardGPIOIsActiveState(CommonEventData.EventData.PowerBoardGPIOIDs.POWER_BUTTON_PRESSED);
+            IsGroundCurrentDetected = myConnectionWrapper.getPowerBoardGPIOIsActiveState(CommonEventData.EventData.PowerBoardGPIOIDs.GROUND_CURRENT_DETECTED);
+            IsArmCurrentDetected = myConnectionWrapper.getPowerBoardGPIOIsActiveState(CommonEventData.EventData.PowerBoardGPIOIDs.ARM_CURRENT_DETECTED);
         }
 
         //! \brief Disconnects from the standdown node
@@ -182,21 +182,21 @@ namespace ConnectionStatusManager
         /// </summary>
         public void SetScreenCoverStatusToClosed(bool value)
         {
-            myConnectionWrapper.setPowerBoardGPIOState(EventData.PowerBoardGPIOIDs.SCREEN_COVER_CLOSED, value);
+            myConnectionWrapper.setPowerBoardGPIOState(CommonEventData.EventData.PowerBoardGPIOIDs.SCREEN_COVER_CLOSED, value);
         }
 
         public void SetPowerButtonPressedStatusToPressed(bool value)
         {
-            myConnectionWrapper.setPowerBoardGPIOState(EventData.PowerBoardGPIOIDs.POWER_BUTTON_PRESSED, value);
+            myConnectionWrapper.setPowerBoardGPIOState(CommonEventData.EventData.PowerBoardGPIOIDs.POWER_BUTTON_PRESSED, value);
         }
         public void SetGroundCurrentDetectedStatusToDetected(bool value)
         {
-            myConnectionWrapper.setPowerBoardGPIOState(EventData.PowerBoardGPIOIDs.GROUND_CURRENT_DETECTED, value);
+            myConnectionWrapper.setPowerBoardGPIOState(CommonEventData.EventData.PowerBoardGPIOIDs.GROUND_CURRENT_DETECTED, value);
         }
 
         public void SetArmCurrentDetectedStatusToDetected(bool value)
         {
-            myConnectionWrapper.setPowerBoardGPIOState(EventData.PowerBoardGPIOIDs.ARM_CURRENT_DETECTED, value);
+            myConnectionWrapper.setPowerBoardGPIOState(CommonEventData.EventData.PowerBoardGPIOIDs.ARM_CURRENT_DETECTED, value);
         }
     }
 }

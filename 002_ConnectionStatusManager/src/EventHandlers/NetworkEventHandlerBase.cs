@@ -23,11 +23,11 @@ namespace ConnectionStatusManager.EventHandlers
         public GCHandle UpdatedHandle;
 
         //! \brief ID for this command/event
-        public EventData.GenericEventIDs ID { get; set; }
+        public CommonEventData.EventData.GenericEventIDs ID { get; set; }
 
         //! \brief Constructor
         //! \param eventID The ID that will be linked to this handler
-        public NetworkEventHandlerBase(EventData.GenericEventIDs eventID)
+        public NetworkEventHandlerBase(CommonEventData.EventData.GenericEventIDs eventID)
         {
             ID = eventID;
 

@@ -11,11 +11,11 @@ namespace ConnectionStatusManager.EventSenders
         public NetworkEventHandlerWrapper NetworkEventHandlerWrapper;
 
         //! \brief ID for this command/event
-        public EventData.GenericEventIDs ID { get; set; }
+        public CommonEventData.EventData.GenericEventIDs ID { get; set; }
 
         //! \brief Constructor
         //! \param eventID The ID that will be linked to this handler
-        public NetworkEventSenderBase(EventData.GenericEventIDs eventID)
+        public NetworkEventSenderBase(CommonEventData.EventData.GenericEventIDs eventID)
         {
             ID = eventID;
 
