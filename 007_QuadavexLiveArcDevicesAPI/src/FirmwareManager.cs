@@ -176,7 +176,7 @@ namespace Quadavex.LiveArc.DevicesAPI
             bool eofRecordSeen = false;
 
             _flashContent = new FlashContent((_isBootloaderUpgrade ? 
-                FlashContent.UpgradeType.BOOTLOADER : FlashContent.UpgradeType.APPLICATION));
+                FlashContent.UpgradeType.BootloaderData : FlashContent.UpgradeType.ApplicationData));
             while ((currentLine = file.ReadLine()) != null)
             {
                 HexRecordParser hrp = new HexRecordParser(currentLine);

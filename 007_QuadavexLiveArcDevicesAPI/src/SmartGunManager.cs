@@ -1,9 +1,9 @@
 using System;
 using System.Linq;
-using Quadavex.LiveArc.CommonEventData.EventData;
-using Quadavex.LiveArc.ConnectionStatusManager;
-using Quadavex.LiveArc.ConnectionStatusManager.EventHandlers;
-using Quadavex.LiveArc.ConnectionStatusManager.EventSenders;
+using CommonEventData.EventData;
+using ConnectionStatusManager;
+using ConnectionStatusManager.EventHandlers;
+using ConnectionStatusManager.EventSenders;
 
 namespace Quadavex.LiveArc.DevicesAPI
 {
@@ -595,7 +595,7 @@ namespace Quadavex.LiveArc.DevicesAPI
             };
             // Guide updates are sent without requesting an acknowledgement, unlike the other
             // senders in this class, which use the default Send.
-            _smartGuideUpateNetworkEventSender.Send(data, sendACK: false);
+            _smartGuideUpateNetworkEventSender.Send(data, isACKRequired: false);
         }
 
         /// <summary>

@@ -390,7 +390,7 @@ namespace Quadavex.LiveArc.DevicesAPI
                 IsSmartStingerConnected = stickRouterBoxStatusData.IsWeldStingerConnected;
                 IsTIGConnected = stickRouterBoxStatusData.IsTIGLoopbackConnected;
 
-                var contactorFailureStatus = _contactorFailureStatusNetworkEventHandler.Read(System.Runtime.InteropServices.Marshal.SizeOf(typeof(ContactorStatusNetworkEventData)));
+                var contactorFailureStatus = _contactorFailureStatusNetworkEventHandler.Read(System.Runtime.InteropServices.Marshal.SizeOf(typeof(ContactorFailureStatusNetworkEventData)));
                 // Only CONTACTOR_FAILURE_OCCURRED counts as invalid. Every other value counts as
                 // valid. No Valid or Invalid event is raised here; only the property is set.
                 if (contactorFailureStatus.ContactorFailureStatus == ContactorFailureStatus_t.CONTACTOR_FAILURE_OCCURRED)

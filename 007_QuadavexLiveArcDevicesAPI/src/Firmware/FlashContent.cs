@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using Quadavex.LiveArc.CommonEventData;
 
 namespace Quadavex.LiveArc.DevicesAPI.Firmware
 {

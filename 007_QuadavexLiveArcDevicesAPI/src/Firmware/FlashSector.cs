@@ -194,7 +194,9 @@ namespace Quadavex.LiveArc.DevicesAPI.Firmware
 
                     if (!dataUnchanged)
                     {
-                        firmwareManager.ProgramFlashData(currentAddress, flashBuffer);
+                        // Only the count bytes built for this block: the rest of the buffer still
+                        // holds the previous block.
+                        firmwareManager.ProgramFlashData(currentAddress, flashBuffer.Take(count).ToArray());
                     }
 
                     // All-0xFF blocks are not written but still advance the address, so later
