@@ -7,8 +7,6 @@ using System.ComponentModel.DataAnnotations;
 using System.IO;
 using Quadavex.LiveArc.DataAccess.Entities.Mig;
 using Quadavex.LiveArc.DataAccess.Repositories;
-using Quadavex.LiveArc.DataAccess.Entities.Weld;
-using Quadavex.LiveArc.DataAccess.Entities.Student;
 
 namespace Quadavex.LiveArc.DataAccess
 {

@@ -82,7 +82,7 @@ namespace Quadavex.LiveArc.DataAccess.Repositories
         {
             // Attaches the entity if needed and marks every property as changed, so all columns
             // are written on save.
-            _context.Entry(entity).State = System.Data.EntityState.Modified;
+            _context.Entry(entity).State = EntityState.Modified;
         }
         public TEntity Find(object id)
         {

@@ -6,7 +6,6 @@ namespace Quadavex.LiveArc.ServiceModels.Mapping
 	using System.Linq;
 	using DataAccess.Entities;
 	using DataAccess.Entities.Mig;
-	using ServiceModels.MigWps;
 	using ServiceStack.Common;
 
     #endregion
