@@ -44,7 +44,7 @@ namespace Quadavex.LiveArc.DataAccess
 				// that have a parent, or that someone has authorized, are never touched. If
 				// several rows match, FirstOrDefault picks one and only that row is changed. If
 				// none match, the block is skipped.
-				var item = repository.Query().FirstOrDefault(x => x.WpsName == "1/8TF-2ST-GS-035(DRAG)" && x.ParentId == 0 && string.IsNullOrEmpty(x.AuthorizedBy));
+				var item = repository.Query().FirstOrDefault(x => x.WpsName == "1/8T-2F(D)-GMAWS-1" && x.ParentId == 0 && string.IsNullOrEmpty(x.AuthorizedBy));
 				if (item != null)
 				{
 					// Only the first layer of the procedure is changed here. Other layers keep
@@ -63,7 +63,7 @@ namespace Quadavex.LiveArc.DataAccess
 					}
 				}
 
-				item = repository.Query().FirstOrDefault(x => x.WpsName == "1/8TF-2ST-GS-035(PUSH)" && x.ParentId == 0 && string.IsNullOrEmpty(x.AuthorizedBy));
+				item = repository.Query().FirstOrDefault(x => x.WpsName == "1/8T-2F(P)-GMAWS-1" && x.ParentId == 0 && string.IsNullOrEmpty(x.AuthorizedBy));
 				if (item != null)
 				{
 					var layer = item.WpsLayers.FirstOrDefault();
@@ -81,7 +81,7 @@ namespace Quadavex.LiveArc.DataAccess
 					}
 				}
 
-				item = repository.Query().FirstOrDefault(x => x.WpsName == "1/8LF-2ST-GS-035(DRAG)" && x.ParentId == 0 && string.IsNullOrEmpty(x.AuthorizedBy));
+				item = repository.Query().FirstOrDefault(x => x.WpsName == "1/8Lap-2F(D)-GMAWS-1" && x.ParentId == 0 && string.IsNullOrEmpty(x.AuthorizedBy));
 				if (item != null)
 				{
 					var layer = item.WpsLayers.FirstOrDefault();
@@ -94,7 +94,7 @@ namespace Quadavex.LiveArc.DataAccess
 					}
 				}
 
-				item = repository.Query().FirstOrDefault(x => x.WpsName == "1/8LF-2ST-GS-035(PUSH)" && x.ParentId == 0 && string.IsNullOrEmpty(x.AuthorizedBy));
+				item = repository.Query().FirstOrDefault(x => x.WpsName == "1/8Lap-2F(P)-GMAWS-1" && x.ParentId == 0 && string.IsNullOrEmpty(x.AuthorizedBy));
 				if (item != null)
 				{
 					var layer = item.WpsLayers.FirstOrDefault();
@@ -110,7 +110,7 @@ namespace Quadavex.LiveArc.DataAccess
 					}
 				}
 
-				item = repository.Query().FirstOrDefault(x => x.WpsName == "1/8BS-1ST-GS-035(PUSH)" && x.ParentId == 0 && string.IsNullOrEmpty(x.AuthorizedBy));
+				item = repository.Query().FirstOrDefault(x => x.WpsName == "1/8Butt-1G(P)-GMAWS-1" && x.ParentId == 0 && string.IsNullOrEmpty(x.AuthorizedBy));
 				if (item != null)
 				{
 					var layer = item.WpsLayers.FirstOrDefault();
@@ -129,7 +129,7 @@ namespace Quadavex.LiveArc.DataAccess
 					}
 				}
 
-				item = repository.Query().FirstOrDefault(x => x.WpsName == "3/16TF-2ST-GS-035(DRAG)" && x.ParentId == 0 && string.IsNullOrEmpty(x.AuthorizedBy));
+				item = repository.Query().FirstOrDefault(x => x.WpsName == "3/16T-2F(D)-GMAWS-1" && x.ParentId == 0 && string.IsNullOrEmpty(x.AuthorizedBy));
 				if (item != null)
 				{
 					var layer = item.WpsLayers.FirstOrDefault();
@@ -142,7 +142,7 @@ namespace Quadavex.LiveArc.DataAccess
 					}
 				}
 
-				item = repository.Query().FirstOrDefault(x => x.WpsName == "3/16TF-2ST-GS-035(PUSH)" && x.ParentId == 0 && string.IsNullOrEmpty(x.AuthorizedBy));
+				item = repository.Query().FirstOrDefault(x => x.WpsName == "3/16T-2F(P)-GMAWS-1" && x.ParentId == 0 && string.IsNullOrEmpty(x.AuthorizedBy));
 				if (item != null)
 				{
 					var layer = item.WpsLayers.FirstOrDefault();
@@ -157,7 +157,7 @@ namespace Quadavex.LiveArc.DataAccess
 
 				// This name uses "G" rather than "GS". The match is exact, so the string must
 				// equal the stored name character for character.
-				item = repository.Query().FirstOrDefault(x => x.WpsName == "3/16LF-2ST-G-035(PUSH)" && x.ParentId == 0 && string.IsNullOrEmpty(x.AuthorizedBy));
+				item = repository.Query().FirstOrDefault(x => x.WpsName == "3/16Lap-2F(P)-GMAW-1" && x.ParentId == 0 && string.IsNullOrEmpty(x.AuthorizedBy));
 				if (item != null)
 				{
 					var layer = item.WpsLayers.FirstOrDefault();
@@ -172,7 +172,7 @@ namespace Quadavex.LiveArc.DataAccess
 					}
 				}
 
-				item = repository.Query().FirstOrDefault(x => x.WpsName == "3/16TF-2ST-G-045(PUSH)" && x.ParentId == 0 && string.IsNullOrEmpty(x.AuthorizedBy));
+				item = repository.Query().FirstOrDefault(x => x.WpsName == "3/16T-2F(P)-GMAW-1" && x.ParentId == 0 && string.IsNullOrEmpty(x.AuthorizedBy));
 				if (item != null)
 				{
 					var layer = item.WpsLayers.FirstOrDefault();
@@ -186,7 +186,7 @@ namespace Quadavex.LiveArc.DataAccess
 					}
 				}
 
-				item = repository.Query().FirstOrDefault(x => x.WpsName == "3/16TF-2ST-FG-052(DRAG)" && x.ParentId == 0 && string.IsNullOrEmpty(x.AuthorizedBy));
+				item = repository.Query().FirstOrDefault(x => x.WpsName == "3/16T-2F(D)-FCAWG-1" && x.ParentId == 0 && string.IsNullOrEmpty(x.AuthorizedBy));
 				if (item != null)
 				{
 					var layer = item.WpsLayers.FirstOrDefault();
@@ -201,7 +201,7 @@ namespace Quadavex.LiveArc.DataAccess
 					}
 				}
 
-				item = repository.Query().FirstOrDefault(x => x.WpsName == "3/16LF-2ST-FG-052(DRAG)" && x.ParentId == 0 && string.IsNullOrEmpty(x.AuthorizedBy));
+				item = repository.Query().FirstOrDefault(x => x.WpsName == "3/16Lap-2F(D)-FCAWG-1" && x.ParentId == 0 && string.IsNullOrEmpty(x.AuthorizedBy));
 				if (item != null)
 				{
 					var layer = item.WpsLayers.FirstOrDefault();
