@@ -13,8 +13,17 @@ namespace Quadavex.LiveArc.Mathematics
         /// </summary>
         private static readonly Dictionary<string, double> MillimetresPerLengthUnit = new Dictionary<string, double>
         {
-            { "mm", 1.0 },
-            { "inch", 25.4 }
+            { nameof(LengthUnit.mm), 1.0 },
+            { nameof(LengthUnit.inch), 25.4 }
+        };
+
+        /// <summary>
+        /// Millimetres per minute per unit, by the unit names the procedures store.
+        /// </summary>
+        private static readonly Dictionary<string, double> MillimetresPerMinutePerVelocityUnit = new Dictionary<string, double>
+        {
+            { nameof(LinearVelocityUnit.mmPerMin), 1.0 },
+            { nameof(LinearVelocityUnit.inchPerMin), 25.4 }
         };
 
         /// <summary>
@@ -38,5 +47,27 @@ namespace Quadavex.LiveArc.Mathematics
         {
             return value * MillimetresPerLengthUnit[fromUnit] / MillimetresPerLengthUnit[toUnit];
         }
+
+        /// <summary>
+        /// Converts a length ("mm", "inch") or a travel speed ("mmPerMin", "inchPerMin") to another
+        /// unit of the same kind.
+        /// </summary>
+        public static double ConvertToStandardUnits(double value, string fromUnit, string toUnit)
+        {
+            var perUnit = MillimetresPerLengthUnit.ContainsKey(toUnit) ? MillimetresPerLengthUnit : MillimetresPerMinutePerVelocityUnit;
+            return value * perUnit[fromUnit] / perUnit[toUnit];
+        }
+    }
+
+    public enum LengthUnit
+    {
+        mm,
+        inch
+    }
+
+    public enum LinearVelocityUnit
+    {
+        mmPerMin,
+        inchPerMin
     }
 }

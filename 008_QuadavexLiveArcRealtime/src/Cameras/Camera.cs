@@ -1231,9 +1231,17 @@ namespace Quadavex.LiveArc.Realtime.Cameras
 
                 // Any exception on the timer thread, including corrupted-state exceptions allowed
                 // by the attribute above, shows a message box and then ends the whole process.
-                System.Windows.MessageBox.Show(sb.ToString(), "Unexpected System Error");
-                System.Environment.Exit(0);
+                ShowErrorAndExit(sb.ToString());
             }
+        }
+
+        /// <summary>
+        /// Kept out of the timer handler, so that the handler also runs where WPF is not installed.
+        /// </summary>
+        private static void ShowErrorAndExit(string message)
+        {
+            System.Windows.MessageBox.Show(message, "Unexpected System Error");
+            System.Environment.Exit(0);
         }
 
         /// <summary>

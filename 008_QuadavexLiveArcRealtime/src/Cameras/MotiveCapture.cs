@@ -36,10 +36,10 @@ namespace Quadavex.LiveArc.Realtime.Cameras
                 //Add the current mocap frame to the list of frames before starting a new one
                 if (split[0] == "frame")
                 {
+                    // The frame in progress is stored when the next "frame" line starts, and the
+                    // last one after the loop.
+                    if (found_first_frame) oldmocapframes.Add(currentMocapFrame);
                     found_first_frame = true;
-                    // The frame in progress is stored only when the next "frame" line starts, so
-                    // the first entry is always the empty frame 0 made above.
-                    oldmocapframes.Add(currentMocapFrame);
                     currentMocapFrame = new MocapFrame(Int32.Parse(split[1]));
                     // Bodies are read only when the timestamp is positive, so a frame with a zero
                     // or negative time stays empty and gets no markers either.
@@ -54,7 +54,7 @@ namespace Quadavex.LiveArc.Realtime.Cameras
                         {
                             RigidBody x = new RigidBody
                             {
-                                Index = Int32.Parse(split[1]),
+                                Index = i,
                                 Name = rigidBodyNames[Int32.Parse(split[i * 11 + 4])],
                                 Id = Int32.Parse(split[i *11 + 4]),
                                 Tracked = true,
@@ -93,6 +93,7 @@ namespace Quadavex.LiveArc.Realtime.Cameras
                 }
             }
 
+            if (found_first_frame) oldmocapframes.Add(currentMocapFrame);
             return oldmocapframes;
         }
     }

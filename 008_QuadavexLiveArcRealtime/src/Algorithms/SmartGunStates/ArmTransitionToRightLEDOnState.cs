@@ -2,7 +2,7 @@ using log4net;
 using Quadavex.LiveArc.Realtime.Cameras;
 using Quadavex.LiveArc.Realtime.Smartgun;
 using Quadavex.LiveArc.Realtime.Utilities;
-using Quadavex.LiveArc.Shared.Devices.CommunicationManager;
+using static Quadavex.LiveArc.Shared.Devices.CommunicationManager;
 
 namespace Quadavex.LiveArc.Realtime.Algorithms.SmartGunStates
 {

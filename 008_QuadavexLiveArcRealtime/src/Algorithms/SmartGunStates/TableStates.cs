@@ -1,6 +1,5 @@
 using System.Diagnostics;
 using Quadavex.LiveArc.Mathematics;
-using Quadavex.LiveArc.DevicesAPI;
 using Quadavex.LiveArc.Shared.Devices;
 using CommonEventData.EventData;
 using Quadavex.LiveArc.Realtime.Smartgun;

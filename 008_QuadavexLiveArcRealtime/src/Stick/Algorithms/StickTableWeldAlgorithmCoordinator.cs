@@ -14,6 +14,8 @@ namespace Quadavex.LiveArc.Realtime.Stick.Algorithms
     /// </summary>
     public class StickTableWeldAlgorithmCoordinator : StickAlgorithmCoordinator
     {
+        private const int MillisecondsInMinute = 60000;
+
         public StickTableWeldAlgorithmCoordinator(int frameIntervalVal)
             : base(frameIntervalVal)
         {

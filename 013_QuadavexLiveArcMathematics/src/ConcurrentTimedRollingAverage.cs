@@ -2,7 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 
-namespace SerialTestApplication.Utilities
+namespace Quadavex.LiveArc.Mathematics
 {
     /// <summary> 
     /// A class that represents a single data value
