@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.Linq;
 using Quadavex.LiveArc.DataAccess.Entities.Mig;
 using Quadavex.LiveArc.DataAccess.Repositories;
-using Quadavex.LiveArc.DataTransferObjects;
 using Quadavex.LiveArc.ServiceModels;
 using Quadavex.LiveArc.ServiceModels.Mapping;
 using ServiceStack.ServiceInterface;

@@ -23,6 +23,14 @@ namespace ServiceStack.ServiceInterface.ServiceModel
         public string Message { get; set; }
     }
 
+    /// <summary>
+    /// The reply of a request that failed with an exception or found no handler.
+    /// </summary>
+    public class ErrorResponse : IHasResponseStatus
+    {
+        public ResponseStatus ResponseStatus { get; set; }
+    }
+
     public interface IHasResponseStatus
     {
         ResponseStatus ResponseStatus { get; set; }

@@ -83,6 +83,7 @@ namespace Quadavex.LiveArc.DataAccess.Entities
         public virtual ICollection<RoleEntity> Roles { get; set; }
         public virtual ICollection<TestSetEntity> TestSets { get; set; }
         public virtual ICollection<StickTestSetEntity> StickTestSets { get; set; }
+        [Repositories.Include]
         public virtual UserStickPreferencesEntity UserStickPreferences { get; set; }
     }
 
