@@ -1,6 +1,8 @@
 using System.Linq;
 using System.Net.Http;
 using Quadavex.LiveArc.ServiceModels;
+using Quadavex.LiveArc.ServiceModels.Stick;
+using Quadavex.LiveArc.ServiceModels.Stick.Models;
 using Xunit;
 
 namespace Services.Tests
@@ -37,6 +39,10 @@ namespace Services.Tests
             Assert.Equal("ann", read.Username);
             Assert.Equal(3, read.UserStickPreferences.Pos1F);
             Assert.Equal(2, read.UserStickPreferences.Pos4G);
+            // Starting a test set leaves them as they are.
+            var stickWps = _host.Get<GetStickAssignmentSummariesResponse>(new GetStickAssignmentSummaries { IncludeHiddenAssignments = true }).StickAssignmentSummaries.First();
+            _host.Get<StickTestSetResponse>(new CreateAndGetStickTestSet { StickWpsId = stickWps.Id, UserId = user.Id });
+            Assert.Equal(3, _host.Get<UserResponse>(new GetUserById { Id = user.Id }).Users.Single().UserStickPreferences.Pos1F);
 
             Assert.True(_host.Post<DeleteUserResponse>(new DeleteUsers { UserIds = { user.Id } }).Success);
             Assert.DoesNotContain(_host.Get<UserResponse>(new GetUsers()).Users, u => u.Username == "ann");

@@ -29,8 +29,11 @@ namespace Quadavex.LiveArc.DataAccess.Entities
             StickTestSets = new List<StickTestSetEntity>();
             Roles = new List<RoleEntity>();
             ObjDates = new CreateUpdateDates();
-            // A new user always gets a preferences row whose position values all start at 1.
-            UserStickPreferences = new UserStickPreferencesEntity();
+            // A new user always gets a preferences row whose position values all start at 1. A user
+            // that Entity Framework reads (a proxy subclass) gets none here: its own row is lazy
+            // loaded, which happens only while the reference is null, and no second row is saved.
+            if (GetType() == typeof(UserEntity))
+                UserStickPreferences = new UserStickPreferencesEntity();
         }
        
         public int Id { get; set; }
@@ -83,7 +86,6 @@ namespace Quadavex.LiveArc.DataAccess.Entities
         public virtual ICollection<RoleEntity> Roles { get; set; }
         public virtual ICollection<TestSetEntity> TestSets { get; set; }
         public virtual ICollection<StickTestSetEntity> StickTestSets { get; set; }
-        [Repositories.Include]
         public virtual UserStickPreferencesEntity UserStickPreferences { get; set; }
     }
 
