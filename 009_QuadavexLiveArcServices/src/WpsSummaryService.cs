@@ -271,5 +271,58 @@ namespace Quadavex.LiveArc.Services
             return response;
         }
 
+        /// <summary>
+        /// The summary of the procedure WpsId.
+        /// </summary>
+        public WpsSummaryResponse Get(WpsSummary request)
+        {
+            var response = new WpsSummaryResponse();
+
+            try
+            {
+                var wps = new Repository<WpsEntity>().Query().First(w => w.Id == request.WpsId);
+                response.WpsSummaries.Add(WpsSummaryMapping.MapToWpsSummary(wps));
+                response.Success = true;
+            }
+            catch (Exception e)
+            {
+                response.Success = false;
+                response.ResponseStatus.Message = "Error Searching for Wps \n" + e.Message;
+                log.Error("Search: " + e.GetBaseException().Message);
+            }
+
+            return response;
+        }
+
+        /// <summary>
+        /// The user's summaries, as GetSummaries gives them, each with the user's test sets on the
+        /// procedure and its revisions.
+        /// </summary>
+        public WpsSummaryResponse Get(GetSummariesForReport request)
+        {
+            var response = GetSummariesLight(new GetSummaries { UserId = request.UserId });
+
+            try
+            {
+                var testSets = new Repository<TestSetEntity>().Query().Where(ts => ts.User.Id == request.UserId).ToList();
+
+                foreach (var summary in response.WpsSummaries)
+                {
+                    summary.TestSets = testSets.Where(ts => ts.Wps.Id == summary.WpsId || ts.Wps.ParentId == summary.WpsId)
+                                               .OrderBy(ts => ts.TestDate)
+                                               .Select(ts => ts.MapToTestSet())
+                                               .ToList();
+                }
+            }
+            catch (Exception e)
+            {
+                response.Success = false;
+                response.ResponseStatus.Message = "Error getting report summaries \n" + e.Message;
+                log.Error("Report: " + e.GetBaseException().Message);
+            }
+
+            return response;
+        }
+
     }
 }

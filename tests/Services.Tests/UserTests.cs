@@ -50,6 +50,28 @@ namespace Services.Tests
         }
 
         [DatabaseFact]
+        public void UsersLogInAndAnInstructorResetsAStudentsPassword()
+        {
+            Register(_host, "fay", "hash-fay");
+            Register(_host, "ivy", "hash-ivy", 200);
+            var login = _host.Send<LoginResponse>(HttpMethod.Get, "Login/UserLogin/hash-fay?Username=fay", null);
+            Assert.True(login.Success);
+            Assert.Equal("fay", login.User.Username);
+            var wrong = _host.Get<LoginResponse>(new Login { Username = "fay", PasswordHash = "hash-ivy" });
+            Assert.False(wrong.Success);
+            Assert.Equal("Invalid user name or password.", wrong.ResponseStatus.Message);
+
+            Assert.Equal("fay", _host.Send<LoginResponse>(HttpMethod.Get, "InstructorLoginAsStudent/fay", null).User.Username);
+            Assert.False(_host.Send<LoginResponse>(HttpMethod.Get, "InstructorLoginAsStudent/ivy", null).Success);
+
+            Assert.False(_host.Post<ResetPasswordResponse>(new ResetPassword { InstructorUsername = "fay", InstructorPasswordHash = "hash-fay", StudentUsername = "fay", StudentNewPasswordHash = "x" }).Success);
+            Assert.False(_host.Post<ResetPasswordResponse>(new ResetPassword { InstructorUsername = "ivy", InstructorPasswordHash = "wrong", StudentUsername = "fay", StudentNewPasswordHash = "x" }).Success);
+            Assert.True(_host.Post<ResetPasswordResponse>(new ResetPassword { InstructorUsername = "ivy", InstructorPasswordHash = "hash-ivy", StudentUsername = "fay", StudentNewPasswordHash = "hash-fay-2" }).Success);
+            Assert.False(_host.Get<LoginResponse>(new Login { Username = "fay", PasswordHash = "hash-fay" }).Success);
+            Assert.True(_host.Get<LoginResponse>(new Login { Username = "fay", PasswordHash = "hash-fay-2" }).Success);
+        }
+
+        [DatabaseFact]
         public void AProfileChangesOnlyWithTheCurrentPasswordUnlessAnInstructorChangesIt()
         {
             var user = Register(_host, "ben", "hash-ben");
@@ -63,6 +85,7 @@ namespace Services.Tests
             Assert.True(changed.Success);
             Assert.Equal("Benjamin", changed.User.FirstName);
             Assert.Equal(new[] { 100 }, changed.User.Roles);
+            Assert.True(_host.Get<LoginResponse>(new Login { Username = "ben", PasswordHash = "hash-new" }).Success);
 
             Assert.True(_host.Post<UpdateProfileMessagesResponse>(new UpdateProfileMessage { UserId = user.Id, HasSeenSmartGunMessage = true, HasSeenSmartStingerNavMessage = true }).Success);
             var read = _host.Get<UserResponse>(new GetUserById { Id = user.Id }).Users.Single();
