@@ -10,14 +10,12 @@ namespace Realtime.Tests
         [Fact]
         public void StreamerAveragesTheGunsVoltsAndAmpsOverItsWindow()
         {
-            RouterBox.Reset();
-            RouterBox.SmartGun.ArcVoltage = 20;
-            RouterBox.SmartGun.ArcCurrent = 150;
-            var streamer = new ArcCharacteristicsStreamer { DeviceArcCharacteristicsStreamer = CommunicationManager.SmartGunManager };
-            CommunicationManager.Instance.Connect();
+            WeldRig.Connect();
             try
             {
-                Helpers.Until(() => CommunicationManager.SmartGunManager.IsConnected, "gun connected");
+                RouterBox.SmartGun.ArcVoltage = 20;
+                RouterBox.SmartGun.ArcCurrent = 150;
+                var streamer = new ArcCharacteristicsStreamer { DeviceArcCharacteristicsStreamer = CommunicationManager.SmartGunManager };
                 streamer.Initialize();
                 streamer.Start();
                 Helpers.Until(() => streamer.IsPrimed && streamer.VoltsAverage == 20 && streamer.AmpsAverage == 150, "averages");

@@ -318,10 +318,9 @@ namespace Quadavex.LiveArc.Realtime.Algorithms
             // Make sure to remove and add the handler in
             // Stop() here as handling in 
             // Abort()
-            CompositionTarget.Rendering -= CompositionTarget_Rendering;
             // Removing first keeps the handler attached only once, even if Start() runs twice
             // without Stop() or Abort().
-            CompositionTarget.Rendering += CompositionTarget_Rendering;
+            HookRendering(true);
         }
 
         public void RenormalizeElapsedTime()
@@ -339,7 +338,7 @@ namespace Quadavex.LiveArc.Realtime.Algorithms
 
             // Remove the handler
             Camera.Instance.Update -= new Camera.UpdateHandler(_camera_Update);
-            CompositionTarget.Rendering -= CompositionTarget_Rendering;
+            HookRendering(false);
 
             this.AlgorithmItems.Clear();
 
@@ -356,7 +355,7 @@ namespace Quadavex.LiveArc.Realtime.Algorithms
             
             // Remove the handler
             Camera.Instance.Update -= new Camera.UpdateHandler(_camera_Update);
-            CompositionTarget.Rendering -= CompositionTarget_Rendering;
+            HookRendering(false);
 
             Camera.Instance.Stop();
 
@@ -531,7 +530,7 @@ namespace Quadavex.LiveArc.Realtime.Algorithms
         /// </summary>
         public void HandleSmartgunLostTracking(bool isClampTracking)
         {
-            _screenRotationTimedRollingAverage.Add(Double.NaN, _elapsedTimeStamp);
+            _screenRotationTimedRollingAverage.Add(Double.NaN, _elapsedTimeTotal);
             _workAngleTimedRollingAverage.Add(Double.NaN, _elapsedTimeTotal);
             _travelAngleTimedRollingAverage.Add(Double.NaN, _elapsedTimeTotal);
             _ctwdTimedRollingAverage.Add(Double.NaN, _elapsedTimeTotal);
@@ -898,6 +897,31 @@ namespace Quadavex.LiveArc.Realtime.Algorithms
                 Update(mocapFrameList[i]);
             }
         }
+        /// <summary>
+        /// Attaches the render handler, or only detaches it. Where WPF is not installed there is no
+        /// render tick to attach to: the host then reads PopulateAlgorithmItem itself.
+        /// </summary>
+        private void HookRendering(bool isAttached)
+        {
+            try
+            {
+                AttachRenderingHandler(isAttached);
+            }
+            catch (System.IO.FileNotFoundException)
+            {
+            }
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void AttachRenderingHandler(bool isAttached)
+        {
+            CompositionTarget.Rendering -= CompositionTarget_Rendering;
+            if (isAttached)
+            {
+                CompositionTarget.Rendering += CompositionTarget_Rendering;
+            }
+        }
+
         /// <summary>
         /// Runs once per WPF render pass, so items are made at display rate, not camera rate.
         /// </summary>

@@ -357,8 +357,7 @@ namespace Quadavex.LiveArc.Realtime.Stick.Algorithms
 
             // Removing the handler before adding it keeps a single Rendering subscription if Start
             // is called twice.
-            CompositionTarget.Rendering -= CompositionTarget_Rendering;
-            CompositionTarget.Rendering += CompositionTarget_Rendering;
+            HookRendering(true);
         }
 
         public void RenormalizeElapsedTime()
@@ -375,7 +374,7 @@ namespace Quadavex.LiveArc.Realtime.Stick.Algorithms
             log.Debug("Begin AlgorithmCoordinator.Abort()");
 
             Camera.Instance.Update -= _camera_Update;
-            CompositionTarget.Rendering -= CompositionTarget_Rendering;
+            HookRendering(false);
 
             this.StickAlgorithmItems.Clear();
 
@@ -393,7 +392,7 @@ namespace Quadavex.LiveArc.Realtime.Stick.Algorithms
             log.Debug("Begin AlgorithmCoordinator.Stop()");
 
             Camera.Instance.Update -= _camera_Update;
-            CompositionTarget.Rendering -= CompositionTarget_Rendering;
+            HookRendering(false);
 
             Camera.Instance.Stop();
 
@@ -636,7 +635,7 @@ namespace Quadavex.LiveArc.Realtime.Stick.Algorithms
         /// </summary>
         public void HandleSmartgunLostTracking(bool isClampTracking)
         {
-            this._screenRotationTimedRollingAverage.Add(Double.NaN, _elapsedTimeStamp);
+            this._screenRotationTimedRollingAverage.Add(Double.NaN, _elapsedTimeTotal);
 
             _workAngleTimedRollingAverage.Add(Double.NaN, _elapsedTimeTotal);
             _travelAngleTimedRollingAverage.Add(Double.NaN, _elapsedTimeTotal);
@@ -954,6 +953,31 @@ namespace Quadavex.LiveArc.Realtime.Stick.Algorithms
                 this.DistanceTraveledDebug = "-";
 
                 Update(mocapFrameList[i]);
+            }
+        }
+
+        /// <summary>
+        /// Attaches the render handler, or only detaches it. Where WPF is not installed there is no
+        /// render tick to attach to: the host then reads PopulateAlgorithmItem itself.
+        /// </summary>
+        private void HookRendering(bool isAttached)
+        {
+            try
+            {
+                AttachRenderingHandler(isAttached);
+            }
+            catch (System.IO.FileNotFoundException)
+            {
+            }
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void AttachRenderingHandler(bool isAttached)
+        {
+            CompositionTarget.Rendering -= CompositionTarget_Rendering;
+            if (isAttached)
+            {
+                CompositionTarget.Rendering += CompositionTarget_Rendering;
             }
         }
 

@@ -137,19 +137,18 @@ namespace Quadavex.LiveArc.Realtime.Stick.Algorithms
 
         /// <summary>
         /// Returns the first tracked stinger side, checked in the fixed order 1, 2, 3, 4, or -1
-        /// when none is tracked. A non-empty list must hold at least five entries, or the indexing
-        /// throws.
+        /// when none is tracked.
         /// </summary>
         private int GetActiveRigidBodyIndex(MocapFrame frame)
         {
             var index = -1;
-            if (frame.RigidBodyList.Count > 0 && frame.RigidBodyList[1].Tracked)
+            if (frame.RigidBodyList.Count > 1 && frame.RigidBodyList[1].Tracked)
                 return 1;
-            if (frame.RigidBodyList.Count > 0 && frame.RigidBodyList[2].Tracked)
+            if (frame.RigidBodyList.Count > 2 && frame.RigidBodyList[2].Tracked)
                 return 2;
-            if (frame.RigidBodyList.Count > 0 && frame.RigidBodyList[3].Tracked)
+            if (frame.RigidBodyList.Count > 3 && frame.RigidBodyList[3].Tracked)
                 return 3;
-            if (frame.RigidBodyList.Count > 0 && frame.RigidBodyList[4].Tracked)
+            if (frame.RigidBodyList.Count > 4 && frame.RigidBodyList[4].Tracked)
                 return 4;
             return index;
         }
