@@ -315,7 +315,7 @@ namespace Quadavex.LiveArc.Update
 
         SmartGunCommunicationsLibrary.ConnectionStatus += delegate(SmartGunCommunicationsLibrary.SmartGunCommunicationsLibraryStatus_t status)
         {
-          if (status != SmartGunCommunicationsLibrary.SmartGunCommunicationsLibraryStatus_t.SCLSTATUS_OK)
+          if (status != SmartGunCommunicationsLibrary.SmartGunCommunicationsLibraryStatus_t.SGCL_STATUS_OK)
           {
             error = true;
           }

@@ -739,7 +739,7 @@ namespace Quadavex.LiveArc.Update
             {
                 // Only failures are reported. A success status leaves any earlier text in
                 // assertInfo unchanged.
-                if (status != SmartGunCommunicationsLibraryStatus_t.SMART_GUN_COMMUNICATIONS_LIBRARY_STATUS_SUCCESS)
+                if (status != SmartGunCommunicationsLibraryStatus_t.SGCL_STATUS_OK)
                 {
                     assertInfo = "Connection Failure!!! Status = " + status.ToString();
                 }
@@ -907,7 +907,7 @@ namespace Quadavex.LiveArc.Update
         public void StartTest()
         {
             SmartGunCommunicationsLibraryStatus_t status = SmartGunCommunicationsLibrary.Connect();
-            if (status != SmartGunCommunicationsLibraryStatus_t.SMART_GUN_COMMUNICATIONS_LIBRARY_STATUS_SUCCESS)
+            if (status != SmartGunCommunicationsLibraryStatus_t.SGCL_STATUS_OK)
             {
                 assertInfo = "Connect Failure!!! Status = " + status.ToString();
             }
@@ -932,7 +932,7 @@ namespace Quadavex.LiveArc.Update
                 StopSmartGuide();
             }
             SmartGunCommunicationsLibraryStatus_t status = SmartGunCommunicationsLibrary.Disconnect();
-            if (status != SmartGunCommunicationsLibraryStatus_t.SMART_GUN_COMMUNICATIONS_LIBRARY_STATUS_SUCCESS)
+            if (status != SmartGunCommunicationsLibraryStatus_t.SGCL_STATUS_OK)
             {
                 // Appended rather than replaced, so a connect failure message stays visible in
                 // front of it.

@@ -29,8 +29,8 @@ namespace Quadavex.LiveArc.Update.States
 
         public override void Enter()
         {
-            double installedBuildVersion = double.Parse(FileVersionInfo.GetVersionInfo(_stateManager.LiveArcExecutable).ProductVersion.Replace(".", string.Empty).Replace("*", string.Empty));
-            double updateBuildVersion = double.Parse(FileVersionInfo.GetVersionInfo(AppDomain.CurrentDomain.BaseDirectory + @"Quadavex.LiveArc\Quadavex.LiveArc.UI.exe").ProductVersion.Replace(".", string.Empty).Replace("*", string.Empty));
+            Version installedBuildVersion = BuildVersion(_stateManager.LiveArcExecutable);
+            Version updateBuildVersion = BuildVersion(AppDomain.CurrentDomain.BaseDirectory + @"Quadavex.LiveArc\Quadavex.LiveArc.UI.exe");
 
             _log.Debug("Existing build version is: " + installedBuildVersion);
             _log.Debug("New build version is: " + updateBuildVersion);
@@ -69,6 +69,15 @@ namespace Quadavex.LiveArc.Update.States
         }
 
         #endregion
+
+        /// <summary>
+        /// The product version of an executable, compared part by part (3.10 is newer than 3.9).
+        /// </summary>
+        private static Version BuildVersion(string executable)
+        {
+            FileVersionInfo info = FileVersionInfo.GetVersionInfo(executable);
+            return new Version(info.ProductMajorPart, info.ProductMinorPart, info.ProductBuildPart, info.ProductPrivatePart);
+        }
 
 
 

@@ -61,13 +61,15 @@ namespace Quadavex.LiveArc.Update.States
             else if (numUpdateParameters > 4)
             {
                 _log.Debug("More than 4 parameters were found in the parameters.txt file.  This is an error!");
-                MessageBox.Show(ResourceManager.GetString("UpdateFailedText") + Environment.NewLine + "Error Detail: " + Environment.NewLine + "Update parameters was > 3");
+                MessageBox.Show(ResourceManager.GetString("UpdateFailedText") + Environment.NewLine + "Error Detail: " + Environment.NewLine + "Update parameters was > 4");
                 Application.Current.Shutdown();
                 return;
             }
             
             //Capture the Data Received...
             _stateManager.LiveArcPath = parameters.First();
+            // The update goes into the installed LiveArc, which is also where it restarts from.
+            _stateManager.InstallDirectory = _stateManager.LiveArcPath;
             parameters.RemoveAt(0);
             _stateManager.LiveArcExecutable = parameters.First();
             parameters.RemoveAt(0);
@@ -80,7 +82,8 @@ namespace Quadavex.LiveArc.Update.States
                 _stateManager.AppDataPath = parameters.First();
                 parameters.RemoveAt(0);
 
-                _stateManager.PreviousVersion = parameters.First();
+                // A list of three holds no previous version.
+                _stateManager.PreviousVersion = parameters.FirstOrDefault();
 
                 _log.Debug("AppDataPath is: " + _stateManager.AppDataPath);
             }

@@ -11,8 +11,8 @@ namespace Quadavex.LiveArc.Update.States
 
     /// <summary>
     /// Flashes the router box firmware from the bundled hex file. It moves on only after
-    /// UpdateCompleted, once the router box is connected again. Test mode fakes the upgrade with a
-    /// 5 s delay.
+    /// ProgrammingComplete, once the router box is connected again. Test mode fakes the upgrade
+    /// with a 5 s delay.
     /// </summary>
     public class UpgradeRouterBoxToLatestVersionState : State<MainWindowViewModel>
     {
@@ -114,7 +114,7 @@ namespace Quadavex.LiveArc.Update.States
         {
             Application.Current.Dispatcher.Invoke(new Action(() =>
             {
-                if (status == FirmwareManager.FirmwareUpgradeStatus.Complete)
+                if (status == FirmwareManager.FirmwareUpgradeStatus.ProgrammingCompleteJumpingToApplication)
                 {
                     _log.Debug("Router box programming complete.");
                     System.Diagnostics.Debug.WriteLine("PROGRAMMING COMPLETE JUMPING TO APP");
@@ -122,12 +122,12 @@ namespace Quadavex.LiveArc.Update.States
                     Devices.CommunicationManager.SmartStingerManager.RouterBoxConnected -= SmartStingerManager_RouterBoxConnected;
                 }
 
-                if (status == FirmwareManager.FirmwareUpgradeStatus.SwitchingToBootLoader)
+                if (status == FirmwareManager.FirmwareUpgradeStatus.ProgrammingStartJumpingToBootloader)
                 {
                     _log.Debug("Start programming... jumping to bootloader");
                 }
 
-                if (status == FirmwareManager.FirmwareUpgradeStatus.Resetting)
+                if (status == FirmwareManager.FirmwareUpgradeStatus.ResettingDevice)
                 {
                     _log.Debug("Resetting router box.");
                 }
@@ -137,12 +137,12 @@ namespace Quadavex.LiveArc.Update.States
                     _log.Debug("Router box reset complete - " + info);
                 }
 
-                if (status == FirmwareManager.FirmwareUpgradeStatus.ResetFailed)
+                if (status == FirmwareManager.FirmwareUpgradeStatus.PostUpgradeResetFailed)
                 {
                     _log.Debug("Router box post upgrade reset failed");
                 }
 
-                if (status == FirmwareManager.FirmwareUpgradeStatus.UpdateCompleted)
+                if (status == FirmwareManager.FirmwareUpgradeStatus.ProgrammingComplete)
                 {
                     _log.Debug("Router box upgrade complete.");
                     Devices.CommunicationManager.SmartStingerManager.RouterBoxDisconnected -= SmartStingerManager_RouterBoxDisconnected;

@@ -64,7 +64,7 @@ namespace Quadavex.LiveArc.Update.States
             }
 
             // Taken here and not in the constructor, so that in test mode this field stays null.
-            _activeFirmwareManager = CommunicationManager.SmartGunManager.FirmwareManager;
+            _activeFirmwareManager = Devices.CommunicationManager.SmartGunManager.FirmwareManager;
             // BaseDirectory ends with a separator, so the relative hex path is appended directly.
             string hexPath = AppDomain.CurrentDomain.BaseDirectory + "DevicesAPI\\HexFiles\\SmartGun_SmartGun.hex";
             UpgradeFirmware(hexPath);
@@ -78,7 +78,7 @@ namespace Quadavex.LiveArc.Update.States
             {
                 if (_disconnectCommunicationManagerOnExit)
                 {
-                    CommunicationManager.Disconnect();
+                    Devices.CommunicationManager.Disconnect();
                 }
 
                 return;
@@ -86,10 +86,10 @@ namespace Quadavex.LiveArc.Update.States
 
             // Removing a handler that is not subscribed does nothing, so every handler is removed
             // whatever point the upgrade reached.
-            CommunicationManager.SmartGunManager.Connected   -= Smartgun_Connected;
+            Devices.CommunicationManager.SmartGunManager.Connected   -= Smartgun_Connected;
             _activeFirmwareManager.UpgradeStatus             -= _activeFirmwareManager_UpgradeStatus;
-            CommunicationManager.SmartGunManager.Disconnected-= SmartGunManager_Disconnected;
-            CommunicationManager.SmartGunManager.Connected   -= SmartGunManager_ConnectedAfterUpdate;
+            Devices.CommunicationManager.SmartGunManager.Disconnected-= SmartGunManager_Disconnected;
+            Devices.CommunicationManager.SmartGunManager.Connected   -= SmartGunManager_ConnectedAfterUpdate;
             _stateManager.IsFirmwareUpgradeStatusVisible = false;
         }
 
@@ -106,8 +106,8 @@ namespace Quadavex.LiveArc.Update.States
            
             // Handlers are hooked before the upgrade starts so that no early status events are
             // lost.
-            CommunicationManager.SmartGunManager.Disconnected   += SmartGunManager_Disconnected;
-            CommunicationManager.SmartGunManager.Connected      += Smartgun_Connected;
+            Devices.CommunicationManager.SmartGunManager.Disconnected   += SmartGunManager_Disconnected;
+            Devices.CommunicationManager.SmartGunManager.Connected      += Smartgun_Connected;
             _activeFirmwareManager.UpgradeStatus                += _activeFirmwareManager_UpgradeStatus;
             file = new StreamReader(hexPath);
             await Task.Delay(5000);
@@ -140,55 +140,55 @@ namespace Quadavex.LiveArc.Update.States
 
             Application.Current.Dispatcher.Invoke(() =>
             {
-                if (status == FirmwareManager.FirmwareUpgradeStatus.Complete)
+                if (status == FirmwareManager.FirmwareUpgradeStatus.ProgrammingCompleteJumpingToApplication)
                 {
                     _log.Debug("Smartgun programming complete.");
-                    // On Complete only the connect and disconnect loggers are dropped; status
-                    // events keep coming until SmartGunUpgradeSuccess.
-                    CommunicationManager.SmartGunManager.Disconnected -= SmartGunManager_Disconnected;
-                    CommunicationManager.SmartGunManager.Connected -= Smartgun_Connected;
+                    // On ProgrammingCompleteJumpingToApplication only the connect and disconnect
+                    // loggers are dropped; status events keep coming until ProgrammingComplete.
+                    Devices.CommunicationManager.SmartGunManager.Disconnected -= SmartGunManager_Disconnected;
+                    Devices.CommunicationManager.SmartGunManager.Connected -= Smartgun_Connected;
                 }
 
-                if (status == FirmwareManager.FirmwareUpgradeStatus.UpgradingSmartGun)
+                if (status == FirmwareManager.FirmwareUpgradeStatus.ProgrammingStartJumpingToBootloader)
                 {
                     _log.Debug("Start programming... jumping to bootloader");
                 }
 
-                if (status == FirmwareManager.FirmwareUpgradeStatus.SmartGunPostUpgradeReset)
+                if (status == FirmwareManager.FirmwareUpgradeStatus.ResettingDevice)
                 {
                     _log.Debug("Resetting SmartGun.");
                 }
 
-                if (status == FirmwareManager.FirmwareUpgradeStatus.SmartGunPostUpgradeResetSuccess)
+                if (status == FirmwareManager.FirmwareUpgradeStatus.ResetComplete)
                 {
                     _log.Debug("SmartGun reset complete - " + info);
                 }
 
-                if (status == FirmwareManager.FirmwareUpgradeStatus.SmartGunPostUpgradeResetFailed)
+                if (status == FirmwareManager.FirmwareUpgradeStatus.PostUpgradeResetFailed)
                 {
                     _log.Debug("SmartGun post upgrade reset failed");
                 }
 
-                if (status == FirmwareManager.FirmwareUpgradeStatus.SmartGunUpgradeSuccess)
+                if (status == FirmwareManager.FirmwareUpgradeStatus.ProgrammingComplete)
                 {
                     _log.Debug("SmartGun upgrade complete.");
-                    CommunicationManager.SmartGunManager.Disconnected -= SmartGunManager_Disconnected;
-                    CommunicationManager.SmartGunManager.Connected -= Smartgun_Connected;
+                    Devices.CommunicationManager.SmartGunManager.Disconnected -= SmartGunManager_Disconnected;
+                    Devices.CommunicationManager.SmartGunManager.Connected -= Smartgun_Connected;
                     _activeFirmwareManager.UpgradeStatus -= _activeFirmwareManager_UpgradeStatus;
 
                     // If the gun has already reconnected, move on at once; otherwise wait for its
                     // next Connected event.
-                    if (CommunicationManager.SmartGunManager.IsConnected)
+                    if (Devices.CommunicationManager.SmartGunManager.IsConnected)
                     {
                         _stateManager.StateMachine.SetState(_nextState);
                     }
                     else
                     {
-                        CommunicationManager.SmartGunManager.Connected += SmartGunManager_ConnectedAfterUpdate;
+                        Devices.CommunicationManager.SmartGunManager.Connected += SmartGunManager_ConnectedAfterUpdate;
                     }
                 }
 
-                // Every status is shown and logged, e.g. "SmartGunPostUpgradeResetSuccess - info
+                // Every status is shown and logged, e.g. "ResetComplete - info
                 // text"; the suffix is left off when info is blank.
                 string message = status.ToString();
 

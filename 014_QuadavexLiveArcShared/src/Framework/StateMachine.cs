@@ -16,7 +16,7 @@ namespace Quadavex.LiveArc.Shared.Framework
             _owner = owner;
         }
 
-        public void SetState(State<T> newState)
+        public virtual void SetState(State<T> newState)
         {
             if (CurrentState != null)
             {
