@@ -1,3 +1,5 @@
+using System.Threading;
+using System.Threading.Tasks;
 using Caliburn.Micro;
 using ConnectionStatusManager;
 
@@ -97,9 +99,9 @@ namespace SerialTestApplication.ViewModels
     /// between the two still reaches the view; in the other order such a change would be lost until
     /// the next one.
     /// </summary>
-    protected override void OnActivate()
+    protected override async Task OnActivateAsync(CancellationToken cancellationToken)
     {
-      base.OnActivate();
+      await base.OnActivateAsync(cancellationToken);
 
       HookEvents();
       // Each activation reloads all four strings from the current board state, because changes
@@ -111,9 +113,9 @@ namespace SerialTestApplication.ViewModels
     /// Handlers are removed on deactivation so a hidden tab stops receiving updates and the shared
     /// communications object does not keep calling this instance.
     /// </summary>
-    protected override void OnDeactivate(bool close)
+    protected override async Task OnDeactivateAsync(bool close, CancellationToken cancellationToken)
     {
-      base.OnDeactivate(close);
+      await base.OnDeactivateAsync(close, cancellationToken);
 
       UnHookEvents();
     }
@@ -129,49 +131,49 @@ namespace SerialTestApplication.ViewModels
     /// </summary>
     public void SimulateCloseScreenCover()
     {
-      Devices.CommunicationManager.NetworkCommunications.SetScreenCoverStatusToClosed(true);
+      Devices.CommunicationManager.Instance.NetworkCommunications.SetScreenCoverStatusToClosed(true);
     }
 
 
     public void SimulateOpenScreenCover()
     {
-      Devices.CommunicationManager.NetworkCommunications.SetScreenCoverStatusToClosed(false);
+      Devices.CommunicationManager.Instance.NetworkCommunications.SetScreenCoverStatusToClosed(false);
     }
 
 
     public void SimulatePowerButtonPressed()
     {
-      Devices.CommunicationManager.NetworkCommunications.SetPowerButtonPressedStatusToPressed(true);
+      Devices.CommunicationManager.Instance.NetworkCommunications.SetPowerButtonPressedStatusToPressed(true);
     }
 
 
     public void SimulatePowerButtonNotPressed()
     {
-      Devices.CommunicationManager.NetworkCommunications.SetPowerButtonPressedStatusToPressed(false);
+      Devices.CommunicationManager.Instance.NetworkCommunications.SetPowerButtonPressedStatusToPressed(false);
     }
 
 
     public void SimulateGroundCurrentDetected()
     {
-      Devices.CommunicationManager.NetworkCommunications.SetGroundCurrentDetectedStatusToDetected(true);
+      Devices.CommunicationManager.Instance.NetworkCommunications.SetGroundCurrentDetectedStatusToDetected(true);
     }
 
 
     public void SimulateGroundCurrentNotDetected()
     {
-      Devices.CommunicationManager.NetworkCommunications.SetGroundCurrentDetectedStatusToDetected(false);
+      Devices.CommunicationManager.Instance.NetworkCommunications.SetGroundCurrentDetectedStatusToDetected(false);
     }
 
 
     public void SimulateArmCurrentDetected()
     {
-      Devices.CommunicationManager.NetworkCommunications.SetArmCurrentDetectedStatusToDetected(true);
+      Devices.CommunicationManager.Instance.NetworkCommunications.SetArmCurrentDetectedStatusToDetected(true);
     }
 
 
     public void SimulateArmCurrentNotDetected()
     {
-      Devices.CommunicationManager.NetworkCommunications.SetArmCurrentDetectedStatusToDetected(false);
+      Devices.CommunicationManager.Instance.NetworkCommunications.SetArmCurrentDetectedStatusToDetected(false);
     }
 
     #endregion Event Handlers
@@ -183,20 +185,20 @@ namespace SerialTestApplication.ViewModels
     /// </summary>
     private void HookEvents()
     {
-      Devices.CommunicationManager.NetworkCommunications.ScreenCoverClosedStatusChanged += NetworkCommunications_ScreenCoverClosedStatusChanged;
-      Devices.CommunicationManager.NetworkCommunications.PowerButtonPressedStatusChanged += NetworkCommunications_PowerButtonPressedStatusChanged;
-      Devices.CommunicationManager.NetworkCommunications.GroundCurrentDetectedStatusChanged += NetworkCommunications_GroundCurrentDetectedStatusChanged;
-      Devices.CommunicationManager.NetworkCommunications.ArmCurrentDetectedStatusChanged += NetworkCommunications_ArmCurrentDetectedStatusChanged;
+      Devices.CommunicationManager.Instance.NetworkCommunications.ScreenCoverClosedStatusChanged += NetworkCommunications_ScreenCoverClosedStatusChanged;
+      Devices.CommunicationManager.Instance.NetworkCommunications.PowerButtonPressedStatusChanged += NetworkCommunications_PowerButtonPressedStatusChanged;
+      Devices.CommunicationManager.Instance.NetworkCommunications.GroundCurrentDetectedStatusChanged += NetworkCommunications_GroundCurrentDetectedStatusChanged;
+      Devices.CommunicationManager.Instance.NetworkCommunications.ArmCurrentDetectedStatusChanged += NetworkCommunications_ArmCurrentDetectedStatusChanged;
     }
 
 
 
     private void UnHookEvents()
     {
-      Devices.CommunicationManager.NetworkCommunications.ScreenCoverClosedStatusChanged -= NetworkCommunications_ScreenCoverClosedStatusChanged;
-      Devices.CommunicationManager.NetworkCommunications.PowerButtonPressedStatusChanged -= NetworkCommunications_PowerButtonPressedStatusChanged;
-      Devices.CommunicationManager.NetworkCommunications.GroundCurrentDetectedStatusChanged -= NetworkCommunications_GroundCurrentDetectedStatusChanged;
-      Devices.CommunicationManager.NetworkCommunications.ArmCurrentDetectedStatusChanged -= NetworkCommunications_ArmCurrentDetectedStatusChanged;
+      Devices.CommunicationManager.Instance.NetworkCommunications.ScreenCoverClosedStatusChanged -= NetworkCommunications_ScreenCoverClosedStatusChanged;
+      Devices.CommunicationManager.Instance.NetworkCommunications.PowerButtonPressedStatusChanged -= NetworkCommunications_PowerButtonPressedStatusChanged;
+      Devices.CommunicationManager.Instance.NetworkCommunications.GroundCurrentDetectedStatusChanged -= NetworkCommunications_GroundCurrentDetectedStatusChanged;
+      Devices.CommunicationManager.Instance.NetworkCommunications.ArmCurrentDetectedStatusChanged -= NetworkCommunications_ArmCurrentDetectedStatusChanged;
     }
 
 
@@ -205,10 +207,10 @@ namespace SerialTestApplication.ViewModels
     {
       // These texts must match the ones set by the status handlers below, or the display will
       // change wording when the first event arrives.
-      ScreenCoveredStatus = Devices.CommunicationManager.NetworkCommunications.IsScreenCoverClosed ? "Screen Closed" : "Screen Open";
-      PowerButtonStatus = Devices.CommunicationManager.NetworkCommunications.IsPowerButtonPressed ? "Power Button Pressed" : "Power Button Not Pressed";
-      GroundCurrentStatus = Devices.CommunicationManager.NetworkCommunications.IsGroundCurrentDetected ? "Ground Current Detected" : "Ground Current Not Detected";
-      ArmCurrentStatus = Devices.CommunicationManager.NetworkCommunications.IsArmCurrentDetected ? "Arm Current Detected" : "Arm Current Not Detected";
+      ScreenCoveredStatus = Devices.CommunicationManager.Instance.NetworkCommunications.IsScreenCoverClosed ? "Screen Closed" : "Screen Open";
+      PowerButtonStatus = Devices.CommunicationManager.Instance.NetworkCommunications.IsPowerButtonPressed ? "Power Button Pressed" : "Power Button Not Pressed";
+      GroundCurrentStatus = Devices.CommunicationManager.Instance.NetworkCommunications.IsGroundCurrentDetected ? "Ground Current Detected" : "Ground Current Not Detected";
+      ArmCurrentStatus = Devices.CommunicationManager.Instance.NetworkCommunications.IsArmCurrentDetected ? "Arm Current Detected" : "Arm Current Not Detected";
     }
 
 

@@ -1,3 +1,5 @@
+using System.Threading;
+using System.Threading.Tasks;
 using System;
 using System.Linq;
 using Quadavex.LiveArc.DevicesAPI;
@@ -378,9 +380,9 @@ namespace SerialTestApplication.ViewModels
         /// Each activation resets the button to "Connect" and every unit to "Disconnected".
         /// OnViewLoaded then overwrites the button text once the first Connect has been tried.
         /// </summary>
-        protected override void OnActivate()
+        protected override async Task OnActivateAsync(CancellationToken cancellationToken)
         {
-            base.OnActivate();
+            await base.OnActivateAsync(cancellationToken);
             ConnectionActionText = _connectText;
             RouterBoxConnectionStatus = _disconnectedText;
             SmartGunConnectionStatus = _disconnectedText;
@@ -391,10 +393,10 @@ namespace SerialTestApplication.ViewModels
         /// <summary>
         /// Deactivating the shell always drops the device connection, whether or not it is closing.
         /// </summary>
-        protected override void OnDeactivate(bool close)
+        protected override async Task OnDeactivateAsync(bool close, CancellationToken cancellationToken)
         {
-            base.OnDeactivate(close);
-            Devices.CommunicationManager.Disconnect();
+            await base.OnDeactivateAsync(close, cancellationToken);
+            Devices.CommunicationManager.Instance.Disconnect();
         }
 
         /// <summary>
@@ -406,11 +408,11 @@ namespace SerialTestApplication.ViewModels
         protected override void OnViewLoaded(object view)
         {
             base.OnViewLoaded(view);
-            Devices.CommunicationManager.InitializeDevices();
+            Devices.CommunicationManager.Instance.InitializeDevices();
             HookEvents();
-            Devices.CommunicationManager.Connect();
-            IsConnected = Devices.CommunicationManager.NetworkCommunications.IsConnected;
-            ConnectionActionText = Devices.CommunicationManager.NetworkCommunications.IsConnected
+            Devices.CommunicationManager.Instance.Connect();
+            IsConnected = Devices.CommunicationManager.Instance.NetworkCommunications.IsConnected;
+            ConnectionActionText = Devices.CommunicationManager.Instance.NetworkCommunications.IsConnected
                 ? _disconnectText
                 : _connectText;
             // An empty name matches no case, so every menu button is reset to the unselected style
@@ -427,16 +429,16 @@ namespace SerialTestApplication.ViewModels
         public void ToggleConnection()
         {
             ClearError();
-            if (Devices.CommunicationManager.NetworkCommunications.IsConnected)
+            if (Devices.CommunicationManager.Instance.NetworkCommunications.IsConnected)
             {
-                Devices.CommunicationManager.Disconnect();
+                Devices.CommunicationManager.Instance.Disconnect();
             }
             else
             {
-                Devices.CommunicationManager.Connect();
-                IsConnected = Devices.CommunicationManager.NetworkCommunications.IsConnected;
+                Devices.CommunicationManager.Instance.Connect();
+                IsConnected = Devices.CommunicationManager.Instance.NetworkCommunications.IsConnected;
             }
-            ConnectionActionText = Devices.CommunicationManager.NetworkCommunications.IsConnected
+            ConnectionActionText = Devices.CommunicationManager.Instance.NetworkCommunications.IsConnected
                 ? _disconnectText
                 : _connectText;
         }
@@ -519,7 +521,7 @@ namespace SerialTestApplication.ViewModels
         /// </summary>
         private void HookEvents()
         {
-            Devices.CommunicationManager.OnError += OnError;
+            Devices.CommunicationManager.Instance.OnError += OnError;
             Devices.CommunicationManager.SmartGunManager.Connected += OnSmartGunConnected;
             Devices.CommunicationManager.SmartGunManager.Disconnected += OnSmartGunDisconnected;
             Devices.CommunicationManager.SmartStingerManager.RouterBoxConnected += OnRouterBoxConnected;
@@ -541,7 +543,7 @@ namespace SerialTestApplication.ViewModels
             {
                 Items.Add(screen);
             }
-            ActivateItem(screen);
+            ActivateItemAsync(screen);
         }
 
         private void ClearError()
@@ -570,7 +572,7 @@ namespace SerialTestApplication.ViewModels
 
             if (error == ErrorEnum.CommandTimeout || error == ErrorEnum.Cancelled)
             {
-                Devices.CommunicationManager.Disconnect();
+                Devices.CommunicationManager.Instance.Disconnect();
                 ConnectionActionText = _connectText;
                 RouterBoxConnectionStatus = _disconnectedText;
                 SmartGunConnectionStatus = _disconnectedText;
@@ -578,8 +580,8 @@ namespace SerialTestApplication.ViewModels
                 TIGConnectionStatus = _disconnectedText;
                 // Read back from NetworkCommunications rather than set to false, so the flag and
                 // button text follow what Disconnect actually left in place.
-                IsConnected = Devices.CommunicationManager.NetworkCommunications.IsConnected;
-                ConnectionActionText = Devices.CommunicationManager.NetworkCommunications.IsConnected
+                IsConnected = Devices.CommunicationManager.Instance.NetworkCommunications.IsConnected;
+                ConnectionActionText = Devices.CommunicationManager.Instance.NetworkCommunications.IsConnected
                     ? _disconnectText
                     : _connectText;
             }
@@ -598,7 +600,7 @@ namespace SerialTestApplication.ViewModels
 
             SmartGunConnectionStatus = _connectedText;
             IsSmartGunConnected = Devices.CommunicationManager.SmartGunManager.IsConnected;
-            ConnectionActionText = Devices.CommunicationManager.NetworkCommunications.IsConnected
+            ConnectionActionText = Devices.CommunicationManager.Instance.NetworkCommunications.IsConnected
                 ? _disconnectText
                 : _connectText;
         }

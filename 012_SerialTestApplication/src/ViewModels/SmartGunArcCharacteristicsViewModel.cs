@@ -1,3 +1,5 @@
+using System.Threading;
+using System.Threading.Tasks;
 using CommonEventData;
 using Quadavex.LiveArc.DevicesAPI.Utilities;
 using Caliburn.Micro;
@@ -576,9 +578,9 @@ namespace SerialTestApplication.ViewModels
         /// are loaded before the first state is set, because calibration states copy them as the
         /// values to restore.
         /// </summary>
-        protected override void OnActivate()
+        protected override async Task OnActivateAsync(CancellationToken cancellationToken)
         {
-            base.OnActivate();
+            await base.OnActivateAsync(cancellationToken);
 
             HookEvents();
 
@@ -602,9 +604,9 @@ namespace SerialTestApplication.ViewModels
         /// Unhooks and stops streaming so a hidden tab does not keep updating readings. Any
         /// calibration in progress is not restored here.
         /// </summary>
-        protected override void OnDeactivate(bool close)
+        protected override async Task OnDeactivateAsync(bool close, CancellationToken cancellationToken)
         {
-            base.OnDeactivate(close);
+            await base.OnDeactivateAsync(close, cancellationToken);
 
             UnhookEvents();
 

@@ -1,3 +1,5 @@
+using System.Threading;
+using System.Threading.Tasks;
 using System.Collections.Generic;
 using Caliburn.Micro;
 using CommonEventData.EventData;
@@ -156,9 +158,9 @@ namespace SerialTestApplication.ViewModels
             DisplayName = "SmartGun - Diagnostics";
         }
 
-        protected override void OnActivate()
+        protected override async Task OnActivateAsync(CancellationToken cancellationToken)
         {
-            base.OnActivate();
+            await base.OnActivateAsync(cancellationToken);
             // Resets the label on every activation, but _isWeldDisabled keeps its value, so after
             // a reactivation the label can disagree with the state the next toggle acts on.
             DisableWeldStatusText = "Disable Weld";
@@ -168,9 +170,9 @@ namespace SerialTestApplication.ViewModels
             SelectedLanguage = Languages_t.English;
         }
 
-        protected override void OnDeactivate(bool close)
+        protected override async Task OnDeactivateAsync(bool close, CancellationToken cancellationToken)
         {
-            base.OnDeactivate(close);
+            await base.OnDeactivateAsync(close, cancellationToken);
             UnhookEvents();
         }
 

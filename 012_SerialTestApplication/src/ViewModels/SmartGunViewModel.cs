@@ -1,3 +1,5 @@
+using System.Threading;
+using System.Threading.Tasks;
 using System.Collections.Generic;
 using System.Linq.Expressions;
 using Caliburn.Micro;
@@ -207,17 +209,17 @@ namespace SerialTestApplication.ViewModels
     /// Unlike the power board tab, nothing is read on activation; the readings stay empty or stale
     /// until the device sends an event or a trigger read is requested.
     /// </summary>
-    protected override void OnActivate()
+    protected override async Task OnActivateAsync(CancellationToken cancellationToken)
     {
-      base.OnActivate();
+      await base.OnActivateAsync(cancellationToken);
 
       HookEvents();
     }
 
 
-    protected override void OnDeactivate(bool close)
+    protected override async Task OnDeactivateAsync(bool close, CancellationToken cancellationToken)
     {
-      base.OnDeactivate(close);
+      await base.OnDeactivateAsync(close, cancellationToken);
 
       UnhookEvents();
     }

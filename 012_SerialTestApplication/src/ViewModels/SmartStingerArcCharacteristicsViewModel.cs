@@ -8,6 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Threading;
+using System.Threading.Tasks;
 
 namespace SerialTestApplication.ViewModels
 {
@@ -467,9 +468,9 @@ namespace SerialTestApplication.ViewModels
         private ConcurrentTimedRollingAverage _voltsRollingAverager;
         private ConcurrentTimedRollingAverage _ampsRollingAverager;
 
-        protected override void OnActivate()
+        protected override async Task OnActivateAsync(CancellationToken cancellationToken)
         {
-            base.OnActivate();
+            await base.OnActivateAsync(cancellationToken);
 
             // Arc start and stop events only report changes, so the initial status is taken from
             // the manager's current state.
@@ -478,16 +479,6 @@ namespace SerialTestApplication.ViewModels
             // Handlers are attached on activate and detached in OnDeactivate so a hidden tab
             // receives no device events. Each hook has a matching unhook.
             HookEvents();
-
-            HookArcCharacteristicsUpdateEvent();
-
-            // Query all the gain and offset params
-            ReadGainAndOffsetFromDevice();
-
-            Devices.CommunicationManager.SmartStingerManager.StartStreamingArcCharacteristicsData();
-            
-            HideAmpsCalibrationMessage();
-            HideVoltageCalibrationMessage();
 
             // Both averagers use a 500 ms interval, and each activation creates fresh averagers.
             _voltsRollingAverager = new ConcurrentTimedRollingAverage
@@ -499,6 +490,16 @@ namespace SerialTestApplication.ViewModels
                 Interval = 500
             };
 
+            HookArcCharacteristicsUpdateEvent();
+
+            // Query all the gain and offset params
+            ReadGainAndOffsetFromDevice();
+
+            Devices.CommunicationManager.SmartStingerManager.StartStreamingArcCharacteristicsData();
+            
+            HideAmpsCalibrationMessage();
+            HideVoltageCalibrationMessage();
+
             // Every activation starts in the view state, with no calibration step in progress.
             StateMachine.SetState(new ViewVoltsAndAmpsState());
         }
@@ -507,9 +508,9 @@ namespace SerialTestApplication.ViewModels
         /// Unhooking happens before streaming stops, so no handler runs against the view model once
         /// it is inactive.
         /// </summary>
-        protected override void OnDeactivate(bool close)
+        protected override async Task OnDeactivateAsync(bool close, CancellationToken cancellationToken)
         {
-            base.OnDeactivate(close);
+            await base.OnDeactivateAsync(close, cancellationToken);
 
             UnhookEvents();
             UnHookArcCharacteristicsUpdateEvent();

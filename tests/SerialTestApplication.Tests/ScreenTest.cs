@@ -1,0 +1,63 @@
+using System;
+using System.Diagnostics;
+using System.Threading;
+using Caliburn.Micro;
+using CommonEventData.EventData;
+using RouterNetwork;
+using Xunit;
+using Devices = Quadavex.LiveArc.Shared.Devices.CommunicationManager;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace SerialTestApplication.Tests
+{
+    /// <summary>
+    /// Connects the program's one device connection to a freshly reset simulated router box, as the
+    /// shell does when its view has loaded, and opens a screen as the shell's menu does (the screen
+    /// is activated; afterwards it is closed and the connection dropped).
+    /// </summary>
+    public abstract class ScreenTest : IDisposable
+    {
+        private Screen _screen;
+        protected SimulatedDevice Gun { get { return RouterBox.SmartGun; } }
+        protected SimulatedDevice Stinger { get { return RouterBox.SmartStinger; } }
+
+        protected ScreenTest()
+        {
+            RouterBox.Reset();
+            var gun = Devices.SmartGunManager;
+            Devices.Instance.Connect();
+            Until(() => gun.IsConnected && Devices.SmartStingerManager.IsRouterBoxConnected, "the devices to connect");
+        }
+
+        protected T Open<T>() where T : Screen, new()
+        {
+            var screen = new T();
+            _screen = screen;
+            ScreenExtensions.TryActivateAsync(screen).Wait();
+            return screen;
+        }
+
+        public void Dispose()
+        {
+            if (_screen != null)
+                ScreenExtensions.TryDeactivateAsync(_screen, true).Wait();
+            Devices.Instance.Disconnect();
+        }
+
+        protected static void Until(Func<bool> condition, string what, int timeout = 5000)
+        {
+            var clock = Stopwatch.StartNew();
+            while (!condition())
+            {
+                Assert.True(clock.ElapsedMilliseconds < timeout, "timed out waiting for " + what);
+                Thread.Sleep(10);
+            }
+        }
+
+        protected static T Last<T>(SimulatedDevice device, GenericEventIDs eventID) where T : class
+        {
+            return device.LastReceived<T>(eventID);
+        }
+    }
+}
