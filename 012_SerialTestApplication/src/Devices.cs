@@ -6,16 +6,15 @@ namespace SerialTestApplication
     public class Devices
     {
         /// <summary>
-        /// Created lazily on first access and then shared by every caller; the getter has no lock.
+        /// The program's one device connection (Quadavex.LiveArc.Shared.Devices.CommunicationManager),
+        /// shared by every caller.
         /// </summary>
         private static CommunicationManager _communicationManager;
         public static CommunicationManager CommunicationManager
         {
             get
             {
-                // Two threads reaching this at once could each build a manager, with one of them
-                // lost.
-                if (_communicationManager == null) { _communicationManager = new CommunicationManager(); }
+                if (_communicationManager == null) { _communicationManager = Quadavex.LiveArc.Shared.Devices.CommunicationManager.Instance; }
                 return _communicationManager;
             }
         }

@@ -3,7 +3,7 @@ using SerialTestApplication.ViewModels;
 using Xunit;
 using static CommonEventData.EventData.GenericEventIDs;
 using Calibration = CommonEventData.EventData.SmartgunArcCharacteristicsCalibrationNetworkEventData;
-using Devices = Quadavex.LiveArc.Shared.Devices.CommunicationManager;
+using SharedDevices = Quadavex.LiveArc.Shared.Devices.CommunicationManager;
 
 namespace SerialTestApplication.Tests
 {
@@ -12,7 +12,7 @@ namespace SerialTestApplication.Tests
         [Fact]
         public void GunVoltageCalibrationFitsTwoPointsAndAmpsCancelRestores()
         {
-            Devices.SmartGunManager.SetArcCharacteristicsCalibration(new Calibration
+            SharedDevices.SmartGunManager.SetArcCharacteristicsCalibration(new Calibration
                 { WeldVoltageCalibrationGain = 1.1f, WeldVoltageCalibrationOffset = 0.2f, WeldCurrentCalibrationGain = 0.9f, WeldCurrentCalibrationOffset = 3 });
             Gun.ArcVoltage = 9;
             Gun.ArcCurrent = 100;
@@ -44,7 +44,7 @@ namespace SerialTestApplication.Tests
         [Fact]
         public void StingerAmpsCalibrationFitsTwoPointsVoltageCancelRestoresAndItStreamsAndTriggers()
         {
-            Devices.SmartStingerManager.SetArcCharacteristicsCalibration(new Calibration
+            SharedDevices.SmartStingerManager.SetArcCharacteristicsCalibration(new Calibration
                 { WeldVoltageCalibrationGain = 1, WeldVoltageCalibrationOffset = 0.5f, WeldCurrentCalibrationGain = 1.2f, WeldCurrentCalibrationOffset = -2 });
             Stinger.ArcVoltage = 20;
             Stinger.ArcCurrent = 90;

@@ -5,7 +5,7 @@ using Caliburn.Micro;
 using CommonEventData.EventData;
 using RouterNetwork;
 using Xunit;
-using Devices = Quadavex.LiveArc.Shared.Devices.CommunicationManager;
+using SharedDevices = Quadavex.LiveArc.Shared.Devices.CommunicationManager;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -25,9 +25,9 @@ namespace SerialTestApplication.Tests
         protected ScreenTest()
         {
             RouterBox.Reset();
-            var gun = Devices.SmartGunManager;
-            Devices.Instance.Connect();
-            Until(() => gun.IsConnected && Devices.SmartStingerManager.IsRouterBoxConnected, "the devices to connect");
+            var gun = SharedDevices.SmartGunManager;
+            SharedDevices.Instance.Connect();
+            Until(() => gun.IsConnected && SharedDevices.SmartStingerManager.IsRouterBoxConnected, "the devices to connect");
         }
 
         protected T Open<T>() where T : Screen, new()
@@ -42,7 +42,7 @@ namespace SerialTestApplication.Tests
         {
             if (_screen != null)
                 ScreenExtensions.TryDeactivateAsync(_screen, true).Wait();
-            Devices.Instance.Disconnect();
+            SharedDevices.Instance.Disconnect();
         }
 
         protected static void Until(Func<bool> condition, string what, int timeout = 5000)

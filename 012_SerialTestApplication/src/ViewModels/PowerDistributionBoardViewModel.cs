@@ -131,49 +131,49 @@ namespace SerialTestApplication.ViewModels
     /// </summary>
     public void SimulateCloseScreenCover()
     {
-      Devices.CommunicationManager.Instance.NetworkCommunications.SetScreenCoverStatusToClosed(true);
+      Devices.CommunicationManager.NetworkCommunications.SetScreenCoverStatusToClosed(true);
     }
 
 
     public void SimulateOpenScreenCover()
     {
-      Devices.CommunicationManager.Instance.NetworkCommunications.SetScreenCoverStatusToClosed(false);
+      Devices.CommunicationManager.NetworkCommunications.SetScreenCoverStatusToClosed(false);
     }
 
 
     public void SimulatePowerButtonPressed()
     {
-      Devices.CommunicationManager.Instance.NetworkCommunications.SetPowerButtonPressedStatusToPressed(true);
+      Devices.CommunicationManager.NetworkCommunications.SetPowerButtonPressedStatusToPressed(true);
     }
 
 
     public void SimulatePowerButtonNotPressed()
     {
-      Devices.CommunicationManager.Instance.NetworkCommunications.SetPowerButtonPressedStatusToPressed(false);
+      Devices.CommunicationManager.NetworkCommunications.SetPowerButtonPressedStatusToPressed(false);
     }
 
 
     public void SimulateGroundCurrentDetected()
     {
-      Devices.CommunicationManager.Instance.NetworkCommunications.SetGroundCurrentDetectedStatusToDetected(true);
+      Devices.CommunicationManager.NetworkCommunications.SetGroundCurrentDetectedStatusToDetected(true);
     }
 
 
     public void SimulateGroundCurrentNotDetected()
     {
-      Devices.CommunicationManager.Instance.NetworkCommunications.SetGroundCurrentDetectedStatusToDetected(false);
+      Devices.CommunicationManager.NetworkCommunications.SetGroundCurrentDetectedStatusToDetected(false);
     }
 
 
     public void SimulateArmCurrentDetected()
     {
-      Devices.CommunicationManager.Instance.NetworkCommunications.SetArmCurrentDetectedStatusToDetected(true);
+      Devices.CommunicationManager.NetworkCommunications.SetArmCurrentDetectedStatusToDetected(true);
     }
 
 
     public void SimulateArmCurrentNotDetected()
     {
-      Devices.CommunicationManager.Instance.NetworkCommunications.SetArmCurrentDetectedStatusToDetected(false);
+      Devices.CommunicationManager.NetworkCommunications.SetArmCurrentDetectedStatusToDetected(false);
     }
 
     #endregion Event Handlers
@@ -185,20 +185,20 @@ namespace SerialTestApplication.ViewModels
     /// </summary>
     private void HookEvents()
     {
-      Devices.CommunicationManager.Instance.NetworkCommunications.ScreenCoverClosedStatusChanged += NetworkCommunications_ScreenCoverClosedStatusChanged;
-      Devices.CommunicationManager.Instance.NetworkCommunications.PowerButtonPressedStatusChanged += NetworkCommunications_PowerButtonPressedStatusChanged;
-      Devices.CommunicationManager.Instance.NetworkCommunications.GroundCurrentDetectedStatusChanged += NetworkCommunications_GroundCurrentDetectedStatusChanged;
-      Devices.CommunicationManager.Instance.NetworkCommunications.ArmCurrentDetectedStatusChanged += NetworkCommunications_ArmCurrentDetectedStatusChanged;
+      Devices.CommunicationManager.NetworkCommunications.ScreenCoverClosedStatusChanged += NetworkCommunications_ScreenCoverClosedStatusChanged;
+      Devices.CommunicationManager.NetworkCommunications.PowerButtonPressedStatusChanged += NetworkCommunications_PowerButtonPressedStatusChanged;
+      Devices.CommunicationManager.NetworkCommunications.GroundCurrentDetectedStatusChanged += NetworkCommunications_GroundCurrentDetectedStatusChanged;
+      Devices.CommunicationManager.NetworkCommunications.ArmCurrentDetectedStatusChanged += NetworkCommunications_ArmCurrentDetectedStatusChanged;
     }
 
 
 
     private void UnHookEvents()
     {
-      Devices.CommunicationManager.Instance.NetworkCommunications.ScreenCoverClosedStatusChanged -= NetworkCommunications_ScreenCoverClosedStatusChanged;
-      Devices.CommunicationManager.Instance.NetworkCommunications.PowerButtonPressedStatusChanged -= NetworkCommunications_PowerButtonPressedStatusChanged;
-      Devices.CommunicationManager.Instance.NetworkCommunications.GroundCurrentDetectedStatusChanged -= NetworkCommunications_GroundCurrentDetectedStatusChanged;
-      Devices.CommunicationManager.Instance.NetworkCommunications.ArmCurrentDetectedStatusChanged -= NetworkCommunications_ArmCurrentDetectedStatusChanged;
+      Devices.CommunicationManager.NetworkCommunications.ScreenCoverClosedStatusChanged -= NetworkCommunications_ScreenCoverClosedStatusChanged;
+      Devices.CommunicationManager.NetworkCommunications.PowerButtonPressedStatusChanged -= NetworkCommunications_PowerButtonPressedStatusChanged;
+      Devices.CommunicationManager.NetworkCommunications.GroundCurrentDetectedStatusChanged -= NetworkCommunications_GroundCurrentDetectedStatusChanged;
+      Devices.CommunicationManager.NetworkCommunications.ArmCurrentDetectedStatusChanged -= NetworkCommunications_ArmCurrentDetectedStatusChanged;
     }
 
 
@@ -207,10 +207,10 @@ namespace SerialTestApplication.ViewModels
     {
       // These texts must match the ones set by the status handlers below, or the display will
       // change wording when the first event arrives.
-      ScreenCoveredStatus = Devices.CommunicationManager.Instance.NetworkCommunications.IsScreenCoverClosed ? "Screen Closed" : "Screen Open";
-      PowerButtonStatus = Devices.CommunicationManager.Instance.NetworkCommunications.IsPowerButtonPressed ? "Power Button Pressed" : "Power Button Not Pressed";
-      GroundCurrentStatus = Devices.CommunicationManager.Instance.NetworkCommunications.IsGroundCurrentDetected ? "Ground Current Detected" : "Ground Current Not Detected";
-      ArmCurrentStatus = Devices.CommunicationManager.Instance.NetworkCommunications.IsArmCurrentDetected ? "Arm Current Detected" : "Arm Current Not Detected";
+      ScreenCoveredStatus = Devices.CommunicationManager.NetworkCommunications.IsScreenCoverClosed ? "Screen Closed" : "Screen Open";
+      PowerButtonStatus = Devices.CommunicationManager.NetworkCommunications.IsPowerButtonPressed ? "Power Button Pressed" : "Power Button Not Pressed";
+      GroundCurrentStatus = Devices.CommunicationManager.NetworkCommunications.IsGroundCurrentDetected ? "Ground Current Detected" : "Ground Current Not Detected";
+      ArmCurrentStatus = Devices.CommunicationManager.NetworkCommunications.IsArmCurrentDetected ? "Arm Current Detected" : "Arm Current Not Detected";
     }
 
 

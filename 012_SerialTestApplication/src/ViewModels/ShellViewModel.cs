@@ -396,7 +396,7 @@ namespace SerialTestApplication.ViewModels
         protected override async Task OnDeactivateAsync(bool close, CancellationToken cancellationToken)
         {
             await base.OnDeactivateAsync(close, cancellationToken);
-            Devices.CommunicationManager.Instance.Disconnect();
+            Devices.CommunicationManager.Disconnect();
         }
 
         /// <summary>
@@ -408,11 +408,11 @@ namespace SerialTestApplication.ViewModels
         protected override void OnViewLoaded(object view)
         {
             base.OnViewLoaded(view);
-            Devices.CommunicationManager.Instance.InitializeDevices();
+            Devices.CommunicationManager.InitializeDevices();
             HookEvents();
-            Devices.CommunicationManager.Instance.Connect();
-            IsConnected = Devices.CommunicationManager.Instance.NetworkCommunications.IsConnected;
-            ConnectionActionText = Devices.CommunicationManager.Instance.NetworkCommunications.IsConnected
+            Devices.CommunicationManager.Connect();
+            IsConnected = Devices.CommunicationManager.NetworkCommunications.IsConnected;
+            ConnectionActionText = Devices.CommunicationManager.NetworkCommunications.IsConnected
                 ? _disconnectText
                 : _connectText;
             // An empty name matches no case, so every menu button is reset to the unselected style
@@ -429,16 +429,16 @@ namespace SerialTestApplication.ViewModels
         public void ToggleConnection()
         {
             ClearError();
-            if (Devices.CommunicationManager.Instance.NetworkCommunications.IsConnected)
+            if (Devices.CommunicationManager.NetworkCommunications.IsConnected)
             {
-                Devices.CommunicationManager.Instance.Disconnect();
+                Devices.CommunicationManager.Disconnect();
             }
             else
             {
-                Devices.CommunicationManager.Instance.Connect();
-                IsConnected = Devices.CommunicationManager.Instance.NetworkCommunications.IsConnected;
+                Devices.CommunicationManager.Connect();
+                IsConnected = Devices.CommunicationManager.NetworkCommunications.IsConnected;
             }
-            ConnectionActionText = Devices.CommunicationManager.Instance.NetworkCommunications.IsConnected
+            ConnectionActionText = Devices.CommunicationManager.NetworkCommunications.IsConnected
                 ? _disconnectText
                 : _connectText;
         }
@@ -521,7 +521,7 @@ namespace SerialTestApplication.ViewModels
         /// </summary>
         private void HookEvents()
         {
-            Devices.CommunicationManager.Instance.OnError += OnError;
+            Devices.CommunicationManager.OnError += OnError;
             Devices.CommunicationManager.SmartGunManager.Connected += OnSmartGunConnected;
             Devices.CommunicationManager.SmartGunManager.Disconnected += OnSmartGunDisconnected;
             Devices.CommunicationManager.SmartStingerManager.RouterBoxConnected += OnRouterBoxConnected;
@@ -572,7 +572,7 @@ namespace SerialTestApplication.ViewModels
 
             if (error == ErrorEnum.CommandTimeout || error == ErrorEnum.Cancelled)
             {
-                Devices.CommunicationManager.Instance.Disconnect();
+                Devices.CommunicationManager.Disconnect();
                 ConnectionActionText = _connectText;
                 RouterBoxConnectionStatus = _disconnectedText;
                 SmartGunConnectionStatus = _disconnectedText;
@@ -580,8 +580,8 @@ namespace SerialTestApplication.ViewModels
                 TIGConnectionStatus = _disconnectedText;
                 // Read back from NetworkCommunications rather than set to false, so the flag and
                 // button text follow what Disconnect actually left in place.
-                IsConnected = Devices.CommunicationManager.Instance.NetworkCommunications.IsConnected;
-                ConnectionActionText = Devices.CommunicationManager.Instance.NetworkCommunications.IsConnected
+                IsConnected = Devices.CommunicationManager.NetworkCommunications.IsConnected;
+                ConnectionActionText = Devices.CommunicationManager.NetworkCommunications.IsConnected
                     ? _disconnectText
                     : _connectText;
             }
@@ -600,7 +600,7 @@ namespace SerialTestApplication.ViewModels
 
             SmartGunConnectionStatus = _connectedText;
             IsSmartGunConnected = Devices.CommunicationManager.SmartGunManager.IsConnected;
-            ConnectionActionText = Devices.CommunicationManager.Instance.NetworkCommunications.IsConnected
+            ConnectionActionText = Devices.CommunicationManager.NetworkCommunications.IsConnected
                 ? _disconnectText
                 : _connectText;
         }
