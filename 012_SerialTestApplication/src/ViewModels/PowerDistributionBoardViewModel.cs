@@ -1,3 +1,5 @@
+using System.Threading;
+using System.Threading.Tasks;
 using Caliburn.Micro;
 using ConnectionStatusManager;
 
@@ -97,9 +99,9 @@ namespace SerialTestApplication.ViewModels
     /// between the two still reaches the view; in the other order such a change would be lost until
     /// the next one.
     /// </summary>
-    protected override void OnActivate()
+    protected override async Task OnActivateAsync(CancellationToken cancellationToken)
     {
-      base.OnActivate();
+      await base.OnActivateAsync(cancellationToken);
 
       HookEvents();
       // Each activation reloads all four strings from the current board state, because changes
@@ -111,9 +113,9 @@ namespace SerialTestApplication.ViewModels
     /// Handlers are removed on deactivation so a hidden tab stops receiving updates and the shared
     /// communications object does not keep calling this instance.
     /// </summary>
-    protected override void OnDeactivate(bool close)
+    protected override async Task OnDeactivateAsync(bool close, CancellationToken cancellationToken)
     {
-      base.OnDeactivate(close);
+      await base.OnDeactivateAsync(close, cancellationToken);
 
       UnHookEvents();
     }

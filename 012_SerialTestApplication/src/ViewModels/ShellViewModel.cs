@@ -1,3 +1,5 @@
+using System.Threading;
+using System.Threading.Tasks;
 using System;
 using System.Linq;
 using Quadavex.LiveArc.DevicesAPI;
@@ -378,9 +380,9 @@ namespace SerialTestApplication.ViewModels
         /// Each activation resets the button to "Connect" and every unit to "Disconnected".
         /// OnViewLoaded then overwrites the button text once the first Connect has been tried.
         /// </summary>
-        protected override void OnActivate()
+        protected override async Task OnActivateAsync(CancellationToken cancellationToken)
         {
-            base.OnActivate();
+            await base.OnActivateAsync(cancellationToken);
             ConnectionActionText = _connectText;
             RouterBoxConnectionStatus = _disconnectedText;
             SmartGunConnectionStatus = _disconnectedText;
@@ -391,9 +393,9 @@ namespace SerialTestApplication.ViewModels
         /// <summary>
         /// Deactivating the shell always drops the device connection, whether or not it is closing.
         /// </summary>
-        protected override void OnDeactivate(bool close)
+        protected override async Task OnDeactivateAsync(bool close, CancellationToken cancellationToken)
         {
-            base.OnDeactivate(close);
+            await base.OnDeactivateAsync(close, cancellationToken);
             Devices.CommunicationManager.Disconnect();
         }
 
@@ -541,7 +543,7 @@ namespace SerialTestApplication.ViewModels
             {
                 Items.Add(screen);
             }
-            ActivateItem(screen);
+            ActivateItemAsync(screen);
         }
 
         private void ClearError()
