@@ -2,7 +2,6 @@ using System;
 using System.Configuration;
 using System.Data.SQLite;
 using System.IO;
-using System.Runtime.InteropServices;
 using Quadavex.LiveArc.DataAccess;
 using Quadavex.LiveArc.DataAccess.Entities;
 using Quadavex.LiveArc.DataAccess.Repositories;
@@ -10,35 +9,6 @@ using Xunit;
 
 namespace DataAccess.Tests
 {
-    /// <summary>
-    /// A test on the database; skipped, saying why, where the SQLite native library does not load
-    /// (it ships for x86-64 Linux only).
-    /// </summary>
-    public sealed class DatabaseFactAttribute : FactAttribute
-    {
-        public static readonly string SqliteLoadError = LoadError();
-
-        public DatabaseFactAttribute()
-        {
-            if (SqliteLoadError != null)
-                Skip = "The SQLite native library does not load on " + RuntimeInformation.OSDescription + " " + RuntimeInformation.ProcessArchitecture + ": " + SqliteLoadError;
-        }
-
-        private static string LoadError()
-        {
-            try
-            {
-                using (var connection = new SQLiteConnection("Data Source=:memory:"))
-                    connection.Open();
-                return null;
-            }
-            catch (Exception e)
-            {
-                return e.GetBaseException().Message;
-            }
-        }
-    }
-
     /// <summary>
     /// Points the local application data folder at a temporary folder that the tests own (so the
     /// App.config's AppDataFolderName lies under it), and makes the first use of the database

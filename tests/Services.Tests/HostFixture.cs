@@ -5,7 +5,6 @@ using System.IO;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
-using System.Runtime.InteropServices;
 using System.Text;
 using Quadavex.LiveArc.ServiceModels;
 using Quadavex.LiveArc.Services;
@@ -16,35 +15,6 @@ using Xunit;
 
 namespace Services.Tests
 {
-    /// <summary>
-    /// A test on the database; skipped, saying why, where the SQLite native library does not load
-    /// (it ships for x86-64 Linux only).
-    /// </summary>
-    public sealed class DatabaseFactAttribute : FactAttribute
-    {
-        public static readonly string SqliteLoadError = LoadError();
-
-        public DatabaseFactAttribute()
-        {
-            if (SqliteLoadError != null)
-                Skip = "The SQLite native library does not load on " + RuntimeInformation.OSDescription + " " + RuntimeInformation.ProcessArchitecture + ": " + SqliteLoadError;
-        }
-
-        private static string LoadError()
-        {
-            try
-            {
-                using (var connection = new SQLiteConnection("Data Source=:memory:"))
-                    connection.Open();
-                return null;
-            }
-            catch (Exception e)
-            {
-                return e.GetBaseException().Message;
-            }
-        }
-    }
-
     /// <summary>
     /// The services host as 015 starts it (an AppHost over 009, settings from App.config) on a free
     /// loopback port, with the local application data folder in a temporary folder that the tests
