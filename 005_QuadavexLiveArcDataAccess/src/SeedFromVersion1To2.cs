@@ -293,6 +293,9 @@ namespace Quadavex.LiveArc.DataAccess
                     db.Database.ExecuteSqlCommand("UPDATE WpsEntities SET Thickness='3/16' WHERE Id=" + wps.Id);
                     // second thicknesss
                     db.Database.ExecuteSqlCommand("UPDATE WpsEntities SET SecondaryThickness='3/16' WHERE Id=" + wps.Id);
+                    // Both transfer mode columns are cleared for the FG procedures.
+                    db.Database.ExecuteSqlCommand("UPDATE WpsEntities SET TransferMode='" + string.Empty + "' WHERE Id=" + wps.Id);
+                    db.Database.ExecuteSqlCommand("UPDATE WpsEntities SET TransferModeTwo='" + string.Empty + "' WHERE Id=" + wps.Id);
 
                     var wpsLayers = wps.WpsLayers.FirstOrDefault();
                     if (wpsLayers != null)
@@ -316,7 +319,9 @@ namespace Quadavex.LiveArc.DataAccess
                     db.Database.ExecuteSqlCommand("UPDATE WpsEntities SET Thickness='3/16' WHERE Id=" + wps.Id);
                     // second thicknesss
                     db.Database.ExecuteSqlCommand("UPDATE WpsEntities SET SecondaryThickness='3/16' WHERE Id=" + wps.Id);
-                    // Same ranges as the FG tee procedure above.
+                    // Same clearing and ranges as the FG tee procedure above.
+                    db.Database.ExecuteSqlCommand("UPDATE WpsEntities SET TransferMode='" + string.Empty + "' WHERE Id=" + wps.Id);
+                    db.Database.ExecuteSqlCommand("UPDATE WpsEntities SET TransferModeTwo='" + string.Empty + "' WHERE Id=" + wps.Id);
                     var wpsLayers = wps.WpsLayers.FirstOrDefault();
                     if (wpsLayers != null)
                     {

@@ -44,8 +44,6 @@ namespace Quadavex.LiveArc.Services {
             var settings = request.ConfigSettings;
             try
             {
-                // Only the fields listed here are written, so a new setting property must be added
-                // here too or it will never be saved.
                 var config = new ConfigSettings()
                                  {
                                      USBDriveLetter = settings.USBDriveLetter,
@@ -62,6 +60,7 @@ namespace Quadavex.LiveArc.Services {
                                      DistanceAtWhichNearWeldJointHisteresisFactor = settings.DistanceAtWhichNearWeldJointHisteresisFactor,
                                      StickDistanceAtWhichNearWeldJointCTWDThreshold = settings.StickDistanceAtWhichNearWeldJointCTWDThreshold,
                                      StickDistanceAtWhichNearWeldJointAIMThreshold = settings.StickDistanceAtWhichNearWeldJointAIMThreshold,
+                                     StickElectrodeMinimumLengthThreshold = settings.StickElectrodeMinimumLengthThreshold,
                                      StickDistanceAtWhichNearWeldJointHisteresisFactor = settings.StickDistanceAtWhichNearWeldJointHisteresisFactor,
                                      MigShortTestDurationThreshold = settings.MigShortTestDurationThreshold,
                                      StickShortTestDurationThreshold = settings.StickShortTestDurationThreshold,

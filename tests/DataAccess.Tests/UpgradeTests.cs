@@ -29,13 +29,17 @@ namespace DataAccess.Tests
         }
 
         /// <summary>
-        /// A version 1 database: ten of the eleven first procedures under their version 1 names, and
-        /// one user's test set with a passing single-layer test on the first of them.
+        /// A version 1 database: ten of the eleven first procedures under their version 1 names, with
+        /// the two transfer mode columns that version 1 held; one user's test set with a passing
+        /// single-layer test on the first of them, and another's test of layers 80, 90 and one
+        /// Incomplete on a two-layer procedure.
         /// </summary>
         private void CreateVersion1Database()
         {
             _db.Clear();
             var context = new LiveArcContext(_db.DataFolder);
+            context.Database.ExecuteSqlCommand("ALTER TABLE WpsEntities ADD COLUMN TransferMode nvarchar(4000)");
+            context.Database.ExecuteSqlCommand("ALTER TABLE WpsEntities ADD COLUMN TransferModeTwo nvarchar(4000)");
             context.DBVersionEntity.Add(new DBVersionEntity { DatabaseVersionNumber = 1 });
             foreach (var name in new[] { "1/8TF-2ST-GS-035(DRAG)", "1/8TF-2ST-GS-035(PUSH)", "1/8LF-2ST-GS-035(DRAG)",
                 "1/8BS-1ST-GS-035(PUSH)", "3/16TF-2ST-GS-035(DRAG)", "3/16TF-2ST-GS-035(PUSH)", "3/16LF-2ST-G-035(PUSH)", "3/16TF-2ST-G-045(PUSH)",
@@ -46,6 +50,15 @@ namespace DataAccess.Tests
                 context.WPS.Add(wps);
             }
             context.SaveChanges();
+            var twoLayers = context.WPS.Single(w => w.WpsName == "3/16TF-2ST-G-045(PUSH)");
+            twoLayers.WpsLayers.Add(new WpsLayerEntity());
+            var multilayer = new TestEntity { WeldMode = "Weld" };
+            multilayer.TestLayers.Add(new TestLayerEntity { PassFailIncomplete = "Pass", TotalScore = 80 });
+            multilayer.TestLayers.Add(new TestLayerEntity { PassFailIncomplete = "Pass", TotalScore = 90 });
+            multilayer.TestLayers.Add(new TestLayerEntity { PassFailIncomplete = "Incomplete" });
+            var multilayerSet = new TestSetEntity { TestDate = new DateTime(2019, 1, 3), User = new UserEntity { Username = "welder", PasswordHash = "h" }, Wps = twoLayers };
+            multilayerSet.Tests.Add(multilayer);
+            context.TestSetEntity.Add(multilayerSet);
             var test = new TestEntity { WeldMode = "Weld" };
             test.TestLayers.Add(new TestLayerEntity { PassFailIncomplete = "Pass", TotalScore = 88 });
             var testSet = new TestSetEntity { TestDate = new DateTime(2019, 1, 2), User = new UserEntity { Username = "student", PasswordHash = "h" },
@@ -80,14 +93,14 @@ namespace DataAccess.Tests
             Assert.Equal("1/8", first.Thickness);
             Assert.Equal(17.2, first.WpsLayers.Single().Volts.LowValue);
             Assert.All(new Repository<WpsLayerEntity>().Query().ToList(), l => Assert.NotNull(l.StringerOrWeave));
-            var layer = new Repository<TestLayerEntity>().Query().Single();
-            Assert.Equal(1, layer.LayerNumber);
-            Assert.Equal("Weld", layer.WeldMode);
-            var summary = new Repository<SummaryInfoEntity>().Query().Single();
-            Assert.Equal(first.Id, summary.WpsId);
+            Assert.All(new Repository<TestLayerEntity>().Query().ToList(), layer => Assert.Equal((1, "Weld"), (layer.LayerNumber, layer.WeldMode)));
+            var summaries = new Repository<SummaryInfoEntity>().Query().ToList();
+            Assert.Equal(2, summaries.Count);
+            var summary = summaries.Single(s => s.WpsId == first.Id);
             Assert.Equal(1, summary.NumberOfAttempts);
             Assert.Equal(88, summary.HighScore);
             Assert.True(summary.Passed);
+            Assert.Equal(85, summaries.Single(s => s.WpsId == Procedure("3/16T-2F(P)-GMAW-1").Id).HighScore);
 
             SeedFromVersion2To3.Seed();
             Assert.All(new Repository<WpsEntity>().Query().ToList(), w => Assert.True(w.FailWhenArcNotDetected));

@@ -19,7 +19,7 @@ namespace Services.Tests
         [Theory]
         [InlineData("SaveCameraSettings", "{\"CameraSettings\":{\"TableExposure\":123}}", "GetCameraSettings", "CameraSettings.txt", "\"TableExposure\":123")]
         [InlineData("SaveClampCalibration", "{\"ClampCalibration\":{\"LeftClampLowYPosition\":12.5}}", "GetClampCalibration", "ClampCalibration.txt", "\"LeftClampLowYPosition\":12.5")]
-        [InlineData("SaveConfigSettings", "{\"ConfigSettings\":{\"USBDriveLetter\":\"Q\"}}", "GetConfigSettings", "ConfigSettings.txt", "\"USBDriveLetter\":\"Q\"")]
+        [InlineData("SaveConfigSettings", "{\"ConfigSettings\":{\"StickElectrodeMinimumLengthThreshold\":\"99\"}}", "GetConfigSettings", "ConfigSettings.txt", "\"StickElectrodeMinimumLengthThreshold\":\"99\"")]
         [InlineData("SaveFactoryCameraConfig", "{\"FactoryCameraConfig\":{\"LeftTableEdgeLength\":0.75}}", "GetFactoryCameraConfig", "TableEdgeLengths.txt", "\"LeftTableEdgeLength\":0.75")]
         [InlineData("SaveJointCalibrationToolDimensions", "{\"JointCalibrationToolDimensions\":{\"PointedTipDistance\":7.5}}", "GetJointCalibrationToolDimensions", "JointCalibrationToolDimensions.txt", "\"PointedTipDistance\":7.5")]
         [InlineData("SaveTorchAxisCalibrationToolDimensions", "{\"TorchAxisCalibrationToolDimensions\":{\"DistanceBetweenMarkers\":42.5}}", "GetTorchAxisCalibrationToolDimensions", "TorchAxisCalibrationToolDimensions.txt", "\"DistanceBetweenMarkers\":42.5")]

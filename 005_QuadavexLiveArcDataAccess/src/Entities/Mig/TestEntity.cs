@@ -90,14 +90,10 @@ namespace Quadavex.LiveArc.DataAccess.Entities.Mig
 			var geometricMean = -1;
             if (weldAttempts.Count > 0)
             {
-                // A score of 0 is treated as 100, so a zero layer raises the mean instead of
-                // sinking it to 0. Example: scores 80 and 90 give 0.72, square root about 0.8485,
-                // rounded to 85.
+                // A score of 0 is taken as 1, so a zero layer does not sink the mean to 0.
+                // Example: scores 80 and 90 give 0.72, square root about 0.8485, rounded to 85.
                 var product = weldAttempts.Aggregate(1.0, (current, weldAttempt) => current*((weldAttempt.TotalScore==0?1:weldAttempt.TotalScore) / 100.0f));
-                // The root uses the count minus incompleteCount, but weldAttempts already excludes
-                // Incomplete layers. With 3 complete layers and 1 incomplete, 0.729 is raised to
-                // 1/2 and gives 85 rather than 90.
-                geometricMean = (int)Math.Round(Math.Pow(product,1.0f/(weldAttempts.Count-incompleteCount))*100);
+                geometricMean = (int)Math.Round(Math.Pow(product,1.0f/weldAttempts.Count)*100);
 			}
             return geometricMean;
         }
