@@ -3,7 +3,8 @@
 // simulated router box (stubs/RouterNetwork). The recording's heading lines are loaded as the
 // camera's trackables; the calibration below is the one the recording was made with: a fillet
 // joint from (0, 0, -1000) to (200, 0, -1000) mm, table facing +y, the gun's top side seen.
-// Prints the technique values at each camera update, then the scores after Stop().
+// The gun's arc is on at 22 V and 150 A. Prints the technique values, volts and amps of each item
+// the coordinator hands on, then the scores and the result (arc check on) after Stop().
 using System;
 using System.Threading;
 using NPTrackingToolsReplay;
@@ -11,6 +12,7 @@ using Quadavex.LiveArc.Mathematics;
 using Quadavex.LiveArc.Realtime.Algorithms;
 using Quadavex.LiveArc.Realtime.Cameras;
 using Quadavex.LiveArc.Shared.Devices;
+using RouterNetwork;
 
 class Program
 {
@@ -48,24 +50,25 @@ class Program
         };
         weld.WeldTypeConventionHandler = new FilletWeldTypeConventionHandler(weld);
 
+        // The coordinator hands on each item through Updated, as to the program's weld screen.
+        weld.Updated += item => Console.WriteLine("{0,5} ms  tracking {1,-5}  work {2,6:f1}  travel {3,6:f1}  CTWD {4,5:f1}  aim {5,5:f1}  speed {6,6:f1}  along weld {7,6:f2}  {8,4:f1} V {9,5:f1} A",
+            item.ElapsedTime, item.IsTracking, item.WorkAngle, item.TravelAngle, item.CTWD, item.Aim, item.TravelSpeed, item.DistanceAlongWeld, item.Volts, item.Amps);
         weld.Start();
-        // There is no WPF render tick here: each camera update stands in for one.
-        Camera.Instance.Update += frames =>
-        {
-            AlgorithmItem item = weld.PopulateAlgorithmItem();
-            weld.AlgorithmItems.Add(item);
-            Console.WriteLine("{0,5} ms  tracking {1,-5}  work {2,6:f1}  travel {3,6:f1}  CTWD {4,5:f1}  aim {5,5:f1}  speed {6,6:f1}  along weld {7,6:f2}",
-                item.ElapsedTime, item.IsTracking, item.WorkAngle, item.TravelAngle, item.CTWD, item.Aim, item.TravelSpeed, item.DistanceAlongWeld);
-        };
-        Replay.Load(args[0]);
-        while (Replay.Count > 0)
+        // The welder strikes the arc: the simulated gun measures 22 V and 150 A.
+        RouterBox.SmartGun.ArcVoltage = 22;
+        RouterBox.SmartGun.ArcCurrent = 150;
+        weld.StartArcCharacteristicsStream();
+        while (!weld.ArcCharacteristicsStreamer.IsPrimed)
             Thread.Sleep(10);
-        Thread.Sleep(100);
+        Replay.Load(args[0]);
+        while (!Replay.IsDrained)
+            Thread.Sleep(10);
         weld.Stop();
+        weld.StopArcCharacteristicsStream();
 
         AlgorithmItems items = weld.AlgorithmItems;
         items.CalculateAverageParameterValues("mm", "mm", "mmPerMin");
-        items.CalculateTestResults(70, 3, 80, false, false);
+        items.CalculateTestResults(70, 3, 80, true, true);
         Console.WriteLine("Scores: work {0}, travel {1}, CTWD {2}, aim {3}, speed {4}, total {5}",
             items.WorkAngleScore, items.TravelAngleScore, items.CTWDScore, items.AimScore, items.TravelSpeedScore, items.TotalScore);
         Console.WriteLine("Averages: work {0:f1}, travel {1:f1}, CTWD {2:f1} mm, aim {3:f1} mm, speed {4:f0} mm/min; length {5:f1} mm, tracked {6:f0}%: {7}",

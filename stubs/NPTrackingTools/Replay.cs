@@ -18,13 +18,15 @@ namespace NPTrackingToolsReplay
         static readonly object _lock = new object();
         static readonly Queue<Frame> _frames = new Queue<Frame>();
         static Frame _last;
+        static bool _isDrained;
 
         /// <summary>
-        /// Frames pushed and not yet taken.
+        /// The camera asked for a frame after the last one pushed was taken, so it is done with
+        /// every frame taken before.
         /// </summary>
-        public static int Count
+        public static bool IsDrained
         {
-            get { lock (_lock) return _frames.Count; }
+            get { lock (_lock) return _isDrained; }
         }
 
         public static void Clear()
@@ -49,6 +51,7 @@ namespace NPTrackingToolsReplay
             string[] f = line.Split(',');
             lock (_lock)
             {
+                _isDrained = false;
                 if (f[0] == "frame")
                 {
                     _last = new Frame { TimeStamp = double.Parse(f[2], System.Globalization.CultureInfo.InvariantCulture) };
@@ -83,7 +86,11 @@ namespace NPTrackingToolsReplay
 
         internal static Frame Next()
         {
-            lock (_lock) return _frames.Count > 0 ? _frames.Dequeue() : null;
+            lock (_lock)
+            {
+                _isDrained = _frames.Count == 0;
+                return _isDrained ? null : _frames.Dequeue();
+            }
         }
     }
 

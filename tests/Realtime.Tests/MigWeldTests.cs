@@ -48,9 +48,24 @@ namespace Realtime.Tests
             c.IsActiveMode = true;
         }
 
-        static List<AlgorithmItem> Weld(AlgorithmCoordinator c, IEnumerable<string> frames)
+        /// <summary>
+        /// Welds with the gun's arc at the given voltage, as the program's screens do: items come
+        /// through Updated once the arc stream is primed; Stop() scores them.
+        /// </summary>
+        static List<AlgorithmItem> Weld(AlgorithmCoordinator c, float volts, IEnumerable<string> frames)
         {
-            return Run(c.Start, () => { var item = c.PopulateAlgorithmItem(); c.AlgorithmItems.Add(item); return item; }, c.Stop, frames);
+            RouterBox.SmartGun.ArcVoltage = volts;
+            var shown = new List<AlgorithmItem>();
+            c.Updated += shown.Add;
+            c.Start();
+            c.StartArcCharacteristicsStream();
+            Helpers.Until(() => c.ArcCharacteristicsStreamer.IsPrimed, "the arc stream");
+            Play(frames);
+            c.Stop();
+            c.StopArcCharacteristicsStream();
+            c.AlgorithmItems.CalculateAverageParameterValues("mm", "mm", "mmPerMin");
+            c.AlgorithmItems.CalculateTestResults(70, 3, 75, true, true);
+            return shown;
         }
 
         static void AssertTechnique(AlgorithmItem item, double workAngle = 45)
@@ -83,10 +98,12 @@ namespace Realtime.Tests
                 Assert.Equal(IRLEDState_t.LeftArmLEDActive, RouterBox.SmartGun.LastReceived<IRLEDNetworkEventData>(GenericEventIDs.GENERIC_COMM_EVENT_ID_PC_IRLED).IRLEDState);
 
                 // The clamp is seen for ten frames, then only the left side of the gun.
-                var items = Weld(c, Enumerable.Range(1, 200).Select(i => i <= 10 ? Frame(i, (0, Vector3.Zero), (1, Tip(i))) : Frame(i, (1, Tip(i)))));
+                var items = Weld(c, 0, Enumerable.Range(1, 200).Select(i => i <= 10 ? Frame(i, (0, Vector3.Zero), (1, Tip(i))) : Frame(i, (1, Tip(i)))));
 
                 AssertTechnique(items.Last(), -45);
                 Assert.Equal(68, items.Last().DistanceAlongWeld, 0);
+                // The arc was off.
+                Assert.Equal("FailNoArc", c.AlgorithmItems.TestResult);
             }
             finally
             {
@@ -106,12 +123,14 @@ namespace Realtime.Tests
                 Assert.Equal(IRLEDState_t.TopArmLEDActive, RouterBox.SmartGun.LastReceived<IRLEDNetworkEventData>(GenericEventIDs.GENERIC_COMM_EVENT_ID_PC_IRLED).IRLEDState);
 
                 // The top side is seen for 200 frames, then only the right side.
-                var items = Weld(c, Enumerable.Range(1, 240).Select(i => Frame(i, (i <= 200 ? 2 : 1, Tip(i)))));
+                var items = Weld(c, 22, Enumerable.Range(1, 240).Select(i => Frame(i, (i <= 200 ? 2 : 1, Tip(i)))));
 
                 AssertTechnique(items.Last(i => i.DistanceAlongWeld < 67.5));
                 Assert.True(items.Last().IsTracking);
+                Assert.Equal(22, items.Last().Volts, 1);
                 Assert.Equal(IRLEDState_t.RightArmLEDActive, RouterBox.SmartGun.LastReceived<IRLEDNetworkEventData>(GenericEventIDs.GENERIC_COMM_EVENT_ID_PC_IRLED).IRLEDState);
                 Assert.Equal(100, c.AlgorithmItems.TotalScore);
+                Assert.Equal("Pass", c.AlgorithmItems.TestResult);
             }
             finally
             {

@@ -55,7 +55,9 @@ namespace Realtime.Tests
             c.WorkAngleLowerLimit = 35; c.WorkAngleTarget = 45; c.WorkAngleUpperLimit = 55;
             c.TravelAngleLowerLimit = 0; c.TravelAngleTarget = 10; c.TravelAngleUpperLimit = 20;
             c.TravelSpeedLowerLimit = 250; c.TravelSpeedTarget = 300; c.TravelSpeedUpperLimit = 350;
-            c.ArcLengthIndexLowerLimit = -1; c.ArcLengthIndexTarget = 0; c.ArcLengthIndexUpperLimit = 1;
+            c.VoltsLowerLimit = 10; c.VoltsTarget = 20; c.VoltsUpperLimit = 30;
+            c.ArcLengthIndexFactor = 0.05f;
+            c.ArcLengthIndexLowerLimit = 0.5; c.ArcLengthIndexTarget = 1; c.ArcLengthIndexUpperLimit = 1.5;
             c.DistanceAtWhichNearWeldJointCTWDThreshold = 20;
             c.DistanceAtWhichNearWeldJointAIMThreshold = 5;
             c.DistanceAtWhichNearWeldJointHisteresisFactor = 1.5;
@@ -63,9 +65,22 @@ namespace Realtime.Tests
             c.IsRecording = true;
         }
 
+        /// <summary>
+        /// Welds with the stinger's arc at 20 V, as the program's screens do: items come through
+        /// Updated once the arc stream is primed; Stop() scores them.
+        /// </summary>
         static List<StickAlgorithmItem> Weld(StickAlgorithmCoordinator c, IEnumerable<string> frames)
         {
-            return Run(c.Start, () => { var item = c.PopulateAlgorithmItem(); c.StickAlgorithmItems.Add(item); return item; }, c.Stop, frames);
+            RouterBox.SmartStinger.ArcVoltage = 20;
+            var shown = new List<StickAlgorithmItem>();
+            c.Updated += shown.Add;
+            c.Start();
+            c.StartArcCharacteristicsStream();
+            Helpers.Until(() => c.ArcCharacteristicsStreamer.IsPrimed, "the arc stream");
+            Play(frames);
+            c.Stop();
+            c.StopArcCharacteristicsStream();
+            return shown;
         }
 
         static void AssertTechnique(StickAlgorithmItem item)
@@ -130,10 +145,14 @@ namespace Realtime.Tests
                 };
                 Configure(c, new StickArmHorizontalGrooveAxisConventionHandler(c));
 
-                var items = Weld(c, Enumerable.Range(1, 200).Select(i => i <= 10 ? Frame(i, (0, Vector3.Zero), (3, Tip(i))) : Frame(i, (3, Tip(i)))));
+                var items = Weld(c, Enumerable.Range(1, 400).Select(i => i <= 10 ? Frame(i, (0, Vector3.Zero), (3, Tip(i))) : Frame(i, (3, Tip(i)))));
 
                 AssertTechnique(items.Last());
+                Assert.Equal(1, items.Last().ArcLengthIndex, 2);
                 Assert.Equal(IRLEDState_t.IR_LED_SET_C_ON, StingerLEDs());
+                c.StickAlgorithmItems.CalculateAverageParameterValues("mmPerMin");
+                c.StickAlgorithmItems.CalculateTestResults(70, 3, 75, true, true);
+                Assert.Equal("Pass", c.StickAlgorithmItems.TestResult);
             }
             finally
             {

@@ -72,20 +72,13 @@ namespace Realtime.Tests
         }
 
         /// <summary>
-        /// Starts, replays the frames through the camera, ticks after each batch the camera hands
-        /// on (as the render tick would) and stops; returns what the ticks gave.
+        /// Replays the frames through the camera and returns once it is done with every frame.
         /// </summary>
-        public static List<T> Run<T>(Action start, Func<T> tick, Action stop, IEnumerable<string> frames)
+        public static void Play(IEnumerable<string> frames)
         {
-            var ticks = new List<T>();
-            start();
-            Camera.Instance.Update += batch => ticks.Add(tick());
             foreach (string frame in frames)
                 Replay.Push(frame);
-            Helpers.Until(() => Replay.Count == 0, "the replay", 20000);
-            Thread.Sleep(100);
-            stop();
-            return ticks;
+            Helpers.Until(() => Replay.IsDrained, "the replay", 20000);
         }
     }
 }

@@ -958,7 +958,7 @@ namespace Quadavex.LiveArc.Realtime.Stick.Algorithms
 
         /// <summary>
         /// Attaches the render handler, or only detaches it. Where WPF is not installed there is no
-        /// render tick to attach to: the host then reads PopulateAlgorithmItem itself.
+        /// render tick to attach to: the handler then runs once after each camera update instead.
         /// </summary>
         private void HookRendering(bool isAttached)
         {
@@ -968,7 +968,17 @@ namespace Quadavex.LiveArc.Realtime.Stick.Algorithms
             }
             catch (System.IO.FileNotFoundException)
             {
+                Camera.Instance.Update -= _camera_Rendering;
+                if (isAttached)
+                {
+                    Camera.Instance.Update += _camera_Rendering;
+                }
             }
+        }
+
+        private void _camera_Rendering(List<MocapFrame> mocapFrameList)
+        {
+            CompositionTarget_Rendering(this, EventArgs.Empty);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
