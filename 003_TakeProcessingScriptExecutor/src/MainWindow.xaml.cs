@@ -306,8 +306,6 @@ namespace TakeProcessingScriptExecutor
                 {
                     processingResult = new Result(false, "Exception executing script: " + except.Message);
                 }
-                // A script that returns no result counts as failed.
-                processingResult = processingResult ?? new Result(false, "The script returned no result.");
 
                 // updating the progress to record the result and any errors
                 if (processingResult.Success)

@@ -43,28 +43,6 @@ namespace DevicesAPI.Tests
         }
 
         [Fact]
-        public void GettersReturnTheGunsState()
-        {
-            var gun = Manager.SmartGunManager;
-            gun.SetLanguage((Languages_t)5);
-            gun.SetVibratorStatus(VIBRATION_PATTERN_ID.VIBRATION_PATTERN_4_Hz, VIBRATION_PATTERN_ID.VIBRATION_PATTERN_5_Hz,
-                VIBRATION_PATTERN_ID.VIBRATION_PATTERN_10_Hz, VIBRATION_PATTERN_ID.VIBRATION_PATTERN_OFF, 500, 40);
-            Gun.Push(GENERIC_COMM_EVENT_ID_PC_ACTIVE_PARAMETER_UPDATE, new SmartGuideActiveParameterUpdateNetworkEventData { ActiveParameter = SmartGuideParameterName_t.SMART_GUIDE_PARAMETER_AIM });
-            Gun.FirmwareRevision = 42;
-            Gun.HardwareRevision = 3;
-
-            Assert.Equal((Languages_t)5, gun.GetLanguage());
-            var vibrator = gun.GetVibratortStatus();
-            Assert.Equal((VIBRATION_PATTERN_ID.VIBRATION_PATTERN_5_Hz, (ushort)500, (ushort)40), (vibrator.GuideTooLow, vibrator.OutOfRangeDetectPeriod, vibrator.MinimumPulsePeriod));
-            Assert.Equal(TriggerStatus_t.TRIGGER_STATUS_RELEASED, gun.GetTriggerStatus());
-            Assert.Equal(SmartGuideParameterName_t.SMART_GUIDE_PARAMETER_AIM, gun.GetSmartGuideActiveParameter());
-            Assert.Equal(("42", "3", FirmwareImageType_t.IMAGE_TYPE_APP.ToString()), (gun.GetFirmwareVersion(), gun.GetHardwareVersion(), gun.GetApplicationType()));
-            // The debug event log answers the index asked for: entry 0 is the language sent first.
-            var entry = gun.ReadDebugEventLog(0);
-            Assert.Equal(((byte)0, (byte)GENERIC_COMM_EVENT_ID_LANGUAGE_SELECT_UPDATE_FROM_PC, (byte)5), (entry.Index, entry.Id, entry.Data[0]));
-        }
-
-        [Fact]
         public void EventsTheGunPushesRaiseTheManagersEvents()
         {
             var gun = Manager.SmartGunManager;

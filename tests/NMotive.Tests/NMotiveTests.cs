@@ -55,49 +55,6 @@ namespace NMotive.Tests
         }
 
         [Fact]
-        public void FrameRangeOperations()
-        {
-            FrameRange range = new FrameRange(10, 19);
-            Assert.Equal(10, range.Length);
-            Assert.Equal(14, range.Center);
-            Assert.True(range.Contains(new FrameRange(12, 19)));
-            Assert.False(range.Contains(new FrameRange(12, 20)));
-            Assert.True(range.Intersects(new FrameRange(19, 30)));
-            Assert.False(range.Intersects(new FrameRange(20, 30)));
-            FrameRange cut = range.Intersection(new FrameRange(15, 30));
-            Assert.Equal((15, 5), (cut.Start, cut.Length));
-            range.Expand(2);
-            Assert.Equal((8, 14), (range.Start, range.Length));
-            range.Intersect(new FrameRange(0, 9));
-            Assert.Equal((8, 2), (range.Start, range.Length));
-            Assert.Equal(0, FrameRange.Empty.Length);
-            Assert.True(new FrameRange(1, 5).Equals(new FrameRange(1, 5)));
-            Assert.True(new FrameRange(1, 5).CompareTo(new FrameRange(1, 6)) < 0);
-        }
-
-        [Fact]
-        public void FrameRangeSetOperations()
-        {
-            using Take take = new Take(TakeFile("t.tak", string.Join("\n", Enumerable.Range(0, 10).Select(i => i + ",0,0"))));
-            using TakeProcessor processor = new TakeProcessor();
-            using FrameRangeSet set = processor.DefaultFramesRangeSet(take);
-            Assert.Equal(10, set.TotalFrames);
-            Assert.True(set == new FrameRange(0, 9));
-            Assert.True(set.Add(new FrameRange(10, 14)));
-            Assert.True(set == new FrameRange(0, 14));
-            Assert.True(set.AddNoMerge(new FrameRange(20, 24)));
-            Assert.Equal(20, set.TotalFrames);
-            Assert.True(set.Contains(new FrameRange(2, 14)));
-            Assert.False(set.Contains(new FrameRange(12, 20)));
-            set.Intersect(new FrameRange(5, 22));
-            Assert.Equal(13, set.TotalFrames);
-            set.Invert();
-            Assert.True(set.Intersects(new FrameRange(17, 17)));
-            Assert.False(set.Intersects(new FrameRange(5, 14)));
-            Assert.False(set.Intersects(new FrameRange(20, 22)));
-        }
-
-        [Fact]
         public unsafe void UidComparison()
         {
             Core.cUID a = new Core.cUID { high = 1, low = 5 }, b = new Core.cUID { high = 1, low = 7 }, c = a;

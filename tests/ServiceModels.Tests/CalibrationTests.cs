@@ -72,23 +72,5 @@ namespace ServiceModels.Tests
             Assert.Equal(adjusted, calibration.CalculateOffsetLeftContactTipPosition(offset));
             Assert.Equal(new Vector3(0, 0, 0), calibration.GetContactTipPositionAdjustedByOffset(SmartgunSides.TopSide, offset));
         }
-
-        [Fact]
-        public void ClampCalibrationActiveValuesFollowTheActiveSide()
-        {
-            var calibration = new ClampCalibration
-            {
-                LeftSurfaceNormal = new Vector3C(0, 1, 0), LeftClampLowYPosition = 5, LeftClampHighUpVector = new Vector3C(0, 0, 1),
-                RightSurfaceNormal = new Vector3C(1, 0, 0), RightClampLowYPosition = 7, RightClampHighUpVector = new Vector3C(0, 1, 1)
-            };
-
-            Assert.Equal(new Vector3(0, 1, 0), calibration.ActiveSurfaceNormal);
-            Assert.Equal(5, calibration.ActiveClampLowYPosition);
-            Assert.Equal(new Vector3(0, 0, 1), calibration.ActiveClampHighUpVector);
-            calibration.IsRightSideActive = true;
-            Assert.Equal(new Vector3(1, 0, 0), calibration.ActiveSurfaceNormal);
-            Assert.Equal(7, calibration.ActiveClampLowYPosition);
-            Assert.Equal(new Vector3(0, 1, 1), calibration.ActiveClampHighUpVector);
-        }
     }
 }

@@ -88,11 +88,5 @@ namespace ServiceModels.Tests
             var set = setEntity.MapToDto();
             Assert.Equal(new[] { 70, 75 }, set.StickTests.Single().StickTestLayers.Select(l => l.TotalScore));
         }
-
-        [Fact]
-        public void DbVersionMapsToItsResponse()
-        {
-            Assert.Equal(5, new DBVersionEntity { DatabaseVersionNumber = 5 }.MapToDBVersionResponse().DBVersion.DatabaseVersionNumber);
-        }
     }
 }

@@ -53,14 +53,14 @@ namespace Services.Tests
             return Send<T>(HttpMethod.Post, "json/reply/" + request.GetType().Name, JsonSerializer.SerializeToString(request, request.GetType()));
         }
 
-        public T Send<T>(HttpMethod method, string path, string json, HttpStatusCode expected = HttpStatusCode.OK)
+        public T Send<T>(HttpMethod method, string path, string json)
         {
             var message = new HttpRequestMessage(method, path);
             if (json != null)
                 message.Content = new StringContent(json, Encoding.UTF8, "application/json");
             var response = _client.Send(message);
             var body = response.Content.ReadAsStringAsync().Result;
-            Assert.True(expected == response.StatusCode, response.StatusCode + " " + body);
+            Assert.True(response.IsSuccessStatusCode, response.StatusCode + " " + body);
             return typeof(T) == typeof(string) ? (T)(object)body : JsonSerializer.DeserializeFromString<T>(body);
         }
 

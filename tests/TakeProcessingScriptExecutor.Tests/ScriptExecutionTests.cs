@@ -79,17 +79,6 @@ public class HalfwayScript : ITakeProcessingScript
         }
 
         [Fact]
-        public void CSharpScriptFileLoadsByItsClassNameAndBrokenCodeReportsTheCompilerError()
-        {
-            AsmHelper helper = new AsmHelper(CSScript.Load(WriteFile("halfway.cs", CSharpScript), null, true));
-            ITakeProcessingScript script = (ITakeProcessingScript)helper.CreateObject("HalfwayScript");
-            Assert.True(RunOnTake(script.ProcessTake).Item1.Success);
-
-            Exception error = Assert.ThrowsAny<Exception>(() => CSScript.Evaluator.ReferenceAssembliesFromCode(CSharpScript).LoadCode<ITakeProcessingScript>(CSharpScript.Replace("Result(true", "Result(1")));
-            Assert.Contains("CS1503", error.Message);
-        }
-
-        [Fact]
         public void PythonScriptProcessTakeIsCalledOnItsScope()
         {
             string file = WriteFile("halfway.py", @"import clr

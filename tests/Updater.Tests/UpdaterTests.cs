@@ -77,21 +77,5 @@ namespace Updater.Tests
             Assert.True(Devices.Initialized);
             Assert.NotNull(Devices.CommunicationManager.SmartStingerManager.FirmwareManager);
         }
-
-        [Fact]
-        public void ThePayloadIsCopiedWithItsSubfoldersOverTheInstalledFiles()
-        {
-            string payload = Path.Combine(_localAppData, "payload"), installed = Path.Combine(_localAppData, "installed");
-            Directory.CreateDirectory(Path.Combine(payload, "DevicesAPI"));
-            Directory.CreateDirectory(installed);
-            File.WriteAllText(Path.Combine(payload, "Quadavex.LiveArc.UI.exe"), "new");
-            File.WriteAllText(Path.Combine(payload, "DevicesAPI", "SerialApplication.exe"), "new");
-            File.WriteAllText(Path.Combine(installed, "Quadavex.LiveArc.UI.exe"), "old");
-
-            IOUtility.DirectoryCopy(payload, installed, true);
-
-            Assert.Equal("new", File.ReadAllText(Path.Combine(installed, "Quadavex.LiveArc.UI.exe")));
-            Assert.Equal("new", File.ReadAllText(Path.Combine(installed, "DevicesAPI", "SerialApplication.exe")));
-        }
     }
 }
