@@ -57,12 +57,7 @@ namespace Realtime.Tests
             RouterBox.SmartGun.ArcVoltage = volts;
             var shown = new List<AlgorithmItem>();
             c.Updated += shown.Add;
-            c.Start();
-            c.StartArcCharacteristicsStream();
-            Helpers.Until(() => c.ArcCharacteristicsStreamer.IsPrimed, "the arc stream");
-            Play(frames);
-            c.Stop();
-            c.StopArcCharacteristicsStream();
+            Run(c.Start, c.StartArcCharacteristicsStream, () => c.ArcCharacteristicsStreamer.IsPrimed, () => { c.Stop(); c.StopArcCharacteristicsStream(); }, frames);
             c.AlgorithmItems.CalculateAverageParameterValues("mm", "mm", "mmPerMin");
             c.AlgorithmItems.CalculateTestResults(70, 3, 75, true, true);
             return shown;

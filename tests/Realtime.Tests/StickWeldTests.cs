@@ -74,12 +74,7 @@ namespace Realtime.Tests
             RouterBox.SmartStinger.ArcVoltage = 20;
             var shown = new List<StickAlgorithmItem>();
             c.Updated += shown.Add;
-            c.Start();
-            c.StartArcCharacteristicsStream();
-            Helpers.Until(() => c.ArcCharacteristicsStreamer.IsPrimed, "the arc stream");
-            Play(frames);
-            c.Stop();
-            c.StopArcCharacteristicsStream();
+            Run(c.Start, c.StartArcCharacteristicsStream, () => c.ArcCharacteristicsStreamer.IsPrimed, () => { c.Stop(); c.StopArcCharacteristicsStream(); }, frames);
             return shown;
         }
 

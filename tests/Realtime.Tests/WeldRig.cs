@@ -72,13 +72,19 @@ namespace Realtime.Tests
         }
 
         /// <summary>
-        /// Replays the frames through the camera and returns once it is done with every frame.
+        /// Welds as the program's screens do: starts, turns the arc stream on and waits until it is
+        /// primed (the coordinator hands on no item before), replays the frames through the camera
+        /// and stops once the camera is done with every frame.
         /// </summary>
-        public static void Play(IEnumerable<string> frames)
+        public static void Run(Action start, Action startArcStream, Func<bool> isPrimed, Action stop, IEnumerable<string> frames)
         {
+            start();
+            startArcStream();
+            Helpers.Until(isPrimed, "the arc stream");
             foreach (string frame in frames)
                 Replay.Push(frame);
             Helpers.Until(() => Replay.IsDrained, "the replay", 20000);
+            stop();
         }
     }
 }
