@@ -118,7 +118,7 @@ namespace NetworkWrapper
 
         public static void NetworkEventHandler_send(NetworkEventHandler* handler, byte* data, byte length, bool isACKRequired, bool isBlocking)
         {
-            RouterBox.Send(handler, new ReadOnlySpan<byte>(data, data == null ? 0 : length).ToArray());
+            RouterBox.Send(handler, new ReadOnlySpan<byte>(data, data == null ? 0 : length).ToArray(), isBlocking);
         }
 
         /// <summary>

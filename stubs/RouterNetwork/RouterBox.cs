@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using CommonEventData.EventData;
 using NetworkWrapper;
 
@@ -16,6 +17,10 @@ namespace RouterNetwork
         static readonly List<IntPtr> _handlers = new List<IntPtr>();
         static readonly bool[] _gpios = new bool[4];
         static NetworkCommunications* _link;
+        /// <summary>
+        /// How long the link waits for a device's acknowledgement before it reports a timeout, in ms.
+        /// </summary>
+        const int CommandTimeoutTime = 100;
 
         public static SimulatedDevice SmartGun { get; private set; }
         public static SimulatedDevice SmartStinger { get; private set; }
@@ -158,9 +163,9 @@ namespace RouterNetwork
             }
         }
 
-        internal static void Send(NetworkEventHandler* handler, byte[] data)
+        internal static void Send(NetworkEventHandler* handler, byte[] data, bool isBlocking)
         {
-            SimulatedDevice device = Target(handler);
+            SimulatedDevice device = Target(handler, isBlocking);
             if (device != null)
                 device.Receive(handler->EventID, data);
         }
@@ -173,15 +178,25 @@ namespace RouterNetwork
 
         /// <summary>
         /// The device a handler's event goes to. An event for a device that is not on the link
-        /// times out: the error callback gets CommandTimeout and no device sees it.
+        /// times out: the error callback gets CommandTimeout and no device sees it. A read or a
+        /// blocking send reports it before it returns; a non-blocking send has returned by then, and
+        /// the link reports it from its own thread.
         /// </summary>
-        static SimulatedDevice Target(NetworkEventHandler* handler)
+        static SimulatedDevice Target(NetworkEventHandler* handler, bool isBlocking = true)
         {
             DeviceConnection* connection = handler->Device;
             SimulatedDevice device = connection == null || connection->Link != _link ? null : Device(connection->DeviceID);
             if (device == null || !device.IsOnline)
             {
-                RaiseError(ErrorEnum.CommandTimeout);
+                IntPtr link = (IntPtr)_link;
+                if (isBlocking)
+                    RaiseError(ErrorEnum.CommandTimeout);
+                else
+                    Task.Delay(CommandTimeoutTime).ContinueWith(t =>
+                    {
+                        if ((IntPtr)_link == link)
+                            RaiseError(ErrorEnum.CommandTimeout);
+                    });
                 return null;
             }
             return device;

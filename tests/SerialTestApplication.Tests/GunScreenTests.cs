@@ -1,10 +1,14 @@
 using System;
+using System.Collections.Concurrent;
 using System.Linq;
+using Caliburn.Micro;
 using CommonEventData.EventData;
+using Quadavex.LiveArc.DevicesAPI;
 using RouterNetwork;
 using SerialTestApplication.ViewModels;
 using Xunit;
 using static CommonEventData.EventData.GenericEventIDs;
+using SharedDevices = Quadavex.LiveArc.Shared.Devices.CommunicationManager;
 
 namespace SerialTestApplication.Tests
 {
@@ -65,6 +69,20 @@ namespace SerialTestApplication.Tests
                 var workflow = Last<WorkflowUpdateNetworkEventData>(Gun, GENERIC_COMM_EVENT_ID_ACTION_WORKFLOW_FROM_PC);
                 Assert.Equal((WorkflowID_t.OFF_ON_X, (byte)step), (workflow.Workflow, workflow.WorkFlowStep));
             }
+
+            // Opened again with the gun unplugged, the screen's three requests time out. The router box
+            // reports each after the send returned, from its own thread, so the shell's OnError can
+            // disconnect (which sends to the gun again) outside the send.
+            ScreenExtensions.TryDeactivateAsync(gun, false).Wait();
+            Gun.IsAttached = false;
+            var errorThreads = new ConcurrentQueue<int>();
+            CommunicationManager.CommunicationManagerErrorEventHandler onError = e => errorThreads.Enqueue(Environment.CurrentManagedThreadId);
+            SharedDevices.Instance.OnError += onError;
+            ScreenExtensions.TryActivateAsync(gun).Wait();
+            Until(() => errorThreads.Count == 3, "a timeout for each request");
+            SharedDevices.Instance.OnError -= onError;
+            Assert.DoesNotContain(Environment.CurrentManagedThreadId, errorThreads);
+            Assert.False(SharedDevices.SmartGunManager.IsConnected);
         }
 
         [Fact]
@@ -92,6 +110,10 @@ namespace SerialTestApplication.Tests
 
             diagnostics.ToggleDisableWeldMode();
             Assert.True(Last<SmartGunPCWeldDisableNetworkEventData>(Gun, GENERIC_COMM_EVENT_ID_OPERALTING_MODE_CONFIG).IsPCWeldDisabled);
+            Assert.Equal("Enable Weld", diagnostics.DisableWeldStatusText);
+            // Another screen opened, then this one again: the label still follows the state.
+            ScreenExtensions.TryDeactivateAsync(diagnostics, false).Wait();
+            ScreenExtensions.TryActivateAsync(diagnostics).Wait();
             Assert.Equal("Enable Weld", diagnostics.DisableWeldStatusText);
             diagnostics.ToggleDisableWeldMode();
             Assert.False(Last<SmartGunPCWeldDisableNetworkEventData>(Gun, GENERIC_COMM_EVENT_ID_OPERALTING_MODE_CONFIG).IsPCWeldDisabled);

@@ -14,20 +14,35 @@ namespace SerialTestApplication.Tests
     /// <summary>
     /// Connects the program's one device connection to a freshly reset simulated router box, as the
     /// shell does when its view has loaded, and opens a screen as the shell's menu does (the screen
-    /// is activated; afterwards it is closed and the connection dropped).
+    /// is activated; afterwards it is closed and the connection dropped). Like the shell, it takes
+    /// the devices as connected once their managers raise Connected, after their connect handlers
+    /// have read the devices and set them idle; RouterBoxConnects counts those of the router box.
     /// </summary>
     public abstract class ScreenTest : IDisposable
     {
         private Screen _screen;
+        private int _gunConnects;
+        protected int RouterBoxConnects;
         protected SimulatedDevice Gun { get { return RouterBox.SmartGun; } }
         protected SimulatedDevice Stinger { get { return RouterBox.SmartStinger; } }
 
         protected ScreenTest()
         {
             RouterBox.Reset();
-            var gun = SharedDevices.SmartGunManager;
+            SharedDevices.SmartGunManager.Connected += GunConnected;
+            SharedDevices.SmartStingerManager.RouterBoxConnected += RouterBoxConnected;
             SharedDevices.Instance.Connect();
-            Until(() => gun.IsConnected && SharedDevices.SmartStingerManager.IsRouterBoxConnected, "the devices to connect");
+            Until(() => _gunConnects > 0 && RouterBoxConnects > 0, "the devices to connect");
+        }
+
+        private void GunConnected()
+        {
+            Interlocked.Increment(ref _gunConnects);
+        }
+
+        private void RouterBoxConnected()
+        {
+            Interlocked.Increment(ref RouterBoxConnects);
         }
 
         protected T Open<T>() where T : Screen, new()
@@ -43,6 +58,8 @@ namespace SerialTestApplication.Tests
             if (_screen != null)
                 ScreenExtensions.TryDeactivateAsync(_screen, true).Wait();
             SharedDevices.Instance.Disconnect();
+            SharedDevices.SmartGunManager.Connected -= GunConnected;
+            SharedDevices.SmartStingerManager.RouterBoxConnected -= RouterBoxConnected;
         }
 
         protected static void Until(Func<bool> condition, string what, int timeout = 5000)

@@ -41,6 +41,12 @@ namespace SerialTestApplication.Tests
             Until(() => stinger.ContactorFailureStatus != null && stinger.ModeButtonStatus != null, "the router box's events");
             Assert.Equal(("Contactor Timeout", "Pressed", "Released"), (stinger.ContactorFailureStatus, stinger.LeftButtonStatus, stinger.ModeButtonStatus));
             Assert.Equal("MODE_SOFT_BUTTON_SHORT_RELEASE\nLEFT_SOFT_BUTTON_PRESS\n", stinger.ButtonEventHistory.Replace("\r", ""));
+            Stinger.Push(GENERIC_EVENT_ID_SMART_GUN_MODE_BUTTON_CHANGED, new SmartStingerButtonChangedNetworkEventData { SoftButtonAction = SoftButtonAction_t.SOFT_BUTTON_ACTION_LONG_PRESS });
+            Until(() => stinger.ButtonEventHistory.StartsWith("MODE_SOFT_BUTTON_LONG_PRESS"), "the long press");
+            Assert.Equal("Pressed", stinger.ModeButtonStatus);
+            Stinger.Push(GENERIC_EVENT_ID_SMART_GUN_MODE_BUTTON_CHANGED, new SmartStingerButtonChangedNetworkEventData { SoftButtonAction = SoftButtonAction_t.SOFT_BUTTON_ACTION_LONG_RELEASE });
+            Until(() => stinger.ButtonEventHistory.StartsWith("MODE_SOFT_BUTTON_LONG_RELEASE"), "the long release");
+            Assert.Equal("Released", stinger.ModeButtonStatus);
 
             stinger.ReadEventLog();
             Assert.Contains("id " + (byte)GENERIC_EVENT_ID_CONTACTOR_STATUS + ", line 1", stinger.EventLog);
@@ -79,8 +85,10 @@ namespace SerialTestApplication.Tests
             Assert.DoesNotContain(Gun.Received, r => r.ID == FlashProgramDataID);
 
             Stinger.ClearReceived();
+            int connects = RouterBoxConnects;
             firmware.Reset();
             Assert.Equal(new[] { ResetCommandID }, Stinger.Received.Select(r => r.ID));
+            Until(() => RouterBoxConnects > connects, "the router box to come back");
         }
     }
 }

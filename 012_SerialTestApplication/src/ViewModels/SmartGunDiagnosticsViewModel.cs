@@ -161,9 +161,7 @@ namespace SerialTestApplication.ViewModels
         protected override async Task OnActivateAsync(CancellationToken cancellationToken)
         {
             await base.OnActivateAsync(cancellationToken);
-            // Resets the label on every activation, but _isWeldDisabled keeps its value, so after
-            // a reactivation the label can disagree with the state the next toggle acts on.
-            DisableWeldStatusText = "Disable Weld";
+            DisableWeldStatusText = _isWeldDisabled ? "Enable Weld" : "Disable Weld";
             HookEvents();
             // Assigned after HookEvents so any reply the device raises on the language change
             // reaches this screen.

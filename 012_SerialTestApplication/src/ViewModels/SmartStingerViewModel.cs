@@ -251,10 +251,16 @@ namespace SerialTestApplication.ViewModels
             stinger.ContactorTimeout += SmartStingerManager_ContactorTimeout;
             stinger.LeftButtonShortPress += SmartStingerManager_LeftButtonShortPress;
             stinger.LeftButtonReleasedAfterShortPress += SmartStingerManager_LeftButtonReleasedAfterShortPress;
+            stinger.LeftButtonLongPress += SmartStingerManager_LeftButtonShortPress;
+            stinger.LeftButtonReleasedAfterLongPress += SmartStingerManager_LeftButtonReleasedAfterShortPress;
             stinger.RightButtonShortPress += SmartStingerManager_RightButtonShortPress;
             stinger.RightButtonReleasedAfterShortPress += SmartStingerManager_RightButtonReleasedAfterShortPress;
+            stinger.RightButtonLongPress += SmartStingerManager_RightButtonShortPress;
+            stinger.RightButtonReleasedAfterLongPress += SmartStingerManager_RightButtonReleasedAfterShortPress;
             stinger.ModeButtonShortPress += SmartStingerManager_ModeButtonShortPress;
             stinger.ModeButtonReleasedAfterShortPress += SmartStingerManager_ModeButtonReleasedAfterShortPress;
+            stinger.ModeButtonLongPress += SmartStingerManager_ModeButtonShortPress;
+            stinger.ModeButtonReleasedAfterLongPress += SmartStingerManager_ModeButtonReleasedAfterShortPress;
         }
 
         private void UnhookEvents()
@@ -265,10 +271,16 @@ namespace SerialTestApplication.ViewModels
             stinger.ContactorTimeout -= SmartStingerManager_ContactorTimeout;
             stinger.LeftButtonShortPress -= SmartStingerManager_LeftButtonShortPress;
             stinger.LeftButtonReleasedAfterShortPress -= SmartStingerManager_LeftButtonReleasedAfterShortPress;
+            stinger.LeftButtonLongPress -= SmartStingerManager_LeftButtonShortPress;
+            stinger.LeftButtonReleasedAfterLongPress -= SmartStingerManager_LeftButtonReleasedAfterShortPress;
             stinger.RightButtonShortPress -= SmartStingerManager_RightButtonShortPress;
             stinger.RightButtonReleasedAfterShortPress -= SmartStingerManager_RightButtonReleasedAfterShortPress;
+            stinger.RightButtonLongPress -= SmartStingerManager_RightButtonShortPress;
+            stinger.RightButtonReleasedAfterLongPress -= SmartStingerManager_RightButtonReleasedAfterShortPress;
             stinger.ModeButtonShortPress -= SmartStingerManager_ModeButtonShortPress;
             stinger.ModeButtonReleasedAfterShortPress -= SmartStingerManager_ModeButtonReleasedAfterShortPress;
+            stinger.ModeButtonLongPress -= SmartStingerManager_ModeButtonShortPress;
+            stinger.ModeButtonReleasedAfterLongPress -= SmartStingerManager_ModeButtonReleasedAfterShortPress;
         }
 
         private void SmartStingerManager_ContactorStateValid()
@@ -287,7 +299,8 @@ namespace SerialTestApplication.ViewModels
         }
 
         /// <summary>
-        /// Each button event also refreshes the history of the last ten that the manager keeps.
+        /// Each button event, short or long, also refreshes the history of the last ten that the
+        /// manager keeps.
         /// </summary>
         private void SmartStingerManager_LeftButtonShortPress()
         {
