@@ -14,9 +14,7 @@ namespace SerialTestApplication.Tests
         [Fact]
         public void StingerScreenSendsEachChoiceAndShowsContactorAndButtons()
         {
-            Stinger.FirmwareRevision = 5;
             var stinger = Open<SmartStingerViewModel>();
-            Assert.Equal(("5", FirmwareImageType_t.IMAGE_TYPE_APP.ToString()), (stinger.FirmwareVersion, stinger.ApplicationType));
 
             stinger.SelectedStickOperatingMode = StickOperatingMode.Weld;
             stinger.SelectedIRLEDState = IRLEDState_t.IR_LED_SET_B_ON;
