@@ -118,7 +118,7 @@ namespace Quadavex.LiveArc.DataAccess.Repositories
         }
         public int Count()
         {
-            return _context.WPS.Count();
+            return _dbSet.Count();
         }
 
         public TEntity Single(Expression<Func<TEntity, bool>> predicate)
