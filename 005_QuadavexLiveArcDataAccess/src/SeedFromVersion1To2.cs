@@ -93,8 +93,8 @@ namespace Quadavex.LiveArc.DataAccess
                         db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET WirefeedSpeed_LowValue='" + 205 + "' WHERE Id=" + wpsLayers.Id);
                         db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET WirefeedSpeed_HighValue='" + 235 + "' WHERE Id=" + wpsLayers.Id);
                         // 17.2 to 19.8 volts is centred on 18.5, with 1.3 on each side.
-                        db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET Volts_LowValue='" + 17.2 + "' WHERE Id=" + wpsLayers.Id);
-                        db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET Volts_HighValue='" + 19.8 + "' WHERE Id=" + wpsLayers.Id);
+                        db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET Volts_LowValue='17.2' WHERE Id=" + wpsLayers.Id);
+                        db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET Volts_HighValue='19.8' WHERE Id=" + wpsLayers.Id);
                     }
                 }
 
@@ -113,8 +113,8 @@ namespace Quadavex.LiveArc.DataAccess
                     {
                         db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET WirefeedSpeed_LowValue='" + 205 + "' WHERE Id=" + wpsLayers.Id);
                         db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET WirefeedSpeed_HighValue='" + 235 + "' WHERE Id=" + wpsLayers.Id);
-                        db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET Volts_LowValue='" + 17.2 + "' WHERE Id=" + wpsLayers.Id);
-                        db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET Volts_HighValue='" + 19.8 + "' WHERE Id=" + wpsLayers.Id);
+                        db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET Volts_LowValue='17.2' WHERE Id=" + wpsLayers.Id);
+                        db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET Volts_HighValue='19.8' WHERE Id=" + wpsLayers.Id);
                     }
                 }
 
@@ -134,8 +134,8 @@ namespace Quadavex.LiveArc.DataAccess
                     {
                         db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET WirefeedSpeed_LowValue='" + 205 + "' WHERE Id=" + wpsLayers.Id);
                         db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET WirefeedSpeed_HighValue='" + 235 + "' WHERE Id=" + wpsLayers.Id);
-                        db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET Volts_LowValue='" + 17.2 + "' WHERE Id=" + wpsLayers.Id);
-                        db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET Volts_HighValue='" + 19.8 + "' WHERE Id=" + wpsLayers.Id);
+                        db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET Volts_LowValue='17.2' WHERE Id=" + wpsLayers.Id);
+                        db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET Volts_HighValue='19.8' WHERE Id=" + wpsLayers.Id);
                     }
                 }
                 wps = repo.Query().FirstOrDefault(x => x.WpsName == "1/8LF-2ST-GS-035(PUSH)" && x.ParentId == 0 && string.IsNullOrEmpty(x.AuthorizedBy));
@@ -153,8 +153,8 @@ namespace Quadavex.LiveArc.DataAccess
                     {
                         db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET WirefeedSpeed_LowValue='" + 205 + "' WHERE Id=" + wpsLayers.Id);
                         db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET WirefeedSpeed_HighValue='" + 235 + "' WHERE Id=" + wpsLayers.Id);
-                        db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET Volts_LowValue='" + 17.2 + "' WHERE Id=" + wpsLayers.Id);
-                        db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET Volts_HighValue='" + 19.8 + "' WHERE Id=" + wpsLayers.Id);
+                        db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET Volts_LowValue='17.2' WHERE Id=" + wpsLayers.Id);
+                        db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET Volts_HighValue='19.8' WHERE Id=" + wpsLayers.Id);
                     }
                 }
 
@@ -178,8 +178,8 @@ namespace Quadavex.LiveArc.DataAccess
                         db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET WirefeedSpeed_LowValue='" + 186 + "' WHERE Id=" + wpsLayers.Id);
                         db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET WirefeedSpeed_HighValue='" + 214 + "' WHERE Id=" + wpsLayers.Id);
                         // 15.8 to 18.2 volts is centred on 17, with 1.2 on each side.
-                        db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET Volts_LowValue='" + 15.8 + "' WHERE Id=" + wpsLayers.Id);
-                        db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET Volts_HighValue='" + 18.2 + "' WHERE Id=" + wpsLayers.Id);
+                        db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET Volts_LowValue='15.8' WHERE Id=" + wpsLayers.Id);
+                        db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET Volts_HighValue='18.2' WHERE Id=" + wpsLayers.Id);
                         // Travel speed takes three values: low 5, preferred 9 and high 15. The
                         // preferred value is not the midpoint.
                         db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET TravelSpeed_LowValue='" + 5 + "' WHERE Id=" + wpsLayers.Id);
@@ -206,8 +206,8 @@ namespace Quadavex.LiveArc.DataAccess
                         // The voltage range matches the 1/8 procedures.
                         db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET WirefeedSpeed_LowValue='" + 223 + "' WHERE Id=" + wpsLayers.Id);
                         db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET WirefeedSpeed_HighValue='" + 257 + "' WHERE Id=" + wpsLayers.Id);
-                        db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET Volts_LowValue='" + 17.2 + "' WHERE Id=" + wpsLayers.Id);
-                        db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET Volts_HighValue='" + 19.8 + "' WHERE Id=" + wpsLayers.Id);
+                        db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET Volts_LowValue='17.2' WHERE Id=" + wpsLayers.Id);
+                        db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET Volts_HighValue='19.8' WHERE Id=" + wpsLayers.Id);
                     }
                 }
                 wps = repo.Query().FirstOrDefault(x => x.WpsName == "3/16TF-2ST-GS-035(PUSH)" && x.ParentId == 0 && string.IsNullOrEmpty(x.AuthorizedBy));
@@ -225,14 +225,14 @@ namespace Quadavex.LiveArc.DataAccess
                     {
                         db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET WirefeedSpeed_LowValue='" + 223 + "' WHERE Id=" + wpsLayers.Id);
                         db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET WirefeedSpeed_HighValue='" + 257 + "' WHERE Id=" + wpsLayers.Id);
-                        db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET Volts_LowValue='" + 17.2 + "' WHERE Id=" + wpsLayers.Id);
-                        db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET Volts_HighValue='" + 19.8 + "' WHERE Id=" + wpsLayers.Id);
+                        db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET Volts_LowValue='17.2' WHERE Id=" + wpsLayers.Id);
+                        db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET Volts_HighValue='19.8' WHERE Id=" + wpsLayers.Id);
                         // Only this procedure also receives CTWD values: 0.28, 0.38 and 0.48, with
                         // the preferred value 0.10 from each bound.
-                        db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET CTWD_LowValue='" + 0.28 + "' WHERE Id=" + wpsLayers.Id);
-                        db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET CTWD_PreferredValue='" + 0.38 + "' WHERE Id=" + wpsLayers.Id);
+                        db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET CTWD_LowValue='0.28' WHERE Id=" + wpsLayers.Id);
+                        db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET CTWD_PreferredValue='0.38' WHERE Id=" + wpsLayers.Id);
 
-                        db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET CTWD_HighValue='" + 0.48 + "' WHERE Id=" + wpsLayers.Id);
+                        db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET CTWD_HighValue='0.48' WHERE Id=" + wpsLayers.Id);
 
                     }
                 }
@@ -256,8 +256,8 @@ namespace Quadavex.LiveArc.DataAccess
                         // is centred on 25.5, with 1.8 on each side.
                         db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET WirefeedSpeed_LowValue='" + 349 + "' WHERE Id=" + wpsLayers.Id);
                         db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET WirefeedSpeed_HighValue='" + 401 + "' WHERE Id=" + wpsLayers.Id);
-                        db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET Volts_LowValue='" + 23.7 + "' WHERE Id=" + wpsLayers.Id);
-                        db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET Volts_HighValue='" + 27.3 + "' WHERE Id=" + wpsLayers.Id);
+                        db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET Volts_LowValue='23.7' WHERE Id=" + wpsLayers.Id);
+                        db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET Volts_HighValue='27.3' WHERE Id=" + wpsLayers.Id);
                     }
                 }
                 //3/16" PUSH PREMIUM
@@ -279,8 +279,8 @@ namespace Quadavex.LiveArc.DataAccess
                         // centred on 310, with 22 on each side.
                         db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET WirefeedSpeed_LowValue='" + 288 + "' WHERE Id=" + wpsLayers.Id);
                         db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET WirefeedSpeed_HighValue='" + 332 + "' WHERE Id=" + wpsLayers.Id);
-                        db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET Volts_LowValue='" + 23.7 + "' WHERE Id=" + wpsLayers.Id);
-                        db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET Volts_HighValue='" + 27.3 + "' WHERE Id=" + wpsLayers.Id);
+                        db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET Volts_LowValue='23.7' WHERE Id=" + wpsLayers.Id);
+                        db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET Volts_HighValue='27.3' WHERE Id=" + wpsLayers.Id);
                     }
                 }
 
@@ -304,8 +304,8 @@ namespace Quadavex.LiveArc.DataAccess
                         // is centred on 26, with 1.8 on each side.
                         db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET WirefeedSpeed_LowValue='" + 256 + "' WHERE Id=" + wpsLayers.Id);
                         db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET WirefeedSpeed_HighValue='" + 294 + "' WHERE Id=" + wpsLayers.Id);
-                        db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET Volts_LowValue='" + 24.2 + "' WHERE Id=" + wpsLayers.Id);
-                        db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET Volts_HighValue='" + 27.8 + "' WHERE Id=" + wpsLayers.Id);
+                        db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET Volts_LowValue='24.2' WHERE Id=" + wpsLayers.Id);
+                        db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET Volts_HighValue='27.8' WHERE Id=" + wpsLayers.Id);
                     }
                 }
 
@@ -327,8 +327,8 @@ namespace Quadavex.LiveArc.DataAccess
                     {
                         db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET WirefeedSpeed_LowValue='" + 256 + "' WHERE Id=" + wpsLayers.Id);
                         db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET WirefeedSpeed_HighValue='" + 294 + "' WHERE Id=" + wpsLayers.Id);
-                        db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET Volts_LowValue='" + 24.2 + "' WHERE Id=" + wpsLayers.Id);
-                        db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET Volts_HighValue='" + 27.8 + "' WHERE Id=" + wpsLayers.Id);
+                        db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET Volts_LowValue='24.2' WHERE Id=" + wpsLayers.Id);
+                        db.Database.ExecuteSqlCommand("UPDATE WpsLayerEntities SET Volts_HighValue='27.8' WHERE Id=" + wpsLayers.Id);
                     }
                 }
 
