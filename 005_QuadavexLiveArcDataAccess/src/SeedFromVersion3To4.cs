@@ -34,8 +34,8 @@ namespace Quadavex.LiveArc.DataAccess
                 {
                     // Each qualifying row gets fixed values, so running the step again leaves the
                     // same result.
-                    context.Database.ExecuteSqlCommand("UPDATE WpsEntities SET PreScorePaddingWidth='" + 0.25 + "' WHERE Id=" + w.Id);
-                    context.Database.ExecuteSqlCommand("UPDATE WpsEntities SET PostScorePaddingWidth='" + 0.25 + "' WHERE Id=" + w.Id);
+                    context.Database.ExecuteSqlCommand("UPDATE WpsEntities SET PreScorePaddingWidth='0.25' WHERE Id=" + w.Id);
+                    context.Database.ExecuteSqlCommand("UPDATE WpsEntities SET PostScorePaddingWidth='0.25' WHERE Id=" + w.Id);
                     context.Database.ExecuteSqlCommand("UPDATE WpsEntities SET TestLength='3.0' WHERE Id=" + w.Id);
                 }
             }
