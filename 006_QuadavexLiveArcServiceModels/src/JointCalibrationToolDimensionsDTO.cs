@@ -82,7 +82,7 @@ namespace Quadavex.LiveArc.ServiceModels
     /// declared type.
     /// </summary>
     [Route("/SaveJointCalibrationToolDimensions")]
-    public class SaveJointCalibrationToolDimensions: IReturn<SaveJointCalibrationToolDimensions>
+    public class SaveJointCalibrationToolDimensions: IReturn<SaveJointCalibrationToolDimensionsResponse>
     {
         public JointCalibrationToolDimensions JointCalibrationToolDimensions { get; set; }
         /// <summary>
