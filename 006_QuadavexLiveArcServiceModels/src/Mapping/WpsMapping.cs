@@ -112,6 +112,7 @@ namespace Quadavex.LiveArc.ServiceModels.Mapping
 			var wpsRest = new Wps
 			{
 				Id = wps.Id,
+				Revision = wps.Revision,
 				AuthorizedBy = wps.AuthorizedBy,
 				LastEditedDate = wps.LastEditedDate,
 				GeneralComments = wps.GeneralComments,
