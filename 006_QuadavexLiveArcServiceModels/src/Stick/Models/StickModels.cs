@@ -237,6 +237,11 @@ namespace Quadavex.LiveArc.ServiceModels.Stick.Models
             // skipped and contribute a factor of 1.
             var product = StickTestLayers.Where(weldAttempt => weldAttempt.WeldMode == "Weld" && weldAttempt.PassFailIncomplete != "Incomplete").Aggregate(1.0, (current, weldAttempt) => current * ((weldAttempt.TotalScore == 0 ? 1 : weldAttempt.TotalScore) / 100.0f));
 
+            if (wpsLayerCount - lostTrackingCount == 0)
+            {
+                return 0;
+            }
+
             // Math.Round uses banker's rounding by default, so an exact .5 goes to the even
             // integer.
             return (int)Math.Round((Math.Pow(product, (1.0f / (wpsLayerCount - lostTrackingCount))) * 100.0));
