@@ -154,8 +154,8 @@ namespace Quadavex.LiveArc.DevicesAPI
             if (parseFile(file))
             {
                 _upgradeInProgress = true;
-                // Program is async void, so this await ends when Program first yields. The real
-                // end of the upgrade is signalled only through UpgradeStatus.
+                // This await ends when Program has finished the upgrade, and any exception it
+                // throws is passed on to the caller.
                 await Task.Run(() => Program());
             }
             else
@@ -213,7 +213,7 @@ namespace Quadavex.LiveArc.DevicesAPI
         /// Program the content
         /// The target device should already be in programming mode from a reset
         /// </summary>
-        private async void Program()
+        private async Task Program()
         {
             // Holds the image type that is running before anything is sent to the device.
             string endingAppType = GetApplicationType().ToString();

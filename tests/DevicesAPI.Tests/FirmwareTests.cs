@@ -90,7 +90,7 @@ namespace DevicesAPI.Tests
             Stinger.ImageType = FirmwareImageType_t.FirmwareImageTypeBootloader;
             Stinger.IsApplicationValid = false;
 
-            await Manager.SmartGunManager.FirmwareManager.UpgradeFirmware(Hex(0x08020000, image), false);
+            var gunUpgrade = Manager.SmartGunManager.FirmwareManager.UpgradeFirmware(Hex(0x08020000, image), false);
             var stingerRuns = Task.Run(async () =>
             {
                 await stingerFirmware.UpgradeFirmware(Hex(0x08000000, image), true);
@@ -108,7 +108,8 @@ namespace DevicesAPI.Tests
                 Thread.Sleep(2500);
             });
 
-            WaitForStatus(gunStatuses, Status.ProgrammingComplete, 60000);
+            await gunUpgrade;
+            Assert.Contains(Status.ProgrammingComplete, gunStatuses);
             Assert.Equal(image.Concat(Enumerable.Repeat((byte)0xFF, 100)), Gun.ReadFlash(0x08020000, 400));
             Assert.Equal(FirmwareImageType_t.FirmwareImageTypeApplication, Gun.ImageType);
             var program = GenericEventIDs.FlashProgramDataID;

@@ -134,8 +134,8 @@ namespace SerialTestApplication.ViewModels
         }
 
         /// <summary>
-        /// The file is read whole before programming starts; the upgrade then goes on in the
-        /// background and reports through its statuses.
+        /// The file is read whole before programming starts; the await ends when the upgrade has
+        /// finished, and its statuses report the progress.
         /// </summary>
         public async Task UpgradeFirmware()
         {
