@@ -392,6 +392,8 @@ namespace Quadavex.LiveArc.Realtime.Algorithms
 
             // Clear the averagers so they are available to be reused the next time we start. 
             ResetAllAveragers();
+            _startPositionWhenIsActiveGoesTrue = Double.MinValue;
+            _travelSpeedAveragersReset = false;
             _renormalizeElapsedTime = true;
             _elapsedTimeTotal = 0;
 
