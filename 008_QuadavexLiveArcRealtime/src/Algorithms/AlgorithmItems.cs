@@ -421,7 +421,7 @@ namespace Quadavex.LiveArc.Realtime.Algorithms
                     }
                     totalCtwdParameterScore += ctwdParameterScore * sampleDistanceTraveled;
 
-                    if (algItem.TravelSpeed == this.TravelSpeedTarget)
+                    if (algItem.TravelSpeed == this.TravelSpeedTarget || double.IsNaN(algItem.TravelSpeed))
                     {
                         travelSpeedParameterScore = 1;
                     }
@@ -432,7 +432,7 @@ namespace Quadavex.LiveArc.Realtime.Algorithms
                     }
                     totalTravelSpeedParameterScore += travelSpeedParameterScore * sampleDistanceTraveled;
 
-                    if (algItem.Aim == this.AimTarget)
+                    if (algItem.Aim == this.AimTarget || double.IsNaN(algItem.Aim))
                     {
                         aimParameterScore = 1;
                     }
