@@ -34,6 +34,8 @@ namespace Quadavex.LiveArc.Realtime.Cameras
 
         private ConcurrentQueue<Action> _actionQueue = new ConcurrentQueue<Action>();        
         private ConcurrentQueue<MocapFrame> _mocapFrameQueue;
+        [ThreadStatic]
+        private static bool _isRunningQueuedProjectSettings;
         private MicroTimer _enqueueTimer;
 
         private bool _isStopped = true;
@@ -201,8 +203,6 @@ namespace Quadavex.LiveArc.Realtime.Cameras
             //reset the exposure
             SetExposureAndLEDs(1, false);
 
-            Clear();
-
             // The timer may be in the middle of a callback. This waits up to 500 ms for it to
             // finish, then aborts the timer thread.
             if (_enqueueTimer.StopAndWait(500) == false)
@@ -211,6 +211,7 @@ namespace Quadavex.LiveArc.Realtime.Cameras
                 _enqueueTimer.Abort();
             }
             _enqueueTimer.Enabled = false;
+            Clear();
             _frameCount = 0;
 
             _sbLog.AppendLine("Stop");
@@ -412,19 +413,34 @@ namespace Quadavex.LiveArc.Realtime.Cameras
         /// <param name="camera3Off"></param>
         public void SetProjectSettings(string projectPath, int exposure1, int exposure2, int exposure3, bool turnLedsOn, bool isContinuousIR, bool camera1Off = false, bool camera2Off = false, bool camera3Off = false, bool forceUpdate = false)
         {
-            // If streaming is running, the load, IR change and save below are queued, while the
-            // exposure reads and writes run at once. The writes can then take effect before the
-            // project load that runs later.
+            // If streaming is running, the whole update is queued to run on the timer thread, so
+            // the load, IR change, exposure writes and save happen in order.
+            if (_isStopped == false && _isRunningQueuedProjectSettings == false)
+            {
+                _actionQueue.Enqueue(() =>
+                {
+                    _isRunningQueuedProjectSettings = true;
+                    try
+                    {
+                        SetProjectSettings(projectPath, exposure1, exposure2, exposure3, turnLedsOn, isContinuousIR, camera1Off, camera2Off, camera3Off, forceUpdate);
+                    }
+                    finally
+                    {
+                        _isRunningQueuedProjectSettings = false;
+                    }
+                });
+                return;
+            }
             log.Debug(LogFormatter.Header3("Set project settings: " + Path.GetFileName(projectPath)));
 
             int intensity = 0;
 
             try
             {
-                this.LoadProjectFile(projectPath);
+                DoLoadProjectFile(projectPath);
                 
                 //NOTE: threshold probabaly should be set (call without threshold parameter, default will get used)
-                SetContinuousIR(isContinuousIR);
+                DoSetContinuousIR(isContinuousIR);
 
                 if (turnLedsOn)
                 {
@@ -513,7 +529,7 @@ namespace Quadavex.LiveArc.Realtime.Cameras
                     }
                 }
 
-                this.SaveProjectFile(projectPath);
+                DoSaveProjectFile(projectPath);
             }
             catch (Exception e)
             {
@@ -1193,7 +1209,14 @@ namespace Quadavex.LiveArc.Realtime.Cameras
                     bool isSuccessful = _actionQueue.TryDequeue(out action);
                     if (isSuccessful)
                     {
-                        action.Invoke();
+                        try
+                        {
+                            action.Invoke();
+                        }
+                        catch (Exception actionException)
+                        {
+                            log.Debug("Queued camera action failed: " + actionException.Message);
+                        }
                     }
                 }
             }
