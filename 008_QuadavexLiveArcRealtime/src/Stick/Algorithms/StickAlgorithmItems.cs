@@ -443,10 +443,10 @@ namespace Quadavex.LiveArc.Realtime.Stick.Algorithms
             }
             else
             {
-                VoltsAverage = this.Where(a => !Double.IsNaN(a.Volts) && a.ElapsedTime >= PreScoreInflectionPointTimeStamp && a.ElapsedTime <= PostScoreInflectionPointTimeStamp).Select(a => a.Volts).Average();
+                VoltsAverage = this.Where(a => !Double.IsNaN(a.Volts) && a.ElapsedTime >= PreScoreInflectionPointTimeStamp && a.ElapsedTime <= PostScoreInflectionPointTimeStamp).Select(a => a.Volts).DefaultIfEmpty(0).Average();
                 // Amps has its own NaN filter, so volts and amps can be averaged over different
                 // sample sets.
-                AmpsAverage = this.Where(a => !Double.IsNaN(a.Amps) && a.ElapsedTime >= PreScoreInflectionPointTimeStamp && a.ElapsedTime <= PostScoreInflectionPointTimeStamp).Select(a => a.Amps).Average();
+                AmpsAverage = this.Where(a => !Double.IsNaN(a.Amps) && a.ElapsedTime >= PreScoreInflectionPointTimeStamp && a.ElapsedTime <= PostScoreInflectionPointTimeStamp).Select(a => a.Amps).DefaultIfEmpty(0).Average();
             }
 
             if (this.All(a => Double.IsNaN(a.WorkAngle)))
@@ -455,7 +455,7 @@ namespace Quadavex.LiveArc.Realtime.Stick.Algorithms
             }
             else
             {
-                WorkAngleAverage = this.Where(a => !Double.IsNaN(a.WorkAngle) && a.ElapsedTime >= PreScoreInflectionPointTimeStamp && a.ElapsedTime <= PostScoreInflectionPointTimeStamp).Select(a => a.WorkAngle).Average();
+                WorkAngleAverage = this.Where(a => !Double.IsNaN(a.WorkAngle) && a.ElapsedTime >= PreScoreInflectionPointTimeStamp && a.ElapsedTime <= PostScoreInflectionPointTimeStamp).Select(a => a.WorkAngle).DefaultIfEmpty(0).Average();
             }
 
             if (this.All(a => Double.IsNaN(a.TravelAngle)))
@@ -464,7 +464,7 @@ namespace Quadavex.LiveArc.Realtime.Stick.Algorithms
             }
             else
             {
-                TravelAngleAverage = this.Where(a => !Double.IsNaN(a.TravelAngle) && a.ElapsedTime >= PreScoreInflectionPointTimeStamp && a.ElapsedTime <= PostScoreInflectionPointTimeStamp).Select(a => a.TravelAngle).Average();
+                TravelAngleAverage = this.Where(a => !Double.IsNaN(a.TravelAngle) && a.ElapsedTime >= PreScoreInflectionPointTimeStamp && a.ElapsedTime <= PostScoreInflectionPointTimeStamp).Select(a => a.TravelAngle).DefaultIfEmpty(0).Average();
             }
 
             if (this.All(a => Double.IsNaN(a.ArcLengthIndex)))
@@ -473,7 +473,7 @@ namespace Quadavex.LiveArc.Realtime.Stick.Algorithms
             }
             else
             {
-                ArcLengthIndexAverage = this.Where(a => !Double.IsNaN(a.ArcLengthIndex) && a.ElapsedTime >= PreScoreInflectionPointTimeStamp && a.ElapsedTime <= PostScoreInflectionPointTimeStamp).Select(a => a.ArcLengthIndex).Average();
+                ArcLengthIndexAverage = this.Where(a => !Double.IsNaN(a.ArcLengthIndex) && a.ElapsedTime >= PreScoreInflectionPointTimeStamp && a.ElapsedTime <= PostScoreInflectionPointTimeStamp).Select(a => a.ArcLengthIndex).DefaultIfEmpty(0).Average();
             }
 
             if (this.All(a => Double.IsNaN(a.TravelSpeed)))
@@ -484,7 +484,7 @@ namespace Quadavex.LiveArc.Realtime.Stick.Algorithms
             {
                 // Each speed is converted to mm per minute before averaging, so this average is in
                 // standard units whatever the base units are.
-                TravelSpeedAverage = this.Where(a => !Double.IsNaN(a.TravelSpeed) && a.ElapsedTime >= PreScoreInflectionPointTimeStamp && a.ElapsedTime <= PostScoreInflectionPointTimeStamp).Select(a => NumberConverter.ConvertToStandardUnits(a.TravelSpeed, travelSpeedBaseUnits, "mmPerMin")).Average();
+                TravelSpeedAverage = this.Where(a => !Double.IsNaN(a.TravelSpeed) && a.ElapsedTime >= PreScoreInflectionPointTimeStamp && a.ElapsedTime <= PostScoreInflectionPointTimeStamp).Select(a => NumberConverter.ConvertToStandardUnits(a.TravelSpeed, travelSpeedBaseUnits, "mmPerMin")).DefaultIfEmpty(0).Average();
             }
         }
         #endregion
