@@ -14,8 +14,8 @@ namespace Quadavex.LiveArc.Realtime.Utilities
     public class StickWeldTestLogger
     {
         /// <summary>
-        /// Never cleared in the code shown, so items from every test since construction stay in the
-        /// list and are written on each Flush.
+        /// Cleared after each report is written, so a Flush writes only the items added since the
+        /// last written report.
         /// </summary>
         List<StickWeldTestLogItem> _weldTestLogItems = new List<StickWeldTestLogItem>();
 
@@ -162,6 +162,7 @@ namespace Quadavex.LiveArc.Realtime.Utilities
             // Each call overwrites the previous report, so only the latest test's raw results are
             // kept.
             File.WriteAllText(SavePath + "\\StickLastWeldTestRawResults.txt", output.ToString());
+            _weldTestLogItems.Clear();
         }
         #endregion
 
