@@ -108,6 +108,12 @@ namespace Quadavex.LiveArc.Realtime.Utilities.StingerOutlierDetection
 
         public override  bool Update(double angle1, double angle2)
         {
+            if (!_stateManager.IsOutlierDetectionEnabled)
+            {
+                _stateManager.StateMachine.SetState(new DetectionDisabledState());
+                return false;
+            }
+
             if (Math.Abs(angle1 - _stateManager.Angle1RollingAverage.Average) > _stateManager.AngleOutlierThreshold ||
                 Math.Abs(angle2 - _stateManager.Angle2RollingAverage.Average) > _stateManager.AngleOutlierThreshold)
             {
