@@ -69,6 +69,12 @@ namespace Quadavex.LiveArc.Services
                 if (dupUser != null)
                     throw new ArgumentException("Duplicate User Name. Cannot rename user to this name.");
 
+                if (request.User.Roles.Any(r => !userEntity.Roles.Any(e => e.Role == (int)r)))
+                    throw new ArgumentException("Cannot add roles to this user.");
+
+                if (request.NewPasswordHash != null && string.IsNullOrWhiteSpace(request.ExstingPasswordHash))
+                    throw new ArgumentException("Current Password is incorrect.");
+
                 if (!string.IsNullOrWhiteSpace(request.ExstingPasswordHash))
                 {
                     UserEntity userWithEnteredPassword = repo.Query().FirstOrDefault(u => u.Id.Equals(request.User.Id) && u.PasswordHash.Equals(request.ExstingPasswordHash));
