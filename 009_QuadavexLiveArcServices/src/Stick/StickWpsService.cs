@@ -145,12 +145,19 @@ namespace Quadavex.LiveArc.Services.Stick
             {
                 var stickWpsRepo = new Repository<StickWpsEntity>();
                 // Only revisions that have a test set owned by this user count here. If this user
-                // has none, the fallback below runs even when revisions exist for other users.
+                // has none, all revisions of the WPS are used instead.
                 var wpsRevisions = (from w in stickWpsRepo.Query()
                                     where w.ParentId == request.StickWpsId
                                     && w.Revision > 0
                                     && w.StickTestSets.Any(ts => ts.User.Id == request.UserId)
                                     select w).ToList();
+                if (!wpsRevisions.Any())
+                {
+                    wpsRevisions = (from w in stickWpsRepo.Query()
+                                    where w.ParentId == request.StickWpsId
+                                    && w.Revision > 0
+                                    select w).ToList();
+                }
 
                 //Maybe first time, create revisions
                 if (!wpsRevisions.Any())
