@@ -40,6 +40,7 @@ namespace Quadavex.LiveArc.Services
             catch (Exception ex)
             {
                 log.Error("Problem retrieving System Settings from Database: " + ex.Message);
+                throw;
             }
 
             return response;
