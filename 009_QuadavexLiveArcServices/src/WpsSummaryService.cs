@@ -72,12 +72,13 @@ namespace Quadavex.LiveArc.Services
 
                 foreach (var wps in sessionSummaries)
                 {
-                    var hasAttempted = wps.TestSets.Count > 0;
+                    var userTestSets = wps.TestSets.Where(set => set.User.Id == request.UserId).ToList();
+                    var hasAttempted = userTestSets.Count > 0;
                     var hasPassed = false;
 
                     var lastTestDate = new DateTime(1950,1,1);
 
-                    foreach (var testSet in wps.TestSets)
+                    foreach (var testSet in userTestSets)
                     {
                         if (testSet.TestDate.CompareTo(lastTestDate) > 0)
                         {
@@ -88,7 +89,7 @@ namespace Quadavex.LiveArc.Services
                     //filter tests by weldmode and layerpass, then count
                     
                     //count the number of testsets that passed                    
-                    foreach (var testSetPassCount in wps.TestSets.Select(testSet => testSet.Tests.Select(test => new
+                    foreach (var testSetPassCount in userTestSets.Select(testSet => testSet.Tests.Select(test => new
                     {
                         test,
                         layerPass = test.TestLayers.Count(layer => layer.TotalScore >= wps.TargetScore && test.WeldMode == "Weld")
