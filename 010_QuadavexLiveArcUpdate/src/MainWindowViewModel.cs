@@ -237,13 +237,13 @@ namespace Quadavex.LiveArc.Update
 
       _log.Debug("Generate shortcut from serial application");
       //C:\Quadavex LiveArc\DevicesAPI\SerialApplication.exe
-      string serialTestApplicationExe = Path.Combine(@"C:\Quadavex LiveArc\DevicesAPI\", "SerialApplication.exe");
+      string serialTestApplicationExe = Path.Combine(LiveArcPath, "DevicesAPI", "SerialApplication.exe");
 
       IWshRuntimeLibrary.WshShell shell = new IWshRuntimeLibrary.WshShell();
       string shortcutAddress = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), @"Quadavex.LiveArc\SerialApplication.lnk");
       IWshRuntimeLibrary.IWshShortcut shortcut = (IWshRuntimeLibrary.IWshShortcut)shell.CreateShortcut(shortcutAddress);        
       shortcut.TargetPath = serialTestApplicationExe;
-      shortcut.WorkingDirectory = @"C:\Quadavex LiveArc\DevicesAPI\";
+      shortcut.WorkingDirectory = Path.Combine(LiveArcPath, "DevicesAPI");
       shortcut.Save();
     }
 
