@@ -346,13 +346,13 @@ namespace Quadavex.LiveArc.Update.SmartGun
                         // subscribers must marshal to the UI thread themselves. An exception
                         // thrown by a subscriber is unhandled on the pool thread and ends the
                         // process.
-                        ThreadPool.QueueUserWorkItem(o => TriggerReleased());
+                        ThreadPool.QueueUserWorkItem(o => TriggerReleased?.Invoke());
 					}
 					break;
 				case TriggerStatus_t.TRIGGER_STATUS_PULLED:
 					if (TriggerPulled != null)
 					{
-                        ThreadPool.QueueUserWorkItem(o => TriggerPulled());
+                        ThreadPool.QueueUserWorkItem(o => TriggerPulled?.Invoke());
 					}
 					break;
 			}
@@ -362,7 +362,7 @@ namespace Quadavex.LiveArc.Update.SmartGun
 		{
 			if (SoftButtonAction != null)
 			{
-                ThreadPool.QueueUserWorkItem(o => SoftButtonAction(id, action));
+                ThreadPool.QueueUserWorkItem(o => SoftButtonAction?.Invoke(id, action));
 			}
 		}
 
@@ -375,13 +375,13 @@ namespace Quadavex.LiveArc.Update.SmartGun
 				case OperatingMode_t.OPERATING_MODE_SIM:
 					if (EnteredSimMode != null)
 					{
-                        ThreadPool.QueueUserWorkItem(o => EnteredSimMode());
+                        ThreadPool.QueueUserWorkItem(o => EnteredSimMode?.Invoke());
 					}
 					break;
 				case OperatingMode_t.OPERATING_MODE_LIVE_ARC:
 					if (EnteredLiveArcMode != null)
 					{
-                        ThreadPool.QueueUserWorkItem(o => EnteredLiveArcMode());
+                        ThreadPool.QueueUserWorkItem(o => EnteredLiveArcMode?.Invoke());
 					}
 					break;
 			}
@@ -391,7 +391,7 @@ namespace Quadavex.LiveArc.Update.SmartGun
 		{
 			if (UpdatedSmartGuideActiveParameter != null)
 			{
-                ThreadPool.QueueUserWorkItem(o => UpdatedSmartGuideActiveParameter(activeParameter));
+                ThreadPool.QueueUserWorkItem(o => UpdatedSmartGuideActiveParameter?.Invoke(activeParameter));
 			}
 		}
 
@@ -399,7 +399,7 @@ namespace Quadavex.LiveArc.Update.SmartGun
 		{
 			if (UpdatedHapticFeedbackStatus != null)
 			{
-                ThreadPool.QueueUserWorkItem(o => UpdatedHapticFeedbackStatus(status));
+                ThreadPool.QueueUserWorkItem(o => UpdatedHapticFeedbackStatus?.Invoke(status));
 			}
 		}
 
@@ -418,7 +418,7 @@ namespace Quadavex.LiveArc.Update.SmartGun
 			}
 			if (AssertFailure != null)
 			{
-                ThreadPool.QueueUserWorkItem(o => AssertFailure(line, fileName));
+                ThreadPool.QueueUserWorkItem(o => AssertFailure?.Invoke(line, fileName));
 			}
 		}
 
@@ -426,7 +426,7 @@ namespace Quadavex.LiveArc.Update.SmartGun
 		{
 			if (NewAccelerometerData != null)
 			{
-                ThreadPool.QueueUserWorkItem(o => NewAccelerometerData(x, y, z));
+                ThreadPool.QueueUserWorkItem(o => NewAccelerometerData?.Invoke(x, y, z));
 			}
 		}
 
@@ -434,7 +434,7 @@ namespace Quadavex.LiveArc.Update.SmartGun
 		{
 			if (NewBoardTempReading != null)
 			{
-                ThreadPool.QueueUserWorkItem(o => NewBoardTempReading(temperature));
+                ThreadPool.QueueUserWorkItem(o => NewBoardTempReading?.Invoke(temperature));
 			}
 		}
 
@@ -442,7 +442,7 @@ namespace Quadavex.LiveArc.Update.SmartGun
 		{
 			if (NewArcCharacteristicsData != null)
 			{
-                ThreadPool.QueueUserWorkItem(o => NewArcCharacteristicsData(weldVoltage, weldCurrent, timestamp_ms));
+                ThreadPool.QueueUserWorkItem(o => NewArcCharacteristicsData?.Invoke(weldVoltage, weldCurrent, timestamp_ms));
 			}
 		}
 
@@ -450,7 +450,7 @@ namespace Quadavex.LiveArc.Update.SmartGun
 		{
 			if (NewWorkflowStepAction != null)
 			{
-                ThreadPool.QueueUserWorkItem(o => NewWorkflowStepAction(workflow, step, action));
+                ThreadPool.QueueUserWorkItem(o => NewWorkflowStepAction?.Invoke(workflow, step, action));
 			}
 		}
 
@@ -462,14 +462,14 @@ namespace Quadavex.LiveArc.Update.SmartGun
 			{
 				if (ScreenCovered != null)
 				{
-                    ThreadPool.QueueUserWorkItem(o => ScreenCovered());
+                    ThreadPool.QueueUserWorkItem(o => ScreenCovered?.Invoke());
 				}
 			}
 			else
 			{
 				if (ScreenExposed != null)
 				{
-                    ThreadPool.QueueUserWorkItem(o => ScreenExposed());
+                    ThreadPool.QueueUserWorkItem(o => ScreenExposed?.Invoke());
 				}
 			}
 		}
@@ -480,14 +480,14 @@ namespace Quadavex.LiveArc.Update.SmartGun
 			{
 				if (PowerButtonPressed != null)
 				{
-                    ThreadPool.QueueUserWorkItem(o => PowerButtonPressed());
+                    ThreadPool.QueueUserWorkItem(o => PowerButtonPressed?.Invoke());
 				}
 			}
 			else
 			{
 				if (PowerButtonReleased != null)
 				{
-                    ThreadPool.QueueUserWorkItem(o => PowerButtonReleased());
+                    ThreadPool.QueueUserWorkItem(o => PowerButtonReleased?.Invoke());
 				}
 			}
 		}
@@ -496,7 +496,7 @@ namespace Quadavex.LiveArc.Update.SmartGun
 		{
 			if (ConnectionStatus != null)
 			{
-                ThreadPool.QueueUserWorkItem(o => ConnectionStatus(status));
+                ThreadPool.QueueUserWorkItem(o => ConnectionStatus?.Invoke(status));
 			}
 		}
 
@@ -504,7 +504,7 @@ namespace Quadavex.LiveArc.Update.SmartGun
 		{
 			if (Disconnected != null)
 			{
-                ThreadPool.QueueUserWorkItem(o => Disconnected());
+                ThreadPool.QueueUserWorkItem(o => Disconnected?.Invoke());
 			}
 		}
 
@@ -512,7 +512,7 @@ namespace Quadavex.LiveArc.Update.SmartGun
 		{
 			if (Connected != null)
 			{
-                ThreadPool.QueueUserWorkItem(o => Connected());
+                ThreadPool.QueueUserWorkItem(o => Connected?.Invoke());
 			}
 		}
 
@@ -520,7 +520,7 @@ namespace Quadavex.LiveArc.Update.SmartGun
 		{
 			if (GroundWireDisconnect != null)
 			{
-                ThreadPool.QueueUserWorkItem(o => GroundWireDisconnect());
+                ThreadPool.QueueUserWorkItem(o => GroundWireDisconnect?.Invoke());
 			}
 		}
 
@@ -528,7 +528,7 @@ namespace Quadavex.LiveArc.Update.SmartGun
 		{
 			if (GroundWireCurrentStateChange != null)
 			{
-                ThreadPool.QueueUserWorkItem(o => GroundWireCurrentStateChange(isGroundWireCurrentDetected));
+                ThreadPool.QueueUserWorkItem(o => GroundWireCurrentStateChange?.Invoke(isGroundWireCurrentDetected));
 			}
 		}
 
@@ -536,7 +536,7 @@ namespace Quadavex.LiveArc.Update.SmartGun
 		{
 			if (ArmWorkWireCurrentStateChange != null)
 			{
-                ThreadPool.QueueUserWorkItem(o => ArmWorkWireCurrentStateChange(isArmWorkWireCurrentDetected));
+                ThreadPool.QueueUserWorkItem(o => ArmWorkWireCurrentStateChange?.Invoke(isArmWorkWireCurrentDetected));
 			}
 		}
 
