@@ -90,6 +90,7 @@ namespace NMotive
 				Motive.cTrajectorizer* a1 = mNativeTrajectorizer;
 				if (a1 != null)
 				{
+					mNativeTrajectorizer = null;
 					Module1.kja(a1);
 					Module1.delete((void*)a1);
 				}
