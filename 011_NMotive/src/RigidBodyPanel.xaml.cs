@@ -142,55 +142,66 @@ internal partial class Module1
 	{
 		if (ajj == null)
 		{
-			// The lock item is itself created lazily without any lock, so two first callers racing
-			// here can each allocate one; only the last assignment to ahz survives.
-			if (ahz == null)
+			// The lock item is itself created lazily under a managed guard, so only one first
+			// caller allocates it and every caller enters the same lock item.
+			lock (lockItemInitGuard)
 			{
-				// Raw allocation of 16 bytes; a null result is passed through as a null lock item
-				// rather than thrown.
-				LockItem* ptr = (LockItem*)@new(16ul);
-				LockItem* lockItem;
-				try
+				if (ahz == null)
 				{
-					lockItem = (ptr == null) ? null : InitLockItem(ptr);
+					// Raw allocation of 16 bytes; a null result is passed through as a null lock item
+					// rather than thrown.
+					LockItem* ptr = (LockItem*)@new(16ul);
+					LockItem* lockItem;
+					try
+					{
+						lockItem = (ptr == null) ? null : InitLockItem(ptr);
+					}
+					catch
+					{
+						// If the lock's initializer throws, the raw block is released before
+						// rethrowing so a half-built lock item is never stored in ahz.
+						delete((void*)ptr);
+						throw;
+					}
+					ahz = lockItem;
 				}
-				catch
-				{
-					// If the lock's initializer throws, the raw block is released before
-					// rethrowing so a half-built lock item is never stored in ahz.
-					delete((void*)ptr);
-					throw;
-				}
-				ahz = lockItem;
 			}
-			// Everything from here to the exit runs under the lock; an exception thrown by core
-			// construction leaves this section without reaching the exit call.
+			// Everything from here to the exit runs under the lock; the exit call is reached even
+			// when core construction throws.
 			LockItemEnter(ahz);
-			if (ajj == null)
+			try
 			{
-				// 11976 bytes are reserved for the core object before its initializer runs in
-				// place.
-				cAppCore* ptr2 = (cAppCore*)@new(11976ul);
-				cAppCore* appCore;
-				try
+				if (ajj == null)
 				{
-					appCore = (ptr2 == null) ? null : GetAppCore(ptr2);
+					// 11976 bytes are reserved for the core object before its initializer runs in
+					// place.
+					cAppCore* ptr2 = (cAppCore*)@new(11976ul);
+					cAppCore* appCore;
+					try
+					{
+						appCore = (ptr2 == null) ? null : GetAppCore(ptr2);
+					}
+					catch
+					{
+						// A failing core initializer frees the block and rethrows, leaving ajj null so
+						// a later call tries again.
+						delete((void*)ptr2);
+						throw;
+					}
+					// Stored only after construction completes, so the unlocked check at the top never
+					// sees a partly built core.
+					ajj = appCore;
 				}
-				catch
-				{
-					// A failing core initializer frees the block and rethrows, leaving ajj null so
-					// a later call tries again.
-					delete((void*)ptr2);
-					throw;
-				}
-				// Stored only after construction completes, so the unlocked check at the top never
-				// sees a partly built core.
-				ajj = appCore;
 			}
-			LockItemExit(ahz);
+			finally
+			{
+				LockItemExit(ahz);
+			}
 		}
 		return ajj;
 	}
+
+	private static readonly object lockItemInitGuard = new object();
 
 	internal static unsafe NativeCopyStub01* AssignIl(NativeCopyStub01* a, NativeCopyStub01* i)
 	{
