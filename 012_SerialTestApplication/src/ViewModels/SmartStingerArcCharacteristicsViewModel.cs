@@ -515,6 +515,17 @@ namespace SerialTestApplication.ViewModels
             UnhookEvents();
             UnHookArcCharacteristicsUpdateEvent();
 
+            // A calibration step left unfinished puts the saved gain and offset back on the device.
+            if (IsLowVoltageCalibrationVisible)
+            {
+                WriteVoltageGainAndOffsetToDevice(_originalVoltageGain, _originalVoltageOffset);
+            }
+            if (IsLowAmpsCalibrationVisible)
+            {
+                WriteAmpsGainAndOffsetToDevice(_originalAmpsGain, _originalAmpsOffset);
+            }
+            StateMachine.SetState(new ViewVoltsAndAmpsState());
+
             Devices.CommunicationManager.SmartStingerManager.StopStreamingArcCharacteristicsData();
         }
 
