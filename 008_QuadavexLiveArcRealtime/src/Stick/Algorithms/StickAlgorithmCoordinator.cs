@@ -426,6 +426,8 @@ namespace Quadavex.LiveArc.Realtime.Stick.Algorithms
             // Averagers are cleared after scoring, so scores computed above do not depend on them.
             // The next run starts from empty windows.
             ResetAllAveragers();
+            _startPositionWhenIsActiveGoesTrue = Double.MinValue;
+            _travelSpeedAveragersReset = false;
 
             _renormalizeElapsedTime = true;
 
