@@ -250,8 +250,8 @@ namespace Quadavex.LiveArc.Realtime.Algorithms
 
             CalculatePreAndPostInflectionPoints();
 
-            // A channel with no numeric samples at all averages to 0. If some are numeric but none
-            // fall between the inflection timestamps, Average throws on the empty sequence.
+            // A channel with no numeric samples at all, or none between the inflection timestamps,
+            // averages to 0.
             if (this.All(a => double.IsNaN(a.Volts)))
             {
                 this.VoltsAverage = 0;
@@ -259,10 +259,9 @@ namespace Quadavex.LiveArc.Realtime.Algorithms
             }
             else
             {
-                // Amps is averaged only when some Volts are numeric; an all-NaN Amps column with
-                // numeric Volts would throw here.
-                this.VoltsAverage = this.Where(a => !double.IsNaN(a.Volts) && a.ElapsedTime >= this.PreScoreInflectionPointTimeStamp && a.ElapsedTime <= this.PostScoreInflectionPointTimeStamp).Select(a => a.Volts).Average();
-                this.AmpsAverage = this.Where(a => !double.IsNaN(a.Amps) && a.ElapsedTime >= this.PreScoreInflectionPointTimeStamp && a.ElapsedTime <= this.PostScoreInflectionPointTimeStamp).Select(a => a.Amps).Average();
+                // Amps is averaged only when some Volts are numeric.
+                this.VoltsAverage = this.Where(a => !double.IsNaN(a.Volts) && a.ElapsedTime >= this.PreScoreInflectionPointTimeStamp && a.ElapsedTime <= this.PostScoreInflectionPointTimeStamp).Select(a => a.Volts).DefaultIfEmpty(0).Average();
+                this.AmpsAverage = this.Where(a => !double.IsNaN(a.Amps) && a.ElapsedTime >= this.PreScoreInflectionPointTimeStamp && a.ElapsedTime <= this.PostScoreInflectionPointTimeStamp).Select(a => a.Amps).DefaultIfEmpty(0).Average();
             }
 
             if (this.All(a => double.IsNaN(a.WorkAngle)))
@@ -271,7 +270,7 @@ namespace Quadavex.LiveArc.Realtime.Algorithms
             }
             else
             {
-                this.WorkAngleAverage = this.Where(a => !double.IsNaN(a.WorkAngle) && a.ElapsedTime >= this.PreScoreInflectionPointTimeStamp && a.ElapsedTime <= this.PostScoreInflectionPointTimeStamp).Select(a => a.WorkAngle).Average();
+                this.WorkAngleAverage = this.Where(a => !double.IsNaN(a.WorkAngle) && a.ElapsedTime >= this.PreScoreInflectionPointTimeStamp && a.ElapsedTime <= this.PostScoreInflectionPointTimeStamp).Select(a => a.WorkAngle).DefaultIfEmpty(0).Average();
             }
 
             if (this.All(a => double.IsNaN(a.TravelAngle)))
@@ -280,7 +279,7 @@ namespace Quadavex.LiveArc.Realtime.Algorithms
             }
             else
             {
-                this.TravelAngleAverage = this.Where(a => !double.IsNaN(a.TravelAngle) && a.ElapsedTime >= this.PreScoreInflectionPointTimeStamp && a.ElapsedTime <= this.PostScoreInflectionPointTimeStamp).Select(a => a.TravelAngle).Average();
+                this.TravelAngleAverage = this.Where(a => !double.IsNaN(a.TravelAngle) && a.ElapsedTime >= this.PreScoreInflectionPointTimeStamp && a.ElapsedTime <= this.PostScoreInflectionPointTimeStamp).Select(a => a.TravelAngle).DefaultIfEmpty(0).Average();
             }
 
             if (this.All(a => double.IsNaN(a.CTWD)))
@@ -291,7 +290,7 @@ namespace Quadavex.LiveArc.Realtime.Algorithms
             {
                 // CTWD and aim are converted to mm and travel speed to mm per minute before
                 // averaging, so these averages are in standard units whatever the recorded units.
-                this.CTWDAverage = this.Where(a => !double.IsNaN(a.CTWD) && a.ElapsedTime >= this.PreScoreInflectionPointTimeStamp && a.ElapsedTime <= this.PostScoreInflectionPointTimeStamp).Select(a => NumberConverter.ConvertToStandardUnits(a.CTWD, ctwdBaseUnits, nameof(LengthUnit.mm))).Average();
+                this.CTWDAverage = this.Where(a => !double.IsNaN(a.CTWD) && a.ElapsedTime >= this.PreScoreInflectionPointTimeStamp && a.ElapsedTime <= this.PostScoreInflectionPointTimeStamp).Select(a => NumberConverter.ConvertToStandardUnits(a.CTWD, ctwdBaseUnits, nameof(LengthUnit.mm))).DefaultIfEmpty(0).Average();
             }
 
             if (this.All(a => double.IsNaN(a.TravelSpeed))) //This is a one-off hack for TIG welding, which does not use travel speed
@@ -300,7 +299,7 @@ namespace Quadavex.LiveArc.Realtime.Algorithms
             }
             else
             {
-                this.TravelSpeedAverage = this.Where(a => !double.IsNaN(a.TravelSpeed) && a.ElapsedTime >= this.PreScoreInflectionPointTimeStamp && a.ElapsedTime <= this.PostScoreInflectionPointTimeStamp).Select(a => NumberConverter.ConvertToStandardUnits(a.TravelSpeed, travelSpeedBaseUnits, nameof(LinearVelocityUnit.mmPerMin))).Average();
+                this.TravelSpeedAverage = this.Where(a => !double.IsNaN(a.TravelSpeed) && a.ElapsedTime >= this.PreScoreInflectionPointTimeStamp && a.ElapsedTime <= this.PostScoreInflectionPointTimeStamp).Select(a => NumberConverter.ConvertToStandardUnits(a.TravelSpeed, travelSpeedBaseUnits, nameof(LinearVelocityUnit.mmPerMin))).DefaultIfEmpty(0).Average();
             }
 
             if (this.All(a => double.IsNaN(a.Aim))) //This is a one-off hack for welding methods that do not use "Aim"
@@ -309,7 +308,7 @@ namespace Quadavex.LiveArc.Realtime.Algorithms
             }
             else
             {
-                this.AimAverage = this.Where(a => !double.IsNaN(a.Aim) && a.ElapsedTime >= this.PreScoreInflectionPointTimeStamp && a.ElapsedTime <= this.PostScoreInflectionPointTimeStamp).Select(a => NumberConverter.ConvertToStandardUnits(a.Aim, aimBaseUnits, nameof(LengthUnit.mm))).Average();
+                this.AimAverage = this.Where(a => !double.IsNaN(a.Aim) && a.ElapsedTime >= this.PreScoreInflectionPointTimeStamp && a.ElapsedTime <= this.PostScoreInflectionPointTimeStamp).Select(a => NumberConverter.ConvertToStandardUnits(a.Aim, aimBaseUnits, nameof(LengthUnit.mm))).DefaultIfEmpty(0).Average();
             }
         }
 
