@@ -74,6 +74,7 @@ namespace Quadavex.LiveArc.Services {
             catch (System.Exception ex)
             {
                 log.Error("Problem retrieving Config Settings: " + ex.Message);
+                throw;
             }
 
             return response;
