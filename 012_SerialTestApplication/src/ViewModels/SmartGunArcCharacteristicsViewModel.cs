@@ -612,6 +612,17 @@ namespace SerialTestApplication.ViewModels
 
             UnHookArcCharacteristicsUpdateEvent();
 
+            // A calibration step left unfinished puts the saved gain and offset back on the device.
+            if (IsLowVoltageCalibrationVisible)
+            {
+                WriteVoltageGainAndOffsetToDevice(_originalVoltageGain, _originalVoltageOffset);
+            }
+            if (IsLowAmpsCalibrationVisible)
+            {
+                WriteAmpsGainAndOffsetToDevice(_originalAmpsGain, _originalAmpsOffset);
+            }
+            StateMachine.SetState(new ViewVoltsAndAmpsState());
+
             Devices.CommunicationManager.SmartGunManager.StopStreamingArcCharacteristicsData();
         }
 
