@@ -93,6 +93,11 @@ namespace Quadavex.LiveArc.ServiceModels
             // score becomes a fraction of 100.
             var product = TestLayers.Where(weldAttempt => weldAttempt.WeldMode == "Weld" && weldAttempt.PassFailIncomplete != "Incomplete")
                 .Aggregate<TestLayer, double>(1, (current, weldAttempt) => current * ((weldAttempt.TotalScore==0?1:weldAttempt.TotalScore)/100F));
+            if (wpsLayerCount - lostTrackingCount == 0)
+            {
+                return 0;
+            }
+
             // Root is taken over the layer count less the one incomplete layer, e.g. scores 80 and
             // 90 over 2 layers: sqrt(0.8 * 0.9) * 100 = 84.85, rounded to 85.
             return (int)Math.Round(Math.Pow(product, 1f / (wpsLayerCount - lostTrackingCount)) * 100);
