@@ -71,6 +71,10 @@ namespace ServiceModels.Tests
             // One layer: only each test's first layer counts, by its status.
             Assert.Equal(1, set.GetPassCount(1, 70));
             Assert.Equal(1, set.GetFailCount(1, 70));
+            // A test whose only weld layer is incomplete has nothing to score.
+            var lone = new Test();
+            lone.TestLayers.Add(new TestLayer { WeldMode = "Weld", PassFailIncomplete = "Incomplete" });
+            Assert.Equal("0", lone.GetGeometricMean(1));
         }
 
         [Fact]
@@ -94,6 +98,9 @@ namespace ServiceModels.Tests
             Assert.Equal(new[] { 1, 1, 0, 0, 1 }, set.GetPassFailListForSinglePass(70));
             Assert.Equal(1, set.GetPassCount(1, 70));
             Assert.Equal(1, set.GetFailCount(1, 70));
+            var lone = new StickTest();
+            lone.StickTestLayers.Add(new StickTestLayer { WeldMode = "Weld", PassFailIncomplete = "Incomplete" });
+            Assert.Equal("0", lone.GetGeometricMean(1));
         }
     }
 }
