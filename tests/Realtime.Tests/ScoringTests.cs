@@ -65,5 +65,32 @@ namespace Realtime.Tests
             Assert.Equal("FailNoArc", items.TestResult);
             Assert.Equal(1.51892, GaugeManager.GetMMFromGauge("16", "Steel"));
         }
+
+        [Fact]
+        public void UnrecordedChannelsAndAnEmptyScoringWindowDoNotSpoilTheResult()
+        {
+            // Travel speed and aim not recorded (as for TIG): they do not pull the score down.
+            var items = new AlgorithmItems
+            {
+                WorkAngleLowerLimit = 35, WorkAngleTarget = 45, WorkAngleUpperLimit = 55,
+                TravelAngleLowerLimit = 0, TravelAngleTarget = 10, TravelAngleUpperLimit = 20,
+                CTWDLowerLimit = 9, CTWDTarget = 12, CTWDUpperLimit = 15,
+                AimLowerLimit = -3, AimTarget = 0, AimUpperLimit = 3,
+                TravelSpeedLowerLimit = 10, TravelSpeedTarget = 12, TravelSpeedUpperLimit = 14,
+                VoltsLowerLimit = 10, VoltsTarget = 20, VoltsUpperLimit = 30
+            };
+            for (int i = 0; i <= 10; i++)
+                items.Add(new AlgorithmItem { DistanceAlongWeld = i, ElapsedTime = i * 100, IsTracking = true, WorkAngle = 45, TravelAngle = 10, CTWD = 12, Aim = double.NaN, TravelSpeed = double.NaN, Volts = 20 });
+            items.CalculateParameterScores();
+            Assert.Equal(100, items.TotalScore);
+
+            // A stick weld too short to score, whose first sample has no arc reading yet.
+            var stick = new StickAlgorithmItems();
+            for (int i = 0; i < 3; i++)
+                stick.Add(new StickAlgorithmItem { DistanceAlongWeld = i, ElapsedTime = i * 100, IsTracking = true, WorkAngle = 45, TravelAngle = 10, ArcLengthIndex = 0, TravelSpeed = 12, Volts = i == 0 ? double.NaN : 20, Amps = i == 0 ? double.NaN : 90 });
+            stick.CalculateAverageParameterValues("mmPerMin");
+            Assert.Equal(0, stick.VoltsAverage);
+            Assert.Equal(45, stick.WorkAngleAverage);
+        }
     }
 }
