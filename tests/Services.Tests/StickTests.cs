@@ -47,7 +47,10 @@ namespace Services.Tests
             Assert.Equal("E7018 tee, revised", latest.WpsName);
             Assert.Equal(id, latest.ParentId);
             Assert.Equal(2, latest.StickWpsLayers.Count);
-            Assert.Equal("E7018 tee, revised", _host.Get<StickWpsResponse>(new GetLatestStickWpsRevisionByIdAndUserId { StickWpsId = id, UserId = 1 }).StickWps.WpsName);
+            // A user with no tests on it gets the latest revision; no new one is made.
+            var usersLatest = _host.Get<StickWpsResponse>(new GetLatestStickWpsRevisionByIdAndUserId { StickWpsId = id, UserId = 1 }).StickWps;
+            Assert.Equal("E7018 tee, revised", usersLatest.WpsName);
+            Assert.Equal(latest.Id, usersLatest.Id);
 
             Assert.DoesNotContain(Summaries(false), s => s.Id == id);
             var order = new StickSaveSortOrderChanges { SortOrderObjects = new List<SortOrderObject> { new SortOrderObject { Id = id, SortOrder = 7, IsVisibleToStudents = true } } };

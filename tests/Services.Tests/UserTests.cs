@@ -79,6 +79,7 @@ namespace Services.Tests
             var wrong = _host.Post<UpdateProfileResponse>(new UpdateProfile { User = user, ExstingPasswordHash = "wrong", NewPasswordHash = "hash-new" });
             Assert.False(wrong.Success);
             Assert.Equal("Current Password is incorrect.", wrong.ResponseStatus.Message);
+            Assert.False(_host.Post<UpdateProfileResponse>(new UpdateProfile { User = user, NewPasswordHash = "hash-new" }).Success);
             Assert.Equal("ben", _host.Get<UserResponse>(new GetUserById { Id = user.Id }).Users.Single().FirstName);
 
             var changed = _host.Post<UpdateProfileResponse>(new UpdateProfile { User = user, ExstingPasswordHash = "hash-ben", NewPasswordHash = "hash-new" });

@@ -63,6 +63,7 @@ namespace Services.Tests
             Assert.Equal(18, read.WpsLayers.Single().Volts.PreferredValue);
             var revision = LatestRevision(id);
             Assert.Equal(id, revision.ParentId);
+            Assert.Equal(1, revision.Revision);
 
             var recorded = RecordTest(revision.Id, id, user.Id, 88);
             Assert.Equal(1, _host.Get<GetWpsByTestSetIdResponse>(new GetWpsByTestSetId { TestSetId = recorded.Set }).NumberOfLayers);
@@ -79,6 +80,7 @@ namespace Services.Tests
             var latest = LatestRevision(id);
             Assert.Equal(saved.Wps.Id, latest.Id);
             Assert.NotEqual(revision.Id, latest.Id);
+            Assert.Equal(2, latest.Revision);
             Assert.Equal("3/16T-2F test, revised", latest.WpsName);
             Assert.Equal(2, latest.WpsLayers.Count);
             Assert.Equal(2, Read(id).WpsLayers.Count);
