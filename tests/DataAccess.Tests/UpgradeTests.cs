@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using log4net;
 using log4net.Appender;
@@ -72,6 +73,9 @@ namespace DataAccess.Tests
         public void EachUpgradeStepFromVersion1LeavesTheDataItNames()
         {
             CreateVersion1Database();
+            // On a machine that writes decimals with a comma.
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
             var log = new MemoryAppender();
             BasicConfigurator.Configure(LogManager.GetRepository(typeof(SeedFromVersion1To2).Assembly), log);
 
@@ -119,6 +123,7 @@ namespace DataAccess.Tests
             Assert.Equal(8, new Repository<StickWpsEntity>().Query().Count());
 
             Assert.Empty(log.GetEvents().Where(e => e.Level >= Level.Error).Select(e => e.RenderedMessage));
+            CultureInfo.CurrentCulture = culture;
         }
     }
 }
