@@ -1,3 +1,4 @@
+using Caliburn.Micro;
 using CommonEventData.EventData;
 using SerialTestApplication.ViewModels;
 using Xunit;
@@ -72,6 +73,11 @@ namespace SerialTestApplication.Tests
             Assert.Equal(0f, Last<Calibration>(Stinger, GENERIC_EVENT_ID_SMARTGUN_ARC_CHARACTERSTICS_CALIBRATION).WeldVoltageCalibrationOffset);
             arc.RecalibrateVoltage();
             Assert.Equal(0.5f, Last<Calibration>(Stinger, GENERIC_EVENT_ID_SMARTGUN_ARC_CHARACTERSTICS_CALIBRATION).WeldVoltageCalibrationOffset);
+            // Leaving the screen during a step puts the saved values back too.
+            arc.RecalibrateVoltage();
+            ScreenExtensions.TryDeactivateAsync(arc, false).Wait();
+            Assert.Equal(0.5f, Last<Calibration>(Stinger, GENERIC_EVENT_ID_SMARTGUN_ARC_CHARACTERSTICS_CALIBRATION).WeldVoltageCalibrationOffset);
+            ScreenExtensions.TryActivateAsync(arc).Wait();
 
             arc.StartStreaming();
             Until(() => arc.AverageVolts == 20.5 && arc.AverageAmps == 200, "the streamed averages");
