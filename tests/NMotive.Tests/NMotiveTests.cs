@@ -92,6 +92,8 @@ namespace NMotive.Tests
                 Assert.Equal(1u, progress.Progress);
                 progress.IsCancelled = true;
                 Assert.False(trajectorizer.Process(take).Success);
+                // Disposed here and again by the using block.
+                trajectorizer.Dispose();
             }
 
             string file = Path.Combine(mDir, "out.fbx");
