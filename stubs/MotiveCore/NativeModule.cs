@@ -134,7 +134,7 @@ namespace MotiveCore
 
         public static cTrajectorizer* CreateTrajectorizer(cTrajectorizer* trajectorizer) => trajectorizer;
 
-        public static void kja(cTrajectorizer* trajectorizer)
+        public static void DestroyTrajectorizer(cTrajectorizer* trajectorizer)
         {
         }
 
@@ -212,28 +212,28 @@ namespace MotiveCore
         }
 
         /// <summary>The length of the range in frames.</summary>
-        public static int GetFrameRangeEnd(cFrameRange* range) => Length(*range);
+        public static int GetFrameRangeLength(cFrameRange* range) => Length(*range);
 
         static int Length(cFrameRange r) => (int)Math.Clamp((long)r.end - r.start + 1, 0, int.MaxValue);
 
         /// <summary>The center of the range.</summary>
-        public static int GetFrameRangeStart2(cFrameRange* range) => (int)(((long)range->start + range->end) / 2);
+        public static int GetFrameRangeCenter(cFrameRange* range) => (int)(((long)range->start + range->end) / 2);
 
         static cFrameRange Intersection(cFrameRange a, cFrameRange b) =>
             new cFrameRange { start = Math.Max(a.start, b.start), end = Math.Min(a.end, b.end) };
 
         /// <summary>Crops the range to the other one.</summary>
-        public static void CopyFrameRange(cFrameRange* range, cFrameRange* other) => *range = Intersection(*range, *other);
+        public static void IntersectFrameRange(cFrameRange* range, cFrameRange* other) => *range = Intersection(*range, *other);
 
         /// <summary>Moves both ends outwards by the increment (inwards when negative).</summary>
-        public static void ShiftFrameRange(cFrameRange* range, int increment)
+        public static void ExpandFrameRange(cFrameRange* range, int increment)
         {
             range->start -= increment;
             range->end += increment;
         }
 
         /// <summary>Whether the range contains the other one.</summary>
-        public static bool FrameRangeEquals(cFrameRange* range, cFrameRange* other) =>
+        public static bool FrameRangeContains(cFrameRange* range, cFrameRange* other) =>
             range->start <= other->start && other->end <= range->end;
 
         public static bool FrameRangeOverlaps(cFrameRange* range, cFrameRange* other) => Length(Intersection(*range, *other)) > 0;
@@ -273,16 +273,16 @@ namespace MotiveCore
         public static int GetRangeSetCount(cFrameRangeSet* set) => (int)Math.Min(int.MaxValue, Merged(set).Sum(r => (long)Length(r)));
 
         /// <summary>Adds the range, joined with the ranges it overlaps or touches.</summary>
-        public static bool ContainsFrameRange(cFrameRangeSet* set, cFrameRange* range)
+        public static bool AddFrameRangeToSet(cFrameRangeSet* set, cFrameRange* range)
         {
-            if (!IsFrameRangeInSet(set, range))
+            if (!AddFrameRangeToSetNoMerge(set, range))
                 return false;
             Replace(set, Merged(set));
             return true;
         }
 
         /// <summary>Adds the range as it is; an empty range is not added.</summary>
-        public static bool IsFrameRangeInSet(cFrameRangeSet* set, cFrameRange* range)
+        public static bool AddFrameRangeToSetNoMerge(cFrameRangeSet* set, cFrameRange* range)
         {
             if (Length(*range) == 0)
                 return false;
@@ -291,7 +291,7 @@ namespace MotiveCore
         }
 
         /// <summary>Crops the set to the range.</summary>
-        public static void AddFrameRangeToSet(cFrameRangeSet* set, cFrameRange* range) =>
+        public static void IntersectRangeSet(cFrameRangeSet* set, cFrameRange* range) =>
             Replace(set, Ranges(set).Select(r => Intersection(r, *range)).Where(r => Length(r) > 0).ToList());
 
         public static bool RangeSetIntersects(cFrameRangeSet* set, cFrameRangeSet* other) =>
@@ -304,7 +304,7 @@ namespace MotiveCore
         }
 
         /// <summary>Replaces the set with its inverse over all frame indices.</summary>
-        public static void ClearRangeSet(cFrameRangeSet* set)
+        public static void InvertRangeSet(cFrameRangeSet* set)
         {
             List<cFrameRange> inverse = new List<cFrameRange>();
             long next = int.MinValue;
@@ -327,7 +327,7 @@ namespace MotiveCore
         }
 
         /// <summary>Joins the ranges that overlap or touch.</summary>
-        public static void ResetRangeSet(cFrameRangeSet* set) => Replace(set, Merged(set));
+        public static void ConsolidateRangeSet(cFrameRangeSet* set) => Replace(set, Merged(set));
 
         public static void SetRangeAt(cFrameRangeSet* set, int which, cFrameRange* range) => Ranges(set)[which] = *range;
 

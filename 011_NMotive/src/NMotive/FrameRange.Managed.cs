@@ -49,7 +49,7 @@ namespace NMotive
         {
             get
             {
-                return Module1.GetFrameRangeEnd(mNativeFrameRange);
+                return Module1.GetFrameRangeLength(mNativeFrameRange);
             }
         }
   
@@ -57,7 +57,7 @@ namespace NMotive
         {
             get
             {
-                return Module1.GetFrameRangeStart2(mNativeFrameRange);
+                return Module1.GetFrameRangeCenter(mNativeFrameRange);
             }
         }
 
@@ -76,18 +76,18 @@ namespace NMotive
   
         public unsafe void Intersect(FrameRange range)    //cropping the range
         {
-            Module1.CopyFrameRange(mNativeFrameRange, range.mNativeFrameRange);
+            Module1.IntersectFrameRange(mNativeFrameRange, range.mNativeFrameRange);
         }
   
         public unsafe void Expand(int increment)         //expand / contract the range
         {
-            Module1.ShiftFrameRange(mNativeFrameRange, increment);
+            Module1.ExpandFrameRange(mNativeFrameRange, increment);
         }
   
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool Contains(FrameRange range)           //does this FrameRange contain another FrameRange
         {
-            return Module1.FrameRangeEquals(mNativeFrameRange, range.mNativeFrameRange);
+            return Module1.FrameRangeContains(mNativeFrameRange, range.mNativeFrameRange);
         }
   
         [return: MarshalAs(UnmanagedType.U1)]

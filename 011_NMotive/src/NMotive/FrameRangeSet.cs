@@ -48,7 +48,7 @@ namespace NMotive
         /// <returns>Was range added successfully</returns>
         public unsafe bool Add(FrameRange range)
         {
-            return Module1.ContainsFrameRange(mNativeFrameRangeSet, range.NativeImpl);
+            return Module1.AddFrameRangeToSet(mNativeFrameRangeSet, range.NativeImpl);
         }
 
         /// <summary>
@@ -58,7 +58,7 @@ namespace NMotive
         /// <returns>Was range added successfully</returns>
         public unsafe bool AddNoMerge(FrameRange range)
         {
-            return Module1.IsFrameRangeInSet(mNativeFrameRangeSet, range.NativeImpl);
+            return Module1.AddFrameRangeToSetNoMerge(mNativeFrameRangeSet, range.NativeImpl);
         }
 
         /// <summary>
@@ -67,7 +67,7 @@ namespace NMotive
         /// <param name="range">Range to intersect with.</param>
         public unsafe void Intersect(FrameRange range)
         {
-            Module1.AddFrameRangeToSet(mNativeFrameRangeSet, range.NativeImpl);
+            Module1.IntersectRangeSet(mNativeFrameRangeSet, range.NativeImpl);
         }
 
         /// <summary>
@@ -97,7 +97,7 @@ namespace NMotive
         /// </summary>
         public unsafe void Invert()
         {
-            Module1.ClearRangeSet(mNativeFrameRangeSet);
+            Module1.InvertRangeSet(mNativeFrameRangeSet);
         }
 
         /// <summary>
@@ -116,7 +116,7 @@ namespace NMotive
         /// </summary>
         public unsafe void ConsolidateRanges()
         {
-            Module1.ResetRangeSet(mNativeFrameRangeSet);
+            Module1.ConsolidateRangeSet(mNativeFrameRangeSet);
         }
 
         private unsafe void UpdateExtents(int which, FrameRange extents)

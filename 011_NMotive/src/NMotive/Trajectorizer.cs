@@ -8,7 +8,7 @@ namespace NMotive
 		private Motive.cTrajectorizer* mNativeTrajectorizer;
 
 		/// <summary>
-		/// The wrapper takes over this pointer; Dispose later runs kja on it and deletes it.
+		/// The wrapper takes over this pointer; Dispose later runs DestroyTrajectorizer on it and deletes it.
 		/// </summary>
 		internal Trajectorizer(Motive.cTrajectorizer* nativeTrajectorizer)
 		{
@@ -74,11 +74,11 @@ namespace NMotive
 
 		private void ReleaseNativeTrajectorizer()
 		{
-			Motive.cTrajectorizer* a1 = mNativeTrajectorizer;
-			if (a1 != null)
+			Motive.cTrajectorizer* nativeTrajectorizer = mNativeTrajectorizer;
+			if (nativeTrajectorizer != null)
 			{
-				Module1.kja(a1);
-				Module1.delete((void*)a1);
+				Module1.DestroyTrajectorizer(nativeTrajectorizer);
+				Module1.delete((void*)nativeTrajectorizer);
 			}
 		}
 
@@ -87,12 +87,12 @@ namespace NMotive
 			// With false, nothing is freed.
 			if (disposing)
 			{
-				Motive.cTrajectorizer* a1 = mNativeTrajectorizer;
-				if (a1 != null)
+				Motive.cTrajectorizer* nativeTrajectorizer = mNativeTrajectorizer;
+				if (nativeTrajectorizer != null)
 				{
 					mNativeTrajectorizer = null;
-					Module1.kja(a1);
-					Module1.delete((void*)a1);
+					Module1.DestroyTrajectorizer(nativeTrajectorizer);
+					Module1.delete((void*)nativeTrajectorizer);
 				}
 			}
 		}
