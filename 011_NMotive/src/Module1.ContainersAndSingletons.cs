@@ -960,7 +960,7 @@ internal partial class Module1
   /// Replaces whatever handle is already stored with a freshly allocated lock item. The earlier
   /// item is not released here, and callers that still hold it keep locking the old object.
   /// </summary>
-  internal static unsafe void InitializeLockHandleAhz()
+  internal static unsafe void InitializeAppCoreLock()
   {
     LockItem* pVal;
     LockItem* lockItemPtr = (LockItem*) @new(16UL);
@@ -983,7 +983,7 @@ internal partial class Module1
       if (!flag)
         delete((void*) lockItemPtr);
     }
-    ahz = pVal;
+    appCoreLock = pVal;
   }
 
   /// <summary>
@@ -1063,7 +1063,7 @@ internal partial class Module1
     elv = num != 0;
   }
 
-  internal static unsafe void InitializeLockHandleAhzAlt()
+  internal static unsafe void InitializeAppCoreLockAlt()
   {
     LockItem* pVal;
     LockItem* lockItemPtr = (LockItem*) @new(16UL);
@@ -1086,7 +1086,7 @@ internal partial class Module1
       if (!flag)
         delete((void*) lockItemPtr);
     }
-    ahz = pVal;
+    appCoreLock = pVal;
   }
 
   /// <summary>

@@ -140,13 +140,13 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe cAppCore* GetAppCoreInstance()
 	{
-		if (ajj == null)
+		if (appCoreInstance == null)
 		{
 			// The lock item is itself created lazily under a managed guard, so only one first
 			// caller allocates it and every caller enters the same lock item.
 			lock (lockItemInitGuard)
 			{
-				if (ahz == null)
+				if (appCoreLock == null)
 				{
 					// Raw allocation of 16 bytes; a null result is passed through as a null lock item
 					// rather than thrown.
@@ -159,19 +159,19 @@ internal partial class Module1
 					catch
 					{
 						// If the lock's initializer throws, the raw block is released before
-						// rethrowing so a half-built lock item is never stored in ahz.
+						// rethrowing so a half-built lock item is never stored in appCoreLock.
 						delete((void*)ptr);
 						throw;
 					}
-					ahz = lockItem;
+					appCoreLock = lockItem;
 				}
 			}
 			// Everything from here to the exit runs under the lock; the exit call is reached even
 			// when core construction throws.
-			LockItemEnter(ahz);
+			LockItemEnter(appCoreLock);
 			try
 			{
-				if (ajj == null)
+				if (appCoreInstance == null)
 				{
 					// 11976 bytes are reserved for the core object before its initializer runs in
 					// place.
@@ -183,22 +183,22 @@ internal partial class Module1
 					}
 					catch
 					{
-						// A failing core initializer frees the block and rethrows, leaving ajj null so
+						// A failing core initializer frees the block and rethrows, leaving appCoreInstance null so
 						// a later call tries again.
 						delete((void*)ptr2);
 						throw;
 					}
 					// Stored only after construction completes, so the unlocked check at the top never
 					// sees a partly built core.
-					ajj = appCore;
+					appCoreInstance = appCore;
 				}
 			}
 			finally
 			{
-				LockItemExit(ahz);
+				LockItemExit(appCoreLock);
 			}
 		}
-		return ajj;
+		return appCoreInstance;
 	}
 
 	private static readonly object lockItemInitGuard = new object();

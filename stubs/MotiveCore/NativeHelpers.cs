@@ -17,7 +17,7 @@ namespace MotiveCore
         public static int* ekw;
         public static int* elw;
         public static int* emp;
-        public static cAppCore* ajj;
+        public static cAppCore* appCoreInstance;
 
         static NotSupportedException Missing() => new NotSupportedException("Not part of the stand-in for Motive's core.");
 

@@ -23,7 +23,7 @@ namespace MotiveCore
         public static LockItem* ekq;
         public static LockItem* ekt;
         public static cLicenseManager* elq;
-        public static LockItem* ahz;
+        public static LockItem* appCoreLock;
         static cIDataStreamWarehouse* sWarehouse;
 
         public static void* @new(ulong size) => NativeMemory.AllocZeroed((nuint)size);
