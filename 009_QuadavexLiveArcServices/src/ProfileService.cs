@@ -69,7 +69,7 @@ namespace Quadavex.LiveArc.Services
                 if (dupUser != null)
                     throw new ArgumentException("Duplicate User Name. Cannot rename user to this name.");
 
-                if (request.User.Roles.Any(r => !userEntity.Roles.Any(e => e.Role == (int)r)))
+                if (request.User.Roles.Any(r => !userEntity.Roles.Any(e => e.Role == r)))
                     throw new ArgumentException("Cannot add roles to this user.");
 
                 if (request.NewPasswordHash != null && string.IsNullOrWhiteSpace(request.ExstingPasswordHash))
@@ -93,7 +93,7 @@ namespace Quadavex.LiveArc.Services
                 userEntity.Email = request.User.Email;
                 userEntity.Username = request.User.Username;
                 userEntity.Roles.Clear();
-                request.User.Roles.ForEach(r => userEntity.Roles.Add(new RoleEntity() { Role = (int)r }));
+                request.User.Roles.ForEach(r => userEntity.Roles.Add(new RoleEntity() { Role = r }));
 
                 if (request.NewPasswordHash != null)
                 {
@@ -146,7 +146,7 @@ namespace Quadavex.LiveArc.Services
                 userEntity.Email = request.User.Email;
                 userEntity.Username = request.User.Username;
                 userEntity.Roles.Clear();
-                request.User.Roles.ForEach(r => userEntity.Roles.Add(new RoleEntity() { Role = (int)r }));
+                request.User.Roles.ForEach(r => userEntity.Roles.Add(new RoleEntity() { Role = r }));
 
                 if (request.NewPasswordHash != null)
                 {
