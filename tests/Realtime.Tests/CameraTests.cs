@@ -52,9 +52,10 @@ namespace Realtime.Tests
             {
                 "rigidbody,Clamp,0",
                 "rigidbody,Smartgun_Left,1",
+                "rigidbody,Smartgun_Top,4",
                 "frame,5,0.25,2,0,10,20,-30,0,0,0,1,0,0,0,1,1,2,3,0,0,0,1,90,0,0",
                 "rigidbody,Smartgun_Left,5,0,1,0,2,1,0,0,0,1,0",
-                "frame,6,0.258,1,1,4,5,6,0,0,0,1,0,0,0"
+                "frame,6,0.258,1,4,4,5,6,0,0,0,1,0,0,0"
             });
 
             IList<MocapFrame> frames = MotiveCapture.GetMocapFramesFromFile(path);
@@ -65,7 +66,7 @@ namespace Realtime.Tests
             Assert.Equal(2, frames[0].RigidBodyList[1].Markers.Count);
             Assert.Empty(frames[0].RigidBodyList[0].Markers);
             RigidBodyAssert.At(frames[1].RigidBodyList[0], 4, 5, -6);
-            Assert.Equal("Smartgun_Left", frames[1].RigidBodyList[0].Name);
+            Assert.Equal("Smartgun_Top", frames[1].RigidBodyList[0].Name);
         }
     }
 }

@@ -19,9 +19,8 @@ namespace Quadavex.LiveArc.Realtime.Cameras
         public static IList<MocapFrame> GetMocapFramesFromFile(string path)
         {
             MocapFrame currentMocapFrame = new MocapFrame(0);
-            // Body ids index this array directly, so any id outside 0 to 3 throws
-            // IndexOutOfRangeException.
-            string[] rigidBodyNames = new string[4];
+            // Names by body id; a body whose id was never named gets no name.
+            Dictionary<int, string> rigidBodyNames = new Dictionary<int, string>();
             bool found_first_frame = false;
             List<MocapFrame> oldmocapframes = new List<MocapFrame>();
 
@@ -55,7 +54,7 @@ namespace Quadavex.LiveArc.Realtime.Cameras
                             RigidBody x = new RigidBody
                             {
                                 Index = i,
-                                Name = rigidBodyNames[Int32.Parse(split[i * 11 + 4])],
+                                Name = rigidBodyNames.GetValueOrDefault(Int32.Parse(split[i * 11 + 4])),
                                 Id = Int32.Parse(split[i *11 + 4]),
                                 Tracked = true,
                                 x = float.Parse(split[ i * 11 + 5]),
