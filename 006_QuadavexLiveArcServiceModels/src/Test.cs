@@ -52,7 +52,7 @@ namespace Quadavex.LiveArc.ServiceModels
             }
             else
             {
-                var score = GetGeometricMeanScore(wpsLayerCount, _lostTrackingCount);
+                var score = GetGeometricMeanScore(weldCount, _lostTrackingCount);
                 // Invariant culture keeps the text parseable by int.Parse in the TestSet counts.
                 return score.ToString(CultureInfo.InvariantCulture);
             }
@@ -82,25 +82,25 @@ namespace Quadavex.LiveArc.ServiceModels
             }
             else
             {
-                int score = GetGeometricMeanScore(wpsLayerCount, _lostTrackingCount);
+                int score = GetGeometricMeanScore(weldCount, _lostTrackingCount);
                 return score;
             }
         }
 
-        private int GetGeometricMeanScore(int wpsLayerCount, int lostTrackingCount)
+        private int GetGeometricMeanScore(int weldCount, int lostTrackingCount)
         {
             // A layer score of 0 is taken as 1 so one zero does not wipe out the product. Each
             // score becomes a fraction of 100.
             var product = TestLayers.Where(weldAttempt => weldAttempt.WeldMode == "Weld" && weldAttempt.PassFailIncomplete != "Incomplete")
                 .Aggregate<TestLayer, double>(1, (current, weldAttempt) => current * ((weldAttempt.TotalScore==0?1:weldAttempt.TotalScore)/100F));
-            if (wpsLayerCount - lostTrackingCount == 0)
+            if (weldCount - lostTrackingCount == 0)
             {
                 return 0;
             }
 
-            // Root is taken over the layer count less the one incomplete layer, e.g. scores 80 and
+            // Root is taken over the weld layer count less the one incomplete layer, e.g. scores 80 and
             // 90 over 2 layers: sqrt(0.8 * 0.9) * 100 = 84.85, rounded to 85.
-            return (int)Math.Round(Math.Pow(product, 1f / (wpsLayerCount - lostTrackingCount)) * 100);
+            return (int)Math.Round(Math.Pow(product, 1f / (weldCount - lostTrackingCount)) * 100);
         }
     }
 }

@@ -75,6 +75,11 @@ namespace ServiceModels.Tests
             var lone = new Test();
             lone.TestLayers.Add(new TestLayer { WeldMode = "Weld", PassFailIncomplete = "Incomplete" });
             Assert.Equal("0", lone.GetGeometricMean(1));
+            // More weld layers than the procedure has: the mean is taken over all of them.
+            var extra = new Test();
+            foreach (int score in new[] { 80, 90, 100 })
+                extra.TestLayers.Add(new TestLayer { WeldMode = "Weld", PassFailIncomplete = "Pass", TotalScore = score });
+            Assert.Equal("90", extra.GetGeometricMean(2));
         }
 
         [Fact]
@@ -101,6 +106,10 @@ namespace ServiceModels.Tests
             var lone = new StickTest();
             lone.StickTestLayers.Add(new StickTestLayer { WeldMode = "Weld", PassFailIncomplete = "Incomplete" });
             Assert.Equal("0", lone.GetGeometricMean(1));
+            var extra = new StickTest();
+            foreach (int score in new[] { 80, 90, 100 })
+                extra.StickTestLayers.Add(new StickTestLayer { WeldMode = "Weld", PassFailIncomplete = "Pass", TotalScore = score });
+            Assert.Equal("90", extra.GetGeometricMean(2));
         }
     }
 }

@@ -220,31 +220,31 @@ namespace Quadavex.LiveArc.ServiceModels.Stick.Models
                 return "---";
             }
 
-            return GetGeometricMeanScore(wpsLayerCount, lostTrackingCount).ToString(CultureInfo.InvariantCulture);
+            return GetGeometricMeanScore(weldLayerCount, lostTrackingCount).ToString(CultureInfo.InvariantCulture);
         }
 
         /// <summary>
         /// The score is the geometric mean of the completed weld layers' TotalScore, taken as
-        /// fractions of 100 and scaled back to 0..100. The root is the required layer count less
+        /// fractions of 100 and scaled back to 0..100. The root is the weld layer count less
         /// the incomplete layers, so one lost-tracking layer is left out instead of dragging the
-        /// mean down. For example, scores 80 and 90 with wpsLayerCount 2 give sqrt(0.8 * 0.9) =
+        /// mean down. For example, scores 80 and 90 with weldLayerCount 2 give sqrt(0.8 * 0.9) =
         /// 0.8485, which rounds to 85.
         /// </summary>
-        private int GetGeometricMeanScore(int wpsLayerCount, int lostTrackingCount)
+        private int GetGeometricMeanScore(int weldLayerCount, int lostTrackingCount)
         {
             // A TotalScore of 0 is counted as 1 (0.01). A single zero layer then lowers the
             // product sharply but does not force the whole result to 0. Incomplete layers are
             // skipped and contribute a factor of 1.
             var product = StickTestLayers.Where(weldAttempt => weldAttempt.WeldMode == "Weld" && weldAttempt.PassFailIncomplete != "Incomplete").Aggregate(1.0, (current, weldAttempt) => current * ((weldAttempt.TotalScore == 0 ? 1 : weldAttempt.TotalScore) / 100.0f));
 
-            if (wpsLayerCount - lostTrackingCount == 0)
+            if (weldLayerCount - lostTrackingCount == 0)
             {
                 return 0;
             }
 
             // Math.Round uses banker's rounding by default, so an exact .5 goes to the even
             // integer.
-            return (int)Math.Round((Math.Pow(product, (1.0f / (wpsLayerCount - lostTrackingCount))) * 100.0));
+            return (int)Math.Round((Math.Pow(product, (1.0f / (weldLayerCount - lostTrackingCount))) * 100.0));
         }
 
         /// <summary>
@@ -275,7 +275,7 @@ namespace Quadavex.LiveArc.ServiceModels.Stick.Models
                 return 0;
             }
 
-            var score = GetGeometricMeanScore(wpsLayerCount, lostTrackingCount);
+            var score = GetGeometricMeanScore(weldLayerCount, lostTrackingCount);
 
             return score;
         }
