@@ -1012,8 +1012,8 @@ namespace Quadavex.LiveArc.Update
         }
 
         /// <summary>
-        /// Advances each simulated reading one step along a back-and-forth sweep between its Min
-        /// and Max strings. The bounds are re-parsed on every tick, so edits in the UI apply on the
+        /// Sends the simulated readings to the gun, then advances each one step along a
+        /// back-and-forth sweep between its Min and Max strings. The bounds are re-parsed on every tick, so edits in the UI apply on the
         /// next tick. Proximity and CTWD are in hundredths and travel speed in tenths, so one step
         /// is 0.01 or 0.1 of the displayed unit.
         /// </summary>
@@ -1081,7 +1081,7 @@ namespace Quadavex.LiveArc.Update
                     isTravelSpeedIncrementing = false;
                 }
 
-                // The struct captures the clamped values before the step below, so the step only
+                // The clamped values are sent to the gun before the step below, so the step only
                 // affects the next tick.
                 SmartGuideParameters_t parameters;
                 parameters.aim_x100 = Proximity;
@@ -1089,6 +1089,7 @@ namespace Quadavex.LiveArc.Update
                 parameters.travelAngle = TravelAngle;
                 parameters.workAngle = WorkAngle;
                 parameters.travelSpeed_x10 = TravelSpeed;
+                SmartGunCommunicationsLibrary.sendSmartGuideUpdate(parameters, Convert.ToInt16(OrientationAngle), IsTracking, IsNearJoint, IsRightToLeft, false, false, false);
 
                 if (isWorkAngleIncrementing)
                 {
