@@ -104,6 +104,12 @@ namespace Quadavex.LiveArc.Update.States
 
             if (!Devices.CommunicationManager.NetworkCommunications.IsConnected)
             {
+                // System.Timers.Timer raises Elapsed on a thread-pool thread, and it repeats by
+                // default. The handler stops the timer itself. It is started before Connect, so
+                // Exit stops it even when a connection reported during Connect moves the state on.
+                _timeOutTracker = new System.Timers.Timer(_timeout);
+                _timeOutTracker.Elapsed += TimeOutTracker_Elapsed;
+                _timeOutTracker.Start();
                 Devices.CommunicationManager.Connect();
                 // This state is expecting the Connect call to bubble up a Smart Gun connected and router box connected event
                 // reporting back to this state.
@@ -112,19 +118,12 @@ namespace Quadavex.LiveArc.Update.States
             {
                 // When the network is already connected, this uses the current flags instead of
                 // waiting for events. HandlePotentialDeviceConnections starts its own timer if a
-                // device is missing, so the return skips the timer below.
+                // device is missing.
                 _isRouterBoxConnected = Devices.CommunicationManager.SmartStingerManager.IsRouterBoxConnected;
                 _isSmartGunConnected = Devices.CommunicationManager.SmartGunManager.IsConnected;
                 HandlePotentialDeviceConnections();
                 return;
             }
-
-
-            // System.Timers.Timer raises Elapsed on a thread-pool thread, and it repeats by
-            // default. The handler stops the timer itself.
-            _timeOutTracker = new System.Timers.Timer(_timeout);
-            _timeOutTracker.Elapsed += TimeOutTracker_Elapsed;
-            _timeOutTracker.Start();
         }
 
         /// <summary>
