@@ -1013,8 +1013,8 @@ namespace Quadavex.LiveArc.Update
 
         /// <summary>
         /// Sends the simulated readings to the gun, then advances each one step along a
-        /// back-and-forth sweep between its Min and Max strings. The bounds are re-parsed on every tick, so edits in the UI apply on the
-        /// next tick. Proximity and CTWD are in hundredths and travel speed in tenths, so one step
+        /// back-and-forth sweep between its Min and Max strings. The bounds are re-parsed on every
+        /// tick, so edits in the UI apply on the next tick. Proximity and CTWD are in hundredths and travel speed in tenths, so one step
         /// is 0.01 or 0.1 of the displayed unit.
         /// </summary>
         public void SendData()
